@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Sensor : MonoBehaviour 
+{
+	public virtual bool Check ()
+	{
+		return false;
+	}
+}

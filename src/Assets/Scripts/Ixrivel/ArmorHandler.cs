@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ArmorGFXGroup {
+	public float mLevel;
+	public ArmorBoes[] mArmorPieces;
+}

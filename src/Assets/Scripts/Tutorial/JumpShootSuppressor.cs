@@ -1,0 +1,95 @@
+using UnityEngine;
+
+public class JumpShootSuppressor : MonoBehaviour {
+
+	public GameObject JumpButton;
+	public GameObject ShootButton;
+	private static bool JumpButtonEnabled = false;
+	private static bool ShootButtonEnabled;
+
+	private static JumpShootSuppressor Local;
+
+	// Use this for initialization
+	void Awake () {
+		Local = this;
+	}
+
+	void Start()
+	{		
+		JumpButtonEnabled = (PlayerPrefs.GetInt("TutorialSuppressJumpButtonEnabled", 0) > 0);
+		ShootButtonEnabled = (PlayerPrefs.GetInt("TutorialSuppressShootButtonEnabled", 0) > 0);
+		
+		if((GUIAccess.PlayerLevel > 1) || (JumpButtonEnabled && ShootButtonEnabled)){
+			PlayerPrefs.SetInt("TutorialSuppressJumpButtonEnabled", 7);
+			PlayerPrefs.SetInt("TutorialSuppressShootButtonEnabled", 7);
+			Local = null;
+			Destroy(gameObject);
+		}
+	}
+	
+	public static void EnableJumpButton()
+	{	
+		if(Local != null && !JumpButtonEnabled){
+			Local.JumpButton.SetActiveRecursively(true);
+			
+			Transform buh = Local.JumpButton.transform.FindChild("JumpButtonCollider");
+			if(buh != null)
+			{
+				buh = buh.FindChild("mesh_jump_button");
+				if(buh != null)
+				{
+					GameObject hihi = buh.gameObject;
+					Vector3 scaleScale = Vector3.up;
+					scaleScale.z = 1;
+					scaleScale = scaleScale*5;
+					PunchScale.Do(hihi, scaleScale, 3, 0.1f, null, null);
+				}
+			}
+		}
+		JumpButtonEnabled = true;
+		
+		PlayerPrefs.SetInt("TutorialSuppressJumpButtonEnabled", 7);
+	}
+	
+	public static void EnableShootButton()
+	{	
+		if(Local != null && !ShootButtonEnabled){
+			Local.ShootButton.SetActiveRecursively(true);
+			
+			Transform buh = Local.ShootButton.transform.FindChild("ShootButtonCollider");
+			if(buh != null)
+			{
+				buh = buh.FindChild("mesh_shoot_button");
+				if(buh != null)
+				{
+					GameObject hihi = buh.gameObject;
+					Vector3 scaleScale = Vector3.up;
+					scaleScale.z = 1;
+					scaleScale = scaleScale*5;
+					PunchScale.Do(hihi, scaleScale, 3, 0.1f, null, null);
+				}
+			}
+		}
+		ShootButtonEnabled = true;
+		
+		PlayerPrefs.SetInt("TutorialSuppressShootButtonEnabled", 7);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(!JumpButtonEnabled)
+		{
+			JumpButton.SetActiveRecursively(false);
+		}
+		if(!ShootButtonEnabled)
+		{
+			ShootButton.SetActiveRecursively(false);
+		}
+		
+		if(JumpButtonEnabled && ShootButtonEnabled)
+		{
+			Local = null;
+			Destroy(gameObject);
+		}
+	}
+}

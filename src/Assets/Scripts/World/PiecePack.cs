@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PiecePack : MonoBehaviour
+{
+	public string[] mMediumPieceNames;
+	public string[] mHardPieceNames;
+}

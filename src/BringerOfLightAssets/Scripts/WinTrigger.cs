@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class WinTrigger : MonoBehaviour
+{
+	#region Fields
+
+	public float mDelay = 2.0f;
+
+	private float mTimer = 0.0f;
+	private bool mActivated = false;
+
+	#endregion
+
+	private void Update()
+	{
+		if (mActivated)
+		{
+			mTimer += Time.deltaTime;
+			
+			if (mTimer >= 2.0f - 0.4f)
+				EZGUIFade.FadeTo(Color.black, 5.0f);
+			
+			if (mTimer >= mDelay)
+			{
+				Player.Local.Win();
+				mActivated = false;
+			}
+		}
+	}
+	
+	void OnTriggerEnter(Collider other)
+	{
+		if (other.CompareTag("Player")) mActivated = true;
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class StartBossCorridor : MonoBehaviour
+{
+    void Update()
+    {
+        Player.Lock(false);
+        PlayerGFX.Show();
+        Destroy(this);
+    }
+}

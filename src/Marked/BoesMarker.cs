@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BoesMarker : MonoBehaviour 
+{
+	public int mType;
+	
+	void Awake()
+	{
+		BoesManager.RegisterMarker(this);
+	}
+}

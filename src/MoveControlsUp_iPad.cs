@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class MoveControlsUp_iPad : MonoBehaviour {
+    public float y_change;
+    public float size_mult;
+    public float waitTime;
+    private float waitTimer;
+    private bool removed;
+
+	void Start () {
+	}
+	
+	void Update () {
+        if (!removed)
+        {
+            waitTimer += Time.deltaTime;
+            if (waitTimer >= waitTime)
+            {
+
+                EZScreenPlacement x = this.GetComponent<EZScreenPlacement>();
+                
+                if( x != null)
+                {
+                    Destroy(x);
+                    removed = true;
+                }
+            }
+        }
+	}
+}

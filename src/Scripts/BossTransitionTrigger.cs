@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class BossTransitionTrigger : MonoBehaviour {
+	public string mBossLevelName;
+	void OnTriggerEnter(Collider other) {
+		FunnelFlagAnalytics.ReportCompletePremade(GlobalAccess.BossName);
+		if(other.CompareTag("Player")) {
+			Player.Transitioned = true;
+			LootList.ReportTransition();
+			GUIAccess.CreateBossLevel(mBossLevelName);
+			if(!LivesController.AtMaxLives()) {
+				EZGUIPopups.QueueNote(EZGUIPopups.NoteImportance.DEFCON_3, "Life Pods refilled!");
+				LivesController.ResetLives();
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class StateMachineResources : MonoBehaviour {
+	public NeoStateMachine[] mTemplates;
+	public Sensor[] mSensorPrefabs;
+	public string[] mActions;
+}

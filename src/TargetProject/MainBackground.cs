@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class MainBackground : MonoBehaviour {
+
+	void Awake()
+	{
+		
+	}
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MyParticles : MonoBehaviour {
+
+	public ParticleAnimator[] mParticles;
+
+}

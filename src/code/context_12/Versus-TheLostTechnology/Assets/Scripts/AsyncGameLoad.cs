@@ -1,0 +1,26 @@
+using System.Collections;
+using UnityEngine;
+
+public class AsyncGameLoad : MonoBehaviour
+{
+	private static bool mIsDone;
+
+	public static bool IsDone
+	{
+		get
+		{
+			return AsyncGameLoad.mIsDone;
+		}
+	}
+
+	private IEnumerator Start()
+	{
+		AsyncOperation async = Application.LoadLevelAdditiveAsync("LTTGame");
+		yield return async;
+		StateManager.GameLoadComplete(GameObject.FindWithTag("GameMain"));
+		StateManager.UnloadAndClean();
+		AsyncGameLoad.mIsDone = true;
+		SoundManager.Play(24);
+		yield break;
+	}
+}
