@@ -144,7 +144,7 @@ public class RefillController : MonoBehaviour
 				GlobalAccess.Restore();
 			    LivesController.ResetLives();
 				
-				SoundManager.Play(SoundManager.Sound.INTERACT);
+				SoundManager.Play(0);
 			}
 			
 			Buying = false;

@@ -146,7 +146,7 @@ public class Turret : Enemy
 			mShootTimer = mShootSpeed;
 			
 			if ((mTrans.position - Player.Position).sqrMagnitude <= mTurretSoundRange)
-				SoundManager.Play(SoundManager.SFX.TURRET_SHOOT);
+				SoundManager.Play(1);
 			
 			mMoveBack = true;
 		}

@@ -285,7 +285,7 @@ public class FunnelFlagAnalytics : MonoBehaviour
 	{
 		NewDataString();
 		AddData("Level", Progression.Level.ToString());
-		AddData("Difficulty", GlobalAccess.LevelDifficulty == Difficulty.Casual ? "Casual" : "Hardcore");
+		AddData("Difficulty", GlobalAccess.LevelDifficulty == LevelDifficulties.Moderate ? "Casual" : "Hardcore");
 		SwrveComponent.Local.Swrve_AddNamedEvent(GetStageTag()+"Start", FinishData());
 	}
 	
@@ -319,7 +319,7 @@ public class FunnelFlagAnalytics : MonoBehaviour
 	{
 		NewDataString();
 		AddData("Level", Progression.Level.ToString());
-		AddData("Difficulty", GlobalAccess.LevelDifficulty == Difficulty.Casual ? "Casual" : "Hardcore");
+		AddData("Difficulty", GlobalAccess.LevelDifficulty == LevelDifficulties.Moderate ? "Casual" : "Hardcore");
 		SwrveComponent.Local.Swrve_AddNamedEvent(GetStageTag()+"GameOver", FinishData());
 	}
 	
@@ -327,7 +327,7 @@ public class FunnelFlagAnalytics : MonoBehaviour
 	{
 		NewDataString();
 		AddData("Level", Progression.Level.ToString());
-		AddData("Difficulty", GlobalAccess.LevelDifficulty == Difficulty.Casual ? "Casual" : "Hardcore");
+		AddData("Difficulty", GlobalAccess.LevelDifficulty == LevelDifficulties.Moderate ? "Casual" : "Hardcore");
 		SwrveComponent.Local.Swrve_AddNamedEvent(GetStageTag()+"GameOverExit", FinishData());
 	}
 	
@@ -335,7 +335,7 @@ public class FunnelFlagAnalytics : MonoBehaviour
 	{
 		NewDataString();
 		AddData("Level", Progression.Level.ToString());
-		AddData("Difficulty", GlobalAccess.LevelDifficulty == Difficulty.Casual ? "Casual" : "Hardcore");
+		AddData("Difficulty", GlobalAccess.LevelDifficulty == LevelDifficulties.Moderate ? "Casual" : "Hardcore");
 		SwrveComponent.Local.Swrve_AddNamedEvent(GetStageTag()+"GameOverRefill", FinishData());
 	}
 	

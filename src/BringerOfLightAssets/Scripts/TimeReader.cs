@@ -64,7 +64,7 @@ public class TimeReader : MonoBehaviour
 
 	private void HandleAnswer(DateTime time)
 	{
-		if (StateManager.CurrentState != StateManager.GameState.MainMenu)
+		if (StateManager.CurrentState != 0)
 		{
 			PlayerPrefs.SetString("RRSavedTimeStamp", time.ToString());
 			NeedsCheck = true;

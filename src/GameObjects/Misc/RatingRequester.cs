@@ -13,7 +13,7 @@ public class RatingRequester : MonoBehaviour
     void OnApplicationPause(bool pause)
     {
         Debug.Log("MY NAME IS " + name);
-        if (!pause && StateManager.CurrentState == EGameState.NONE)
+        if (!pause && StateManager.CurrentState == -1)
         {
             EtceteraAndroid.askForReview(mLaunchesUntilPrompt, mHoursBetweenPrompts, mHoursBetweenPrompts, mTitle,
                mMessage,

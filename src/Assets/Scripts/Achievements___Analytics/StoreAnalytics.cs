@@ -69,7 +69,7 @@ public class StoreAnalytics : MonoBehaviour
 			{
 				realArmorName = "Rengric";
 			}
-			else if(armor.mBalance == ArmorBalance.Maqwuian)
+			else if(armor.mBalance == ArmorBalance.Balanced)
 			{
 				realArmorName = "Maqwuian";
 			}

@@ -111,7 +111,7 @@ public class NeoShopFiller : MonoBehaviour {
 			BoostType.Credit,
 			ne_go.transform,
 			ne_item_template_help,
-			shop);
+			shop, false);
 		
 		ne_go = Instantiate(Local.mListItemTemplate, Vector3.zero, Quaternion.identity) as GameObject;
 		ne_go.name = "Exp Booster";
@@ -122,7 +122,7 @@ public class NeoShopFiller : MonoBehaviour {
 			BoostType.Exp,
 			ne_go.transform,
 			ne_item_template_help,
-			shop);
+			shop, false);
 		
 		ne_go = Instantiate(Local.mListItemTemplate, Vector3.zero, Quaternion.identity) as GameObject;
 		ne_go.name = "Game Booster";
@@ -133,7 +133,7 @@ public class NeoShopFiller : MonoBehaviour {
 			BoostType.Game,
 			ne_go.transform,
 			ne_item_template_help,
-			shop);
+			shop, false);
 		
 		ne_go = Instantiate(Local.mListItemTemplate, Vector3.zero, Quaternion.identity) as GameObject;
 		ne_go.name = "Jetpack Booster";
@@ -144,7 +144,7 @@ public class NeoShopFiller : MonoBehaviour {
 			BoostType.Jetpack,
 			ne_go.transform,
 			ne_item_template_help,
-			shop);
+			shop, false);
 		
 		SoundManager.SetGS();
 		shop.RefreshShop(contents);
@@ -190,7 +190,7 @@ public class NeoShopFiller : MonoBehaviour {
 							Local.ListOfUpgradeLists[q].LinearUpgrades[w + 1],
 							ne_go.transform,
 							ne_item_template_help,
-							shop);
+							shop, false);
 							realq++;
 							
 						break;
@@ -209,7 +209,7 @@ public class NeoShopFiller : MonoBehaviour {
 							Local.ListOfUpgradeLists[q].LinearUpgrades[Local.ListOfUpgradeLists[q].LinearUpgrades.Length - 1],
 							ne_go.transform,
 							ne_item_template_help,
-							shop);
+							shop, false);
 							realq++;
 						}
 					} else if(realq < howManyShown) {								
@@ -222,7 +222,7 @@ public class NeoShopFiller : MonoBehaviour {
 							Local.ListOfUpgradeLists[q].LinearUpgrades[0],
 							ne_go.transform,
 							ne_item_template_help,
-							shop);
+							shop, false);
 							realq++;
 					}
 				}

@@ -929,7 +929,7 @@ public class Player : MonoBehaviour
         GamePlayAnalytics.DamageToPlayer(source, damage);
         mDamageTaken = damage;
         Local.Utility(UtilityType.Shield);
-        if (StateManager.IsBoss && GlobalAccess.LevelDifficulty == ELevelDifficulty.Casual)
+        if (StateManager.IsBoss && GlobalAccess.LevelDifficulty == LevelDifficulties.Moderate)
         {
             mDamageTaken *= Local.mCausualBossDmgMultiplier;
         }

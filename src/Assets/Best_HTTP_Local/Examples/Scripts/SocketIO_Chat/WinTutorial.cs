@@ -3,7 +3,7 @@ using UnityEngine;
 public class WinTutorial : WinTransition {
 	protected override void Done(){
 		SmoothFollow2D.Reset();
-		StateManager.SetState(StateManager.Access.MainGame,StateManager.MainGameSubStates.Shop);
+		StateManager.SetState(0, 0);
 		EZGUIController.InstantToPlayMenu();
 	}
 }

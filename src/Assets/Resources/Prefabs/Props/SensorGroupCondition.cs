@@ -1,0 +1,1 @@
+public enum SensorGroupCondition { Or, And, AlwaysTrue }

@@ -1,0 +1,1 @@
+public enum SoundType { Sounds, PlayerWeapons, EnemyWeapons, ProjectileHits }

@@ -1,0 +1,1 @@
+public enum Manufacturers { Drauger, Rengric, Maqwuian, Orbus, Galagic }

@@ -1,0 +1,1 @@
+public enum StatArrowType { UP, DOWN, SAME, DISABLED }

@@ -1,0 +1,2 @@
+// Ordinals match PlayerSFX's mCapTimers slots.
+public enum PSFX { Jump, AirJump, Landing, WallLanding, Die, Respawn, Boost, Jetpack }

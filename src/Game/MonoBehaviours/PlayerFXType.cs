@@ -1,0 +1,1 @@
+public enum PlayerFXType { Jump, AirJump, Landing, WallLanding, WallJump, WallSlide, Dash, JetPack, IncreaseJump, ShieldBlock, TakeDamage }

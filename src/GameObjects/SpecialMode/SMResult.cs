@@ -1,0 +1,1 @@
+public enum SMResult { Normal, NoCheckpoints, HalfLength, DoubleLength, ExtraLong }

@@ -1,0 +1,1 @@
+public enum OnlineMenuButtonFlag { Facebook, Twitter, Homepage, GameCenter }

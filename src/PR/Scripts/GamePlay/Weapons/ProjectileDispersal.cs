@@ -1,0 +1,1 @@
+public enum ProjectileDispersal { Single, Spread, Burst }

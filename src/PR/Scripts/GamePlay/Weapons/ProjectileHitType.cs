@@ -1,0 +1,1 @@
+public enum ProjectileHitType { Damage, Explosion, Solidify, Constant }

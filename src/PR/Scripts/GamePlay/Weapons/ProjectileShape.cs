@@ -1,0 +1,1 @@
+public enum ProjectileShape { FESK, Plane, Cube, InvisiSphere }

@@ -1,0 +1,1 @@
+public enum ProjectileType { Forward, Spinner, Beam, Limp, Homing, Melee, Returning, Continous }

@@ -1,0 +1,1 @@
+public enum WeaponDifficulty { All, Easy, Hard }

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WeaponPosition : MonoBehaviour
+{
+	public bool mIsFlashGFX;
+}

@@ -1,0 +1,1 @@
+public enum FlowEventAction { None, StartTutorial, ToPlay, ToShop, SetCausual, SetHardcore, SkipRemaningEvents, RateOnStore }

@@ -1,0 +1,1 @@
+public enum FlowEventType { Ok, YesNo, Notification, OpenGraph, Achievement }

@@ -1,0 +1,1 @@
+public enum FlowPosition { StartGame, EnterStore, LevelUp, BossReady, EndScreen }

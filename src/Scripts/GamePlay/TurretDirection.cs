@@ -1,0 +1,2 @@
+// Ordinals index EnemyManager.mTurretPrefabs: the way the turret faces.
+public enum TurretDirection { Up, Down, Left, Right }

@@ -1,0 +1,1 @@
+public enum LevelLengths { Short, Medium, Long }

@@ -1,0 +1,1 @@
+public enum UtilityType { Dash, Drone, HealthUpgrade, Jetpack, Shield, TroidMagnet }

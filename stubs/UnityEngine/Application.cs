@@ -1,0 +1,34 @@
+// Stand-in for Unity's UnityEngine.Application and AsyncOperation (Unity is not rebuilt here).
+using System.IO;
+
+namespace UnityEngine
+{
+	public partial class AsyncOperation : YieldInstruction
+	{
+		public bool isDone { get { return true; } }
+		public float progress { get { return 1f; } }
+	}
+
+	public static partial class Application
+	{
+		public static RuntimePlatform platform { get; private set; } = RuntimePlatform.WindowsPlayer;
+		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+		public static string dataPath { get { return Directory.GetCurrentDirectory(); } }
+		public static bool genuine { get { return false; } }
+		public static bool genuineCheckAvailable { get { return true; } }
+		public static int loadedLevel { get; private set; }
+
+		// What the game asked for, for the host (not Unity API).
+		public static string LastOpenedURLForHost;
+		public static string LastLoadedLevelForHost;
+		public static bool QuitCalledForHost;
+
+		public static void OpenURL(string url) { LastOpenedURLForHost = url; Debug.Log("OpenURL " + url); }
+		public static void Quit() { QuitCalledForHost = true; }
+		public static void LoadLevel(int index) { loadedLevel = index; LastLoadedLevelForHost = index.ToString(); }
+		public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { LastLoadedLevelForHost = levelName; return new AsyncOperation(); }
+
+		// Host hook (not Unity API).
+		public static void SetPlatformForHost(RuntimePlatform p) { platform = p; }
+	}
+}

@@ -1,0 +1,168 @@
+// Stand-in for Unity's physics types: Physics, LayerMask, Ray, RaycastHit, Bounds, Plane, Rigidbody, the colliders, Collision and ContactPoint (Unity is not rebuilt here; there is no physics engine).
+using System;
+
+namespace UnityEngine
+{
+	public static partial class Physics
+	{
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return false; }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { hitInfo = default(RaycastHit); return false; }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = default(RaycastHit); return false; }
+		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return new RaycastHit[0]; }
+		public static bool CheckSphere(Vector3 position, float radius, int layerMask) { return false; }
+		public static void IgnoreCollision(Collider collider1, Collider collider2) { }
+	}
+
+	public partial struct LayerMask
+	{
+		// The project's layer settings are not here: Unity's built-in layers, then the layer names the scripts use, from slot 8 on.
+		static readonly string[] sLayers = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", null, null, null,
+			"BoesTrigger", "Booster", "BulletPhase", "EZGUIText", "Enemy", "EnemyFollow", "EnemyProjectile", "IgnoreCollision",
+			"Lethal Bits", "Player", "PlayerProjectile", "ProjectileIgnore", "Ragdoll", "Z-Tower 1" };
+
+		public int value { get; set; }
+
+		public static int NameToLayer(string layerName) { return Array.IndexOf(sLayers, layerName); }
+
+		public static implicit operator int(LayerMask mask) { return mask.value; }
+		public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
+	}
+
+	public partial struct Ray
+	{
+		Vector3 mDirection;
+
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; mDirection = direction.normalized; }
+
+		public Vector3 origin { get; set; }
+		public Vector3 direction { get { return mDirection; } set { mDirection = value.normalized; } }
+		public Vector3 GetPoint(float distance) { return origin + mDirection * distance; }
+	}
+
+	public partial struct RaycastHit
+	{
+		public Collider collider { get; set; }
+		public float distance { get; set; }
+		public Vector3 point { get; set; }
+		public Vector3 normal { get; set; }
+	}
+
+	public partial struct Bounds
+	{
+		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+
+		public Vector3 center { get; set; }
+		public Vector3 size { get; set; }
+		public Vector3 extents { get { return size * 0.5f; } }
+		public Vector3 min { get { return center - extents; } }
+		public Vector3 max { get { return center + extents; } }
+
+		public bool Contains(Vector3 p)
+		{
+			Vector3 a = min, b = max;
+			return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
+		}
+	}
+
+	public partial struct Plane
+	{
+		public Plane(Vector3 inNormal, Vector3 inPoint) { normal = inNormal.normalized; distance = -Vector3.Dot(normal, inPoint); }
+
+		public Vector3 normal { get; set; }
+		public float distance { get; set; }
+
+		public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint) { this = new Plane(inNormal, inPoint); }
+		public float GetDistanceToPoint(Vector3 inPt) { return Vector3.Dot(normal, inPt) + distance; }
+		public bool GetSide(Vector3 inPt) { return GetDistanceToPoint(inPt) > 0f; }
+	}
+
+	public partial class Rigidbody : Component
+	{
+		public Vector3 velocity { get; set; }
+		public Vector3 angularVelocity { get; set; }
+		public float mass { get; set; } = 1f;
+		public bool isKinematic { get; set; }
+		public bool useGravity { get; set; } = true;
+		public RigidbodyConstraints constraints { get; set; }
+		public bool isSleeping { get; private set; }
+
+		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+
+		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+
+		// No physics step runs here: the force changes the velocity as one fixed step of Unity's would.
+		public void AddForce(Vector3 force, ForceMode mode)
+		{
+			if (isKinematic) return;
+			isSleeping = false;
+			if (mode == ForceMode.Force) velocity += force / mass * Time.fixedDeltaTime;
+			else if (mode == ForceMode.Acceleration) velocity += force * Time.fixedDeltaTime;
+			else if (mode == ForceMode.Impulse) velocity += force / mass;
+			else velocity += force;
+		}
+
+		public void AddTorque(Vector3 torque) { if (!isKinematic) { isSleeping = false; angularVelocity += torque / mass * Time.fixedDeltaTime; } }
+
+		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
+		{
+			Vector3 d = position - explosionPosition;
+			float dist = d.magnitude;
+			if (explosionRadius > 0f && dist > explosionRadius) return;
+			float falloff = explosionRadius > 0f ? 1f - dist / explosionRadius : 1f;
+			AddForce((dist > 1e-5f ? d / dist : Vector3.up) * explosionForce * falloff, ForceMode.Force);
+		}
+
+		public void Sleep() { isSleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+		public void WakeUp() { isSleeping = false; }
+		public RaycastHit[] SweepTestAll(Vector3 direction, float distance) { return new RaycastHit[0]; }
+	}
+
+	public partial class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+
+		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+		// World box around a local box, as Unity's collider bounds.
+		protected Bounds WorldBounds(Vector3 localCenter, Vector3 localSize)
+		{
+			Transform t = transform;
+			Vector3 e = Vector3.Scale(localSize * 0.5f, t.lossyScale);
+			Vector3 ax = t.rotation * new Vector3(e.x, 0f, 0f), ay = t.rotation * new Vector3(0f, e.y, 0f), az = t.rotation * new Vector3(0f, 0f, e.z);
+			Vector3 w = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x), Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
+			return new Bounds(t.TransformPoint(localCenter), w * 2f);
+		}
+	}
+
+	public partial class BoxCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public Vector3 size { get; set; } = Vector3.one;
+		public override Bounds bounds { get { return WorldBounds(center, size); } }
+	}
+
+	public partial class SphereCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public float radius { get; set; } = 0.5f;
+		public override Bounds bounds { get { Vector3 s = transform.lossyScale; float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); return new Bounds(transform.TransformPoint(center), Vector3.one * r * 2f); } }
+	}
+
+	public partial class MeshCollider : Collider { }
+
+	public partial struct ContactPoint
+	{
+		public Vector3 point { get; set; }
+		public Vector3 normal { get; set; }
+	}
+
+	// Delivered by whoever plays the engine, e.g. SendMessage("OnCollisionEnter", new Collision { collider = c, contacts = ... }).
+	public partial class Collision
+	{
+		public Collider collider { get; set; }
+		public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
+		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
+	}
+}

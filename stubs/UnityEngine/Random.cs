@@ -1,0 +1,15 @@
+// Stand-in for Unity's UnityEngine.Random (Unity is not rebuilt here).
+namespace UnityEngine
+{
+	public static partial class Random
+	{
+		static System.Random sRng = new System.Random();
+
+		public static float value { get { return (float)sRng.NextDouble(); } }
+		public static float Range(float min, float max) { return min + (max - min) * (float)sRng.NextDouble(); }
+		public static int Range(int min, int max) { return max > min ? sRng.Next(min, max) : min; }
+
+		// Host hook (not Unity API): makes the sequence repeatable.
+		public static void SetSeedForHost(int seed) { sRng = new System.Random(seed); }
+	}
+}
