@@ -22,11 +22,12 @@ namespace UnityEngine
 		public static string LastOpenedURLForHost;
 		public static string LastLoadedLevelForHost;
 		public static bool QuitCalledForHost;
+		public static System.Action<string> LoadSceneForHost; // builds a scene the game loads additively
 
 		public static void OpenURL(string url) { LastOpenedURLForHost = url; Debug.Log("OpenURL " + url); }
 		public static void Quit() { QuitCalledForHost = true; }
 		public static void LoadLevel(int index) { loadedLevel = index; LastLoadedLevelForHost = index.ToString(); }
-		public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { LastLoadedLevelForHost = levelName; return new AsyncOperation(); }
+		public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { LastLoadedLevelForHost = levelName; if (LoadSceneForHost != null) LoadSceneForHost(levelName); return new AsyncOperation(); }
 
 		// Host hook (not Unity API).
 		public static void SetPlatformForHost(RuntimePlatform p) { platform = p; }

@@ -32,7 +32,6 @@ namespace UnityEngine
 
 		public void Play() { mPlaying = true; mStartedAt = Time.realtimeSinceStartup; }
 		public void Stop() { mPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 }

@@ -214,11 +214,12 @@ namespace UnityEngine
 					src.Add(sc); dst.Add(dc);
 				}
 			}
+			// As Unity's serializer: delegates and non-serializable objects the clone's own constructor made are not shared.
 			for (int i = 0; i < src.Count; i++)
 				foreach (FieldInfo f in Fields(src[i].GetType()))
 				{
 					object v = f.GetValue(src[i]);
-					if (v != null && !map.ContainsKey(v) && KeepsOwnValue(v) && f.GetValue(dst[i]) != null) continue;
+					if (v is System.Delegate || (v != null && !map.ContainsKey(v) && KeepsOwnValue(v) && f.GetValue(dst[i]) != null)) continue;
 					f.SetValue(dst[i], Remap(v, map, 0));
 				}
 			GameObject root = made[0];
@@ -239,7 +240,7 @@ namespace UnityEngine
 		static bool KeepsOwnValue(object v)
 		{
 			System.Type t = v.GetType();
-			return t.IsClass && !(v is Object) && !(v is string) && !(v is System.Delegate) && !(v is System.Array) && !IsList(t) && !Serializable(t);
+			return t.IsClass && !(v is Object) && !(v is string) && !(v is System.Array) && !IsList(t) && !Serializable(t);
 		}
 		static bool IsList(System.Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
 
@@ -312,7 +313,9 @@ namespace UnityEngine
 		static void Callback(Component c, string method)
 		{
 			MethodInfo m = FindMethod(c.GetType(), method, 0);
-			if (m != null) Run(m, c, null);
+			if (m == null) return;
+			IEnumerator routine = Run(m, c, null) as IEnumerator;
+			if (routine != null) ((MonoBehaviour)c).StartCoroutine(routine); // IEnumerator Start() runs as a coroutine
 		}
 
 		static object Run(MethodInfo m, object target, object[] args)

@@ -36,7 +36,6 @@ namespace UnityEngine
 
 		public Vector3 origin { get; set; }
 		public Vector3 direction { get { return mDirection; } set { mDirection = value.normalized; } }
-		public Vector3 GetPoint(float distance) { return origin + mDirection * distance; }
 	}
 
 	public partial struct RaycastHit
@@ -84,7 +83,6 @@ namespace UnityEngine
 		public bool isKinematic { get; set; }
 		public bool useGravity { get; set; } = true;
 		public RigidbodyConstraints constraints { get; set; }
-		public bool isSleeping { get; private set; }
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
@@ -95,14 +93,13 @@ namespace UnityEngine
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (isKinematic) return;
-			isSleeping = false;
 			if (mode == ForceMode.Force) velocity += force / mass * Time.fixedDeltaTime;
 			else if (mode == ForceMode.Acceleration) velocity += force * Time.fixedDeltaTime;
 			else if (mode == ForceMode.Impulse) velocity += force / mass;
 			else velocity += force;
 		}
 
-		public void AddTorque(Vector3 torque) { if (!isKinematic) { isSleeping = false; angularVelocity += torque / mass * Time.fixedDeltaTime; } }
+		public void AddTorque(Vector3 torque) { if (!isKinematic) angularVelocity += torque / mass * Time.fixedDeltaTime; }
 
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
 		{
@@ -113,8 +110,8 @@ namespace UnityEngine
 			AddForce((dist > 1e-5f ? d / dist : Vector3.up) * explosionForce * falloff, ForceMode.Force);
 		}
 
-		public void Sleep() { isSleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { isSleeping = false; }
+		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+		public void WakeUp() { }
 		public RaycastHit[] SweepTestAll(Vector3 direction, float distance) { return new RaycastHit[0]; }
 	}
 

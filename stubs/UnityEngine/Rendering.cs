@@ -3,10 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public partial class Shader : Object
-	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
-	}
+	public partial class Shader : Object { }
 
 	public partial class Texture : Object
 	{
@@ -16,13 +13,10 @@ namespace UnityEngine
 
 	public partial class Texture2D : Texture
 	{
-		Color[] mPixels;
-
 		public Texture2D(int width, int height) { Resize(width, height); }
 
-		internal void Resize(int w, int h) { width = w; height = h; mPixels = new Color[w * h]; }
-		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) mPixels[y * width + x] = color; }
-		public Color GetPixel(int x, int y) { return mPixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
+		internal void Resize(int w, int h) { width = w; height = h; }
+		public void SetPixel(int x, int y, Color color) { }
 		public void Apply() { }
 	}
 

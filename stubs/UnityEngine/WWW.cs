@@ -21,7 +21,6 @@ namespace UnityEngine
 		public string url { get; private set; }
 		public bool isDone { get { return mDone; } }
 		public string error { get { return mDone ? mError : null; } }
-		public byte[] bytes { get { return mDone ? mBytes : new byte[0]; } }
 		public string text { get { return mDone ? new UTF8Encoding(false).GetString(mBytes).TrimStart('\uFEFF') : ""; } }
 		public Dictionary<string, string> responseHeaders { get { return mDone ? mHeaders : new Dictionary<string, string>(); } }
 
@@ -75,7 +74,7 @@ namespace UnityEngine
 		public void LoadImageIntoTexture(Texture2D tex)
 		{
 			int w = 8, h = 8;
-			byte[] b = bytes;
+			byte[] b = mDone ? mBytes : new byte[0];
 			if (b.Length >= 24 && b[0] == 0x89 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G')
 			{
 				w = b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19];

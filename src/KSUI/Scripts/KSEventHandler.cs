@@ -1,5 +1,3 @@
-using UnityEngine;
-
 // What a KSButton reports: Bool (pressed / checked) and String (its text); setting String tells the button.
 public class KSEventHandler {
 	private KSButton mOwner;

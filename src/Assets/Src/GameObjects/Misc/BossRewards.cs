@@ -10,7 +10,7 @@ public class AtomicBossReward
 public class BossRewards : MonoBehaviour
 {
     // Indexed by the reward id that PickUp / Boss report.
-    public AtomicBossReward[] mRewards;
+    public AtomicBossReward[] mRewards = new AtomicBossReward[0];
 
     private static BossRewards Local;
     private const string PendingKey = "BossRewardPending";

@@ -41,15 +41,15 @@ public class Boss : MonoBehaviour
 {
 	public static bool BossInProgress;
 
-	public BossResource[] mResources;
+	public BossResource[] mResources = new BossResource[0];
 
 	public float mHP = 100f;
 
-	public BossPhase[] mPhases;
+	public BossPhase[] mPhases = new BossPhase[0];
 
 	public BossPhase mDefeat;
 
-	public ObjectWeakpoint[] mSubParts;
+	public ObjectWeakpoint[] mSubParts = new ObjectWeakpoint[0];
 
 	public int mRewardID = -1;
 

@@ -2,13 +2,17 @@ using UnityEngine;
 
 public class BossDialogTrigger : MonoBehaviour
 {
-	public EZGUIPopups.DialogSet ds;
+	public EZGUIPopups.DialogItem[] mLines;
 
 	public bool mPauseGame = true;
+
+	public EZGUIPopups.DialogSet ds;
 
 	private bool mTriggered;
 
 	private bool mWaiting;
+
+	private bool mPaused;
 
 	public bool HasBeenTrigged
 	{
@@ -20,18 +24,29 @@ public class BossDialogTrigger : MonoBehaviour
 
 	private void Awake()
 	{
+		if (this.mLines != null && this.mLines.Length > 0)
+		{
+			this.ds.items = this.mLines;
+		}
 		this.ds.callWhenFinish = new EZGUIPopups.DialogFunction(this.Finished);
 	}
 
 	public void Trigger()
 	{
-		if (!this.mTriggered)
+		if (this.mTriggered)
 		{
-			this.mWaiting = !this.Play();
+			return;
 		}
+		if (this.ds.items == null || this.ds.items.Length == 0)
+		{
+			this.mTriggered = true;
+			this.ds.callWhenFinish();
+			return;
+		}
+		this.mWaiting = !this.Play();
 	}
 
-	// Another dialog is talking: start ours as soon as it is done.
+	// Another popup is up: start as soon as it is gone.
 	private void Update()
 	{
 		if (this.mWaiting)
@@ -49,6 +64,7 @@ public class BossDialogTrigger : MonoBehaviour
 		this.mTriggered = true;
 		if (this.mPauseGame)
 		{
+			this.mPaused = true;
 			GUIAccess.SetPause(true);
 		}
 		return true;
@@ -56,8 +72,9 @@ public class BossDialogTrigger : MonoBehaviour
 
 	private void Finished()
 	{
-		if (this.mPauseGame)
+		if (this.mPaused)
 		{
+			this.mPaused = false;
 			GUIAccess.SetPause(false);
 		}
 	}
