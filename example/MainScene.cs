@@ -251,6 +251,11 @@ public static partial class MainScene
 		story.StoryScreen = Go("StoryScreen", c.StoryMenu.transform);
 		story.levels = new EZGUIStoryLevel[] { StoryLevel(story, "Chapter 1", "boss1", 5, 1, 5), StoryLevel(story, "Chapter 2", "boss2", 10, 5, 10) };
 		story.levels[1].clearedReq = new EZGUIStoryLevel[] { story.levels[0] };
+		BuildMenuScreens(c);
+		BuildShop(c);
+		BuildNews(c);
+		BuildOnline(c);
+		BuildControls(c);
 	}
 
 	static EZGUIStoryLevel StoryLevel(EZGUIStoryController story, string name, string boss, int req, int from, int to)
@@ -275,16 +280,24 @@ public static partial class MainScene
 	static GameObject BuildWeaponFactory()
 	{
 		GameObject f = Go("WeaponFactory");
+		BuildWeapons(f);
 		return f;
 	}
 
 	static GameObject BuildArmorFactory()
 	{
 		GameObject f = Go("ArmorFactory");
+		BuildArmor(f);
 		return f;
 	}
 
-	static void BuildGame()
-	{
-	}
+	// Each part of the scene, in its own file (Scene.<Part>.cs).
+	static partial void BuildMenuScreens(EZGUIController c);
+	static partial void BuildShop(EZGUIController c);
+	static partial void BuildNews(EZGUIController c);
+	static partial void BuildOnline(EZGUIController c);
+	static partial void BuildControls(EZGUIController c);
+	static partial void BuildWeapons(GameObject weaponFactory);
+	static partial void BuildArmor(GameObject armorFactory);
+	static partial void BuildGame();
 }

@@ -11,9 +11,6 @@ namespace UnityEngine
 		bool mPlaying;
 		float mTime, mSpeed = 1f, mStamp;
 
-		public string name { get; internal set; }
-		public AnimationClip clip { get; internal set; }
-
 		// Time runs (scaled by speed) while the state plays; stopping rewinds it, as in Unity.
 		public float time { get { return mPlaying ? mTime + (Time.time - mStamp) * mSpeed : mTime; } set { mTime = value; mStamp = Time.time; } }
 		public float speed { get { return mSpeed; } set { time = time; mSpeed = value; } }
@@ -31,14 +28,13 @@ namespace UnityEngine
 		readonly Dictionary<string, AnimationState> mStates = new Dictionary<string, AnimationState>();
 		readonly Queue<AnimationState> mQueue = new Queue<AnimationState>();
 
-		public AnimationState this[string name]
+		public AnimationState this[string name] { get { return State(name); } }
+
+		AnimationState State(string name)
 		{
-			get
-			{
-				AnimationState s;
-				if (!mStates.TryGetValue(name, out s)) mStates[name] = s = new AnimationState { name = name };
-				return s;
-			}
+			AnimationState s;
+			if (!mStates.TryGetValue(name, out s)) mStates[name] = s = new AnimationState();
+			return s;
 		}
 
 		public IEnumerator GetEnumerator() { return new List<AnimationState>(mStates.Values).GetEnumerator(); }
@@ -46,7 +42,7 @@ namespace UnityEngine
 		public bool isPlaying { get { return FindPlaying() != null; } }
 		public bool IsPlaying(string name) { AnimationState s; return mStates.TryGetValue(name, out s) && s.playing; }
 
-		public void AddClip(AnimationClip clip, string newName) { this[newName].clip = clip; }
+		public void AddClip(AnimationClip clip, string newName) { State(newName); }
 
 		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
 

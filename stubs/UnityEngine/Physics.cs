@@ -42,8 +42,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; set; }
 		public float distance { get; set; }
-		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 	}
 
 	public partial struct Bounds

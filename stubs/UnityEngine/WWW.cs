@@ -18,7 +18,6 @@ namespace UnityEngine
 		byte[] mBytes = new byte[0];
 		Dictionary<string, string> mHeaders = new Dictionary<string, string>();
 
-		public string url { get; private set; }
 		public bool isDone { get { return mDone; } }
 		public string error { get { return mDone ? mError : null; } }
 		public string text { get { return mDone ? new UTF8Encoding(false).GetString(mBytes).TrimStart('\uFEFF') : ""; } }
@@ -28,7 +27,6 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			this.url = url;
 			Uri target = MapUrl(url);
 			if (target == null) { mError = "host not reachable here"; mDone = true; return; }
 			Task.Run(() => Fetch(target));
