@@ -22,6 +22,7 @@ namespace UnityEngine
 		static readonly Dictionary<System.Type, FieldInfo[]> sFields = new Dictionary<System.Type, FieldInfo[]>();
 		static readonly MethodInfo sMemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 		static bool sLoading;
+		static float sFixedTime;
 
 		public static bool ThrowOnError;
 		public static int Frame { get; private set; }
@@ -32,6 +33,7 @@ namespace UnityEngine
 			sDestroyQueue.Clear(); sDelayed.Clear();
 			sLoading = false;
 			Frame = 0;
+			sFixedTime = 0f;
 			Time.ResetForHost();
 			Input.ResetForHost();
 		}
@@ -66,7 +68,13 @@ namespace UnityEngine
 			Behaviour[] bs = sBehaviours.ToArray();
 			foreach (Behaviour b in bs)
 				if (b.mLive && !b.mStarted && !b.mDestroyed) { b.mStarted = true; Callback(b, "Start"); }
-			if (Time.timeScale > 0f) Phase(bs, "FixedUpdate");
+			float frameDelta = Time.deltaTime; // FixedUpdate runs once per fixed step of game time, as in Unity
+			for (sFixedTime += frameDelta; Time.fixedDeltaTime > 0f && sFixedTime >= Time.fixedDeltaTime - Eps; sFixedTime -= Time.fixedDeltaTime)
+			{
+				Time.SetDeltaForHost(Time.fixedDeltaTime);
+				Phase(bs, "FixedUpdate");
+			}
+			Time.SetDeltaForHost(frameDelta);
 			Phase(bs, "Update");
 			RunInvokes();
 			RunCoroutines();

@@ -1,4 +1,4 @@
-// Stand-in for Unity's immediate-mode GUI, GUISkin and GUIStyle (Unity is not rebuilt here; nothing is drawn, no button is ever clicked).
+// Stand-in for Unity's immediate-mode GUI, GUISkin and GUIStyle (Unity is not rebuilt here; nothing is drawn).
 namespace UnityEngine
 {
 	public partial class GUIStyle
@@ -16,7 +16,12 @@ namespace UnityEngine
 		public static GUISkin skin { get; set; } = new GUISkin();
 		public static Color contentColor { get; set; } = Color.white;
 
-		public static bool Button(Rect position, string text) { return false; }
+		// Clicked when the host's mouse button 0 is released over it (GUI space has y downwards).
+		public static bool Button(Rect position, string text)
+		{
+			return Input.GetMouseButtonUp(0) && position.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
+		}
+
 		public static void Label(Rect position, string text) { }
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static string TextField(Rect position, string text) { return text; }

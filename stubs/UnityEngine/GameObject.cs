@@ -34,15 +34,8 @@ namespace UnityEngine
 		public bool CompareTag(string tag) { return mTag == tag; }
 
 		public bool active { get { return mActive; } set { if (mActive == value) return; mActive = value; Engine.Refresh(this, true); } }
-		public bool activeInHierarchy
-		{
-			get
-			{
-				for (Transform t = mTransform; t != null; t = t.mParent)
-					if (!t.mGameObject.mActive) return false;
-				return true;
-			}
-		}
+		// Unity 3: an object's own active flag decides; a parent's does not reach its children (SetActiveRecursively does).
+		public bool activeInHierarchy { get { return mActive; } }
 		public void SetActiveRecursively(bool state)
 		{
 			foreach (Transform t in mTransform.Subtree()) t.mGameObject.mActive = state;

@@ -21,6 +21,8 @@ namespace UnityEngine
 			frameCount++;
 		}
 
+		public static void SetDeltaForHost(float dt) { deltaTime = dt; }
+
 		public static void ResetForHost()
 		{
 			deltaTime = 0f; time = 0f; realtimeSinceStartup = 0f; frameCount = 0;

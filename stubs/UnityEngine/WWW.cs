@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public partial class WWW : IDisposable
 	{
-		static readonly HttpClient sClient = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		static readonly HttpClient sClient = new HttpClient(new HttpClientHandler { UseProxy = false, AllowAutoRedirect = false }) { Timeout = TimeSpan.FromSeconds(30) };
 
 		readonly CancellationTokenSource mCancel = new CancellationTokenSource();
 		volatile bool mDone;
@@ -27,16 +27,15 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			Uri target = MapUrl(url);
-			if (target == null) { mError = "host not reachable here"; mDone = true; return; }
-			Task.Run(() => Fetch(target));
+			Uri u;
+			if (!Uri.TryCreate(url, UriKind.Absolute, out u) || MapUrl(u) == null) { mError = "host not reachable here"; mDone = true; return; }
+			Task.Run(() => Fetch(u));
 		}
 
 		// MEGATROID_HOSTS="news.example=127.0.0.1:8123,other.host=127.0.0.1:8124": only these hosts are contacted, on this machine.
-		static Uri MapUrl(string url)
+		static Uri MapUrl(Uri u)
 		{
-			Uri u;
-			if (!Uri.TryCreate(url, UriKind.Absolute, out u) || (u.Scheme != "http" && u.Scheme != "https")) return null;
+			if (u.Scheme != "http" && u.Scheme != "https") return null;
 			string map = Environment.GetEnvironmentVariable("MEGATROID_HOSTS") ?? "";
 			foreach (string pair in map.Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries))
 			{
@@ -48,11 +47,20 @@ namespace UnityEngine
 			return null;
 		}
 
-		async Task Fetch(Uri target)
+		// Redirects are followed by hand, so that they too reach mapped hosts only.
+		async Task Fetch(Uri u)
 		{
 			try
 			{
-				using (HttpResponseMessage r = await sClient.GetAsync(target, mCancel.Token))
+				HttpResponseMessage r = await sClient.GetAsync(MapUrl(u), mCancel.Token);
+				for (int hops = 0; (int)r.StatusCode / 100 == 3 && r.Headers.Location != null && hops < 10; hops++)
+				{
+					u = new Uri(u, r.Headers.Location);
+					r.Dispose();
+					if (MapUrl(u) == null) { mError = "host not reachable here"; mDone = true; return; }
+					r = await sClient.GetAsync(MapUrl(u), mCancel.Token);
+				}
+				using (r)
 				{
 					Dictionary<string, string> h = new Dictionary<string, string>();
 					h["STATUS"] = "HTTP/" + r.Version + " " + (int)r.StatusCode + " " + r.ReasonPhrase;
