@@ -64,6 +64,7 @@ public static partial class MainScene
 		sm.Menu = Menu;
 		sm.mWeaponFactory = BuildWeaponFactory();
 		sm.mArmorFactory = BuildArmorFactory();
+		BuildTuning();
 
 		Engine.EndLoad();
 	}
@@ -300,4 +301,5 @@ public static partial class MainScene
 	static partial void BuildWeapons(GameObject weaponFactory);
 	static partial void BuildArmor(GameObject armorFactory);
 	static partial void BuildGame();
+	static partial void BuildTuning();
 }

@@ -15,6 +15,7 @@ public class ExternalVars : MonoBehaviour
 	private void Start()
 	{
 		Local = this;
+		Invoke("DelayedStart", 2.5f);
 	}
 	
 	private void DelayedStart()
