@@ -14,10 +14,24 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Environment.SetEnvironmentVariable("MEGATROID_PREFS", PrefsFile);
+		ResetGame();
+		Engine.ThrowOnError = true;
+	}
+
+	/// <summary>The prefs as the file holds them and the game's statics as at start-up, as a fresh process has them.</summary>
+	protected static void ResetGame()
+	{
 		PlayerPrefs.ReloadForHost();
 		ResetStatics(typeof(StateManager).Assembly);
 		ResetStatics(typeof(SwrveComponent).Assembly);
-		Engine.ThrowOnError = true;
+	}
+
+	/// <summary>Quits the game and starts it again on the same prefs file.</summary>
+	protected static void Restart(int frames = 10)
+	{
+		Engine.Quit();
+		ResetGame();
+		Boot(frames);
 	}
 
 	/// <summary>Sets every static field back to its default and reruns the static initialisers, as a fresh process would.</summary>
