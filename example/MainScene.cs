@@ -115,13 +115,16 @@ public static partial class MainScene
 		flow.mFlowEvents = FlowEvents();
 	}
 
-	/// <summary>The designer's flow events: a welcome at the first start, a level-up note, a boss-ready question.</summary>
+	/// <summary>The designer's flow events: a welcome at the first start, a level-up note, a boss-ready question,
+	/// training or shop at level 2, hardcore or casual at level 3.</summary>
 	public static FlowEvent[] FlowEvents()
 	{
 		return new FlowEvent[] {
 			new FlowEvent { mName = "Welcome", mFlowPosition = FlowPosition.StartGame, mType = FlowEventType.Ok, mTitle = "Welcome", mMessage = "Welcome to Megatroid!", mSetPref = "FE_Welcome" },
 			new FlowEvent { mName = "LevelUp", mFlowPosition = FlowPosition.LevelUp, mType = FlowEventType.Notification, mMessage = "Level up!", mOnce = false },
 			new FlowEvent { mName = "Boss", mFlowPosition = FlowPosition.BossReady, mType = FlowEventType.YesNo, mTitle = "Boss", mMessage = "A boss awaits. Go?", mYesAndOkAction = FlowEventAction.ToPlay, mOnce = false },
+			new FlowEvent { mName = "Training", mFlowPosition = FlowPosition.LevelUp, mLevel = 2, mPriority = 1, mType = FlowEventType.YesNo, mTitle = "Training", mMessage = "Sharpen your moves in the tutorial, or gear up?", mYesAndOkText = "Train", mNoText = "Shop", mYesAndOkAction = FlowEventAction.StartTutorial, mNoAction = FlowEventAction.ToShop },
+			new FlowEvent { mName = "Hardcore", mFlowPosition = FlowPosition.LevelUp, mLevel = 3, mPriority = 1, mType = FlowEventType.YesNo, mTitle = "Hardcore", mMessage = "Go hardcore?", mYesAndOkAction = FlowEventAction.SetHardcore, mNoAction = FlowEventAction.SetCausual },
 		};
 	}
 

@@ -131,6 +131,8 @@ public class FlowManager : MonoBehaviour {
 			ok = EZGUIPopups.DisplayYesNoPopupST(e.mTitle, e.mMessage, e.mYesAndOkText, e.mNoText, ClickYes, ClickNo);
 			break;
 		case FlowEventType.Notification:
+			EZGUIPopups.QueueNote(EZGUIPopups.NoteImportance.DEFCON_3, e.mMessage);
+			GUIAccess.SetPause(false);
 			break;
 		case FlowEventType.OpenGraph:
 			switch(e.mOpenGraphType) {

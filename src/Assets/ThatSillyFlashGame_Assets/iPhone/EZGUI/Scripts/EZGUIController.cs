@@ -237,7 +237,7 @@ public class EZGUIController : MonoBehaviour
 		AnimatePosition.Do(mainMenuCamera.gameObject,
            EZAnimation.ANIM_MODE.To, TransPlay.position,
            EZAnimation.GetInterpolator(easeType),
-           goToPlayTime,0,null,null
+           goToPlayTime,0,null,new  EZAnimation.CompletionDelegate(this.GoToPlayShowText)
          );
 		AnimateRotation.Do(mainMenuCamera.gameObject,
            EZAnimation.ANIM_MODE.To, TransPlay.localEulerAngles,
