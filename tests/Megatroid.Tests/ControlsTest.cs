@@ -81,4 +81,41 @@ public class ControlsTest : GameTest
 		AssertNear(Placed(cc, cc.phoneConfig.jumpPos), cc.jump.Button.transform.position);
 		Assert.Equal(1f, cc.jump.Button.transform.localScale.x, 4);
 	}
+
+	[Fact]
+	public void DraggedButtonsStayApartAndAreKeptInsideTheBox()
+	{
+		Boot();
+		EditControls();
+		ControlsConfigController cc = Editor;
+		Transform left = cc.goLeft.Button.transform, right = cc.goRight.Button.transform;
+		Vector3 leftAt = left.position;
+		Drag(right.position, new Vector2(-20f, 0f), 2);
+		Assert.True(Vector3.Distance(left.position, right.position) >= 2f * cc.colliderRadius - 1e-3f);
+		Assert.True(left.position.x < leftAt.x, "the left button was not pushed away");
+
+		Drag(left.position, new Vector2(-8f, -8f), 3);
+		Assert.True(left.position.x < cc.SMALL_BOTTOM_LEFT.position.x && left.position.y < cc.SMALL_BOTTOM_LEFT.position.y);
+		TapAndRun("ControlsDone");
+		Restart();
+		cc = Editor;
+		AssertNear(cc.SMALL_BOTTOM_LEFT.position, cc.goLeft.Button.transform.position);
+	}
+
+	[Fact]
+	public void FirstStartTakesThePresetFromTheOldPhoneControlsSettingThenTheSavedLayoutWins()
+	{
+		PlayerPrefs.SetInt("PhoneControls", 2);
+		Boot();
+		ControlsConfigController cc = Editor;
+		AssertNear(Placed(cc, cc.tabletConfig.shootPos), cc.shoot.Button.transform.position);
+		Assert.Equal(0.7f, cc.shoot.Button.transform.localScale.x, 4);
+		Assert.Equal(0, PlayerPrefs.GetInt("ControlsLarge", -1));
+
+		PlayerPrefs.SetInt("PhoneControls", 7);
+		Restart();
+		cc = Editor;
+		AssertNear(Placed(cc, cc.tabletConfig.shootPos), cc.shoot.Button.transform.position);
+		Assert.Equal(0.7f, cc.shoot.Button.transform.localScale.x, 4);
+	}
 }

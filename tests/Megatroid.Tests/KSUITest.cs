@@ -44,4 +44,36 @@ public class KSUITest : GameTest
 		TextMesh fps = ((KSText)UnityEngine.Object.FindObjectOfType(typeof(KSText))).mMesh;
 		Assert.Equal(30f, float.Parse(fps.text, System.Globalization.CultureInfo.InvariantCulture), 1);
 	}
+
+	[Fact]
+	public void LeftAndRightKeysStayInTheirClampAndNeverCross()
+	{
+		Boot();
+		float min = Screen.width / 10, max = Screen.width / 2 - Screen.width / 10;
+		MouseDrag(100f, 5f);
+		Assert.Equal(min, GlobalAccess.LeftKey);
+		MouseDrag(40f, 230f);
+		Assert.Equal(max, GlobalAccess.LeftKey);
+		Assert.Equal(max, GlobalAccess.RightKey);
+		MouseDrag(200f, 100f);
+		Assert.Equal(100f, GlobalAccess.RightKey);
+		Assert.Equal(100f, GlobalAccess.LeftKey);
+		MouseDrag(90f, 300f);
+		Assert.Equal(100f, GlobalAccess.LeftKey);
+	}
+
+	[Fact]
+	public void PressesAtTheBottomRightCycleTheJumpAndShootLayouts()
+	{
+		Boot();
+		Assert.True(GlobalAccess.JSLeft && GlobalAccess.JSHorizontal);
+		MouseDrag(400f, 400f);
+		Assert.False(GlobalAccess.JSLeft);
+		Assert.True(GlobalAccess.JSHorizontal);
+		MouseDrag(400f, 400f);
+		Assert.True(GlobalAccess.JSLeft);
+		Assert.False(GlobalAccess.JSHorizontal);
+		Mouse(true, 400f, 300f);
+		Assert.True(GlobalAccess.JSLeft);
+	}
 }
