@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class KSUITest : GameTest
+{
+	static void Mouse(bool down, float x, float y = 20f)
+	{
+		Input.SetMouseForHost(0, down, new Vector3(x, y, 0f));
+		Engine.Step(1f / 30f);
+	}
+
+	// A press and a drag on the KSGUI layout editor's left half.
+	static void MouseDrag(float from, params float[] to)
+	{
+		Mouse(true, from);
+		foreach (float x in to) Mouse(true, x);
+		Mouse(false, to[to.Length - 1]);
+	}
+
+	[Fact]
+	public void EditorDragMovesTheLeftKeyAndARadioPressReachesItsHandler()
+	{
+		Boot();
+		MouseDrag(100f, 80f, 60f);
+		Assert.Equal(60f, GlobalAccess.LeftKey);
+		Assert.Equal(60f, PlayerPrefs.GetFloat("mLeftKey"));
+
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			Input.SetTouchesForHost(new Touch { position = new Vector2(120f, Screen.height - 35f), phase = TouchPhase.Began });
+			Engine.Run(2);
+		}
+		finally { Console.SetOut(console); Input.SetTouchesForHost(); }
+		Assert.Contains("Button down: 1", log.ToString());
+		Assert.DoesNotContain("Button down: 0", log.ToString());
+
+		MainScene.Tap("OKButton"); // the welcome popup had the game paused
+		Engine.Run(35);
+		TextMesh fps = ((KSText)UnityEngine.Object.FindObjectOfType(typeof(KSText))).mMesh;
+		Assert.Equal(30f, float.Parse(fps.text, System.Globalization.CultureInfo.InvariantCulture), 1);
+	}
+
+	[Fact]
+	public void LeftAndRightKeysStayInTheirClampAndNeverCross()
+	{
+		Boot();
+		float min = Screen.width / 10, max = Screen.width / 2 - Screen.width / 10;
+		MouseDrag(100f, 5f);
+		Assert.Equal(min, GlobalAccess.LeftKey);
+		MouseDrag(40f, 230f);
+		Assert.Equal(max, GlobalAccess.LeftKey);
+		Assert.Equal(max, GlobalAccess.RightKey);
+		MouseDrag(200f, 100f);
+		Assert.Equal(100f, GlobalAccess.RightKey);
+		Assert.Equal(100f, GlobalAccess.LeftKey);
+		MouseDrag(90f, 300f);
+		Assert.Equal(100f, GlobalAccess.LeftKey);
+	}
+
+	[Fact]
+	public void PressesAtTheBottomRightCycleTheJumpAndShootLayouts()
+	{
+		Boot();
+		Assert.True(GlobalAccess.JSLeft && GlobalAccess.JSHorizontal);
+		MouseDrag(400f, 400f);
+		Assert.False(GlobalAccess.JSLeft);
+		Assert.True(GlobalAccess.JSHorizontal);
+		MouseDrag(400f, 400f);
+		Assert.True(GlobalAccess.JSLeft);
+		Assert.False(GlobalAccess.JSHorizontal);
+		Mouse(true, 400f, 300f);
+		Assert.True(GlobalAccess.JSLeft);
+	}
+}
