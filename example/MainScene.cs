@@ -184,9 +184,9 @@ public static partial class MainScene
 		c.TransStory.position = new Vector3(30, 0, 0);
 		c.TransDolly.position = new Vector3(12, 0, 0);
 
-		c.TextField = Go("TextField", menu);
+		c.TextField = Go("TextField", g);
 		c.myText = Control<UITextField>("LevelNameField", c.TextField.transform);
-		c.PlayRadio = Control<UIRadioBtn>("PlayRadio", menu);
+		c.PlayRadio = Control<UIRadioBtn>("PlayRadio", g);
 		c.IngameMenu = Go("IngameMenu", g);
 		c.InGameInterface = Go("InGameInterface", g);
 		c.HP_Green = Control<UISlider>("HP_Green", c.InGameInterface.transform);
@@ -203,10 +203,10 @@ public static partial class MainScene
 		c.BossHPMain = Control<UISlider>("BossHPMain", c.BossBars.transform);
 		c.BossHPSub = new UISlider[] { Control<UISlider>("BossHPSub0", c.BossBars.transform) };
 		c.PauseMenu = Go("PauseMenu", g);
-		c.ShopMenu = Go("ShopMenu", menu);
-		c.LoadingStore = Go("LoadingStore", menu);
-		c.StoryMenu = Go("StoryMenu", menu);
-		c.DisplayPort = Go("DisplayPort", menu);
+		c.ShopMenu = Go("ShopMenu", g);
+		c.LoadingStore = Go("LoadingStore", g);
+		c.StoryMenu = Go("StoryMenu", g);
+		c.DisplayPort = Go("DisplayPort", g);
 		DisplayPortController dp = c.DisplayPort.AddComponent<DisplayPortController>();
 		dp.mAnimation = Add<DPAnimation>("DPFigure", c.DisplayPort.transform);
 		dp.mAnimation.mRenderer = dp.mAnimation.gameObject.AddComponent<SkinnedMeshRenderer>();
@@ -216,10 +216,10 @@ public static partial class MainScene
 		dp.mManufacturers = new Texture[5];
 		dp.mCamera = Go("DPCamera", c.DisplayPort.transform);
 		dp.mObjectPosition = Go("DPObjectPosition", c.DisplayPort.transform).transform;
-		c.OnlineMenu = Go("OnlineMenu", menu);
+		c.OnlineMenu = Go("OnlineMenu", g);
 		c.dollyEmitter = Add<ParticleEmitter>("DollyEmitter", menu);
 
-		c.characterField = Go("CharacterField", menu);
+		c.characterField = Go("CharacterField", g);
 		EZGUICharacterFieldController chc = c.CHC = c.characterField.AddComponent<EZGUICharacterFieldController>();
 		chc.FulPengar = Text("Credits", c.characterField.transform);
 		chc.FinPengar = Text("Spacebucks", c.characterField.transform);
