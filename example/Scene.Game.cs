@@ -1,0 +1,220 @@
+// The "LTTGame" scene: level generation (pieces as prefabs), the enemy manager, the player and its camera, under the Game root.
+using System;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static partial class MainScene
+{
+	public static Player GamePlayer;
+
+	static partial void BuildGame()
+	{
+		Transform g = Game.transform;
+		if (Controller.menus == null) Controller.menus = new GameObject[0];
+		JetpackChecker jc = Add<JetpackChecker>("JetpackChecker", g);
+		jc.level10JetpackPref = "Jetpack1";
+		jc.upgradeJetpackPref = "JetpackUpgrades";
+		jc.rank01pref = "JetpackRank1"; jc.rank02pref = "JetpackRank2"; jc.rank03pref = "JetpackRank3"; jc.rank04pref = "JetpackRank4";
+
+		GenerationTable gen = Add<GenerationTable>("GenerationTable", g);
+		gen.mLongLength = 60;
+		gen.mShortLength = 40;
+		gen.mBackgroundMaterial = new Material(); gen.mZTowerMaterial = new Material(); gen.mZTowerCatMaterial = new Material();
+		gen.mBitMaterial = new Material(); gen.mDecorationMaterial = new Material(); gen.mDecorationCordMaterial = new Material();
+		gen.mYbitMaterial = new Material(); gen.mWallMaterial = new Material(); gen.mCheckpointMaterial = new Material();
+		gen.mBitTexture = new Texture2D(1, 1);
+		gen.mPieceCollection = BuildPieces(gen.transform);
+		gen.mEnemyManager = BuildEnemyManager();
+
+		Add<InterestSystem>("InterestSystem", g);
+		Add<ZBitInterestSystem>("ZBitInterestSystem", g);
+		Add<SubPieceHandler>("SubPieceHandler", g);
+		Add<BoesManager>("BoesManager", g);
+		Add<GenericMarkerSystem>("GenericMarkerSystem", g).mPrefabs = new GameObject[0];
+		Add<LevelRestorer>("LevelRestorer", g);
+		LootTable table = Add<LootTable>("LootTable", g);
+		table.mLootPrefabs = new Loot[0];
+		table.mRarity = new int[] { 0, 600, 850, 950, 990 };
+		LootList loot = Add<LootList>("LootList", g);
+		loot.mLootPerStage = new int[] { 4 };
+		loot.mJackpot = new Loot[0];
+		loot.mLootTables = new LootTableGroup[] { new LootTableGroup { mLevel = 0, mLoot = new Loot[0], mRatios = new int[0] } };
+		SpecialModes modes = Add<SpecialModes>("SpecialModes", g);
+		modes.mAlwaysModes = new SpecialMode[0];
+		modes.mModes = new SpecialMode[] { Mode(modes.transform, "half", SMResult.HalfLength), Mode(modes.transform, "long", SMResult.DoubleLength), Mode(modes.transform, "nocheck", SMResult.NoCheckpoints) };
+
+		BuildPlayer(g);
+	}
+
+	static SpecialMode Mode(Transform parent, string trigger, SMResult result)
+	{
+		SpecialMode m = Add<SpecialMode>("Mode " + trigger, parent);
+		m.mTriggers = new string[] { trigger };
+		m.mPrefabs = new GameObject[0];
+		m.mGenerationChange = new SMResult[] { result };
+		return m;
+	}
+
+	/// <summary>A level piece prefab, loadable by name as the PieceCollection's packs ask for it.</summary>
+	static Piece Piece(string name, Vector3 change, bool hard = false)
+	{
+		Piece p = Add<Piece>(name);
+		p.mPositionChange = change;
+		Add<BoxCollider>("Floor", p.transform).transform.localPosition = new Vector3(change.x / 2, -0.5f, 0);
+		EnemySlot slot = Add<EnemySlot>("EnemySlot", p.transform);
+		slot.transform.localPosition = new Vector3(change.x / 2, 4, 0);
+		slot.mPath = new Transform[0];
+		slot = Add<EnemySlot>("HardEnemySlot", p.transform);
+		slot.mPath = new Transform[0];
+		slot.mManifestOnlyOnHard = true;
+		if (hard) Add<TurretSlot>("TurretSlot", p.transform).transform.localPosition = new Vector3(change.x / 2, 6, 0);
+		Engine.MakeAsset(p.gameObject);
+		Resources.AddForHost(name, p.gameObject);
+		return p;
+	}
+
+	static PieceCollection BuildPieces(Transform parent)
+	{
+		PieceCollection pc = Add<PieceCollection>("PieceCollection", parent);
+		pc.mStart = Add<Piece>("Start");
+		pc.mStart.mPositionChange = new Vector3(10, 0, 0);
+		Engine.MakeAsset(pc.mStart.gameObject);
+
+		pc.mEnd = Add<Piece>("End");
+		XDistVolume exit = Add<XDistVolume>("Exit", pc.mEnd.transform);
+		exit.gameObject.AddComponent<AudioSource>();
+		exit.transform.localPosition = new Vector3(8, 0, 0);
+		Engine.MakeAsset(pc.mEnd.gameObject);
+
+		pc.mCheckPoint = Add<Piece>("CheckPoint");
+		pc.mCheckPoint.mPositionChange = new Vector3(5, 0, 0);
+		Checkpoint cp = Add<Checkpoint>("Checkpoint", pc.mCheckPoint.transform);
+		cp.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+		cp.mAnim = cp.gameObject.AddComponent<Animation>();
+		cp.mAnimClips = new AnimationClip[2];
+		cp.mHologram = Add<CheckpointHologram>("Hologram", cp.transform);
+		cp.mHologram.mRenderers = new Renderer[0];
+		cp.mHologram.mModel = cp.mHologram.transform;
+		cp.transform.localPosition = new Vector3(2.5f, 0, 0);
+		Engine.MakeAsset(pc.mCheckPoint.gameObject);
+
+		PiecePack flat = Add<PiecePack>("Flat", pc.transform);
+		Piece("Flat A", new Vector3(10, 0, 0)); Piece("Flat B", new Vector3(12, 0, 0)); Piece("Climb", new Vector3(8, 2, 0)); Piece("Drop", new Vector3(8, -2, 0));
+		flat.mMediumPieceNames = new string[] { "Flat A", "Flat B", "Climb", "Drop" };
+		Piece("Gap", new Vector3(9, 0, 0), true); Piece("Tower", new Vector3(6, 4, 0), true);
+		flat.mHardPieceNames = new string[] { "Gap", "Tower" };
+		PiecePack cave = Add<PiecePack>("Cave", pc.transform);
+		Piece("Cave A", new Vector3(10, -1, 0)); Piece("Cave B", new Vector3(11, 1, 0)); Piece("Cave Turret", new Vector3(10, 0, 0), true);
+		cave.mMediumPieceNames = new string[] { "Cave A", "Cave B" };
+		cave.mHardPieceNames = new string[] { "Cave Turret" };
+		pc.mPacks = new PiecePack[] { flat, cave };
+		pc.mActivePacks = new bool[] { true, true };
+		pc.mUseNoise = false;
+		pc.mNoisePack = Add<PiecePack>("Noise", pc.transform);
+		pc.mNoisePack.mMediumPieceNames = pc.mNoisePack.mHardPieceNames = new string[0];
+
+		Nevitorem env = Add<Nevitorem>("Environment");
+		BackgroundCollection bg = Add<BackgroundCollection>("Backgrounds");
+		Engine.MakeAsset(bg.gameObject);
+		env.mBackgrounds = new BackgroundCollection[] { bg };
+		env.mBoes = new PhysicBoes[0];
+		env.mSubPieces = new SubPiece[0];
+		env.mMusic = new string[] { "music_level" };
+		Engine.MakeAsset(env.gameObject);
+		pc.mEnvironments = new Nevitorem[] { env };
+		return pc;
+	}
+
+	static GameObject BuildEnemyManager()
+	{
+		EnemyManager em = Add<EnemyManager>("EnemyManager");
+		em.mBaseNumOfEnemies = 100;
+		em.mWeaponHandler = em.gameObject.AddComponent<WeaponHandler>();
+		em.mWeaponHandler.mWeaponLists = new WeaponList[0];
+		em.mEnemyPrefabs = new Enemy[] { EnemyPrefab<Enemy>("Drone") };
+		em.mEnemies = new EnemyManagementGroup[] { new EnemyManagementGroup { mLevel = 0, mPrefabIndexes = new int[] { 0 }, mEnemyRatios = new float[] { 1 } } };
+		em.mTurretPrefabs = new Turret[4];
+		for (int i = 0; i < 4; i++)
+		{
+			Turret t = em.mTurretPrefabs[i] = EnemyPrefab<Turret>("Turret " + (TurretDirection)i);
+			t.mGunGFX = Go("Gun", t.transform).transform;
+			t.mDeathMaterialChange = t.gameObject.AddComponent<MeshRenderer>();
+		}
+		Engine.MakeAsset(em.gameObject);
+		return em.gameObject;
+	}
+
+	static T EnemyPrefab<T>(string name) where T : Enemy
+	{
+		T e = Add<T>(name);
+		e.mPath = new Transform[0];
+		e.mDeathEffects = new EnemyDeathEffect[0];
+		e.mDamageSmokes = new ParticleEmitter[0];
+		e.mWobble = new AnimationCurve(); e.mTiltCurve = new AnimationCurve(); e.mSideTiltCurve = new AnimationCurve();
+		e.mFlasher = e.gameObject.AddComponent<Blinking>();
+		e.mRagdoll = Add<EnemyRagdoller>("Ragdoll", e.transform);
+		e.mRagdoll.mBodies = new Rigidbody[0];
+		e.gameObject.AddComponent<BoxCollider>();
+		Engine.MakeAsset(e.gameObject);
+		return e;
+	}
+
+	static void BuildPlayer(Transform g)
+	{
+		Player p = GamePlayer = Add<Player>("Player", g);
+		p.tag = "Player";
+		p.gameObject.layer = LayerMask.NameToLayer("Player");
+		p.gameObject.AddComponent<Rigidbody>();
+		p.gameObject.AddComponent<BoxCollider>();
+		p.mJumpStrength = 5f;
+
+		PlayerSFX sfx = p.mSFX = Add<PlayerSFX>("SFX", p.transform);
+		sfx.gameObject.AddComponent<AudioSource>();
+		sfx.mJump = Sounds(1, "jump"); sfx.mAirJump = Sounds(1, "airjump"); sfx.mLanding = Sounds(1, "landing"); sfx.mWallLanding = Sounds(1, "walllanding");
+		sfx.mDie = Sounds(1, "die"); sfx.mRespawn = Sounds(1, "respawn"); sfx.mRagdollImpact = Sounds(1, "impact"); sfx.mBoost = Sounds(1, "boost"); sfx.mJetpack = Sounds(1, "jetpack");
+		sfx.mClimb = Blank<AudioClip>("climb");
+
+		AnimationHandler gfx = Add<AnimationHandler>("GFX", p.transform);
+		p.mGFX = gfx.transform;
+		gfx.gameObject.AddComponent<Animation>();
+		gfx.mRenderer = gfx.gameObject.AddComponent<SkinnedMeshRenderer>();
+		gfx.mRenderer.materials = new Material[] { new Material(), new Material() };
+		gfx.mBasicBodySuit = new Material();
+		gfx.mBasicArmor = new Material();
+		gfx.mAnimSpeeds = new float[] { 1, 1, 1, 1, 1, 1 };
+		gfx.mRandomIdleAnims = new string[0];
+		p.mNuzzle = Go("Nuzzle", p.transform).transform;
+
+		RagdollStarter rag = p.mRagdoll = Add<RagdollStarter>("Ragdoll", p.transform);
+		rag.mAnim = gfx;
+		rag.mRoot = Go("RagdollRoot", rag.transform).transform;
+		rag.mRSH = rag.gameObject.AddComponent<RagdollStateHandler>();
+		rag.mRSH.mBodies = new Rigidbody[] { Add<Rigidbody>("Spine", rag.mRoot) };
+		rag.mRSH.mHair = new Rigidbody[0];
+
+		p.mFlasher = p.gameObject.AddComponent<Blinking>();
+		p.mForceField = Go("ForceField", p.transform);
+		p.mForceField.AddComponent<SphereCollider>();
+		p.mForceFieldGFX = Go("ForceFieldGFX", p.transform);
+
+		EquipPlayer wardrobe = Add<EquipPlayer>("Wardrobe", g);
+		wardrobe.mStoreList = new EquipList[] { new EquipList { mEquipments = new Item[0] }, new EquipList { mEquipments = new Item[0] } };
+		ModuleManager modules = Add<ModuleManager>("Modules", g);
+		modules.mWardrobe = wardrobe;
+		modules.mModules = new ModuleSet[] { Module<UtilityShield>("Shield", 0), Module<UtilityJetpack>("Jetpack", 0), Module<UtilityDash>("Dash", 1) };
+
+		Camera cam = Add<Camera>("GameCamera", g);
+		cam.tag = "MainCamera";
+		cam.fieldOfView = 60;
+		cam.gameObject.AddComponent<SmoothFollow2D>().mTarget = p.transform;
+	}
+
+	static ModuleSet Module<T>(string name, float cost) where T : UtilityEquip
+	{
+		T m = Add<T>(name);
+		m.mEnergyCost = cost;
+		m.mBoes = new ArmorBoes[0];
+		Engine.MakeAsset(m.gameObject);
+		return new ModuleSet { mModule = m };
+	}
+}
