@@ -77,6 +77,10 @@ public static partial class MainScene
 		Game.tag = "GameMain";
 		Game.AddComponent<AsyncGameFinder>();
 		BuildGame();
+		BuildCombat();
+		BuildFinish();
+		BuildBoss();
+		BuildGhosts();
 		Engine.EndLoad();
 	}
 
@@ -304,5 +308,9 @@ public static partial class MainScene
 	static partial void BuildWeapons(GameObject weaponFactory);
 	static partial void BuildArmor(GameObject armorFactory);
 	static partial void BuildGame();
+	static partial void BuildCombat();
+	static partial void BuildFinish();
+	static partial void BuildBoss();
+	static partial void BuildGhosts();
 	static partial void BuildTuning();
 }
