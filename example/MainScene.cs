@@ -65,6 +65,8 @@ public static partial class MainScene
 		sm.mWeaponFactory = BuildWeaponFactory();
 		sm.mArmorFactory = BuildArmorFactory();
 		BuildTuning();
+		BuildScenery();
+		BuildDevTools();
 
 		Engine.EndLoad();
 	}
@@ -302,4 +304,6 @@ public static partial class MainScene
 	static partial void BuildArmor(GameObject armorFactory);
 	static partial void BuildGame();
 	static partial void BuildTuning();
+	static partial void BuildScenery();
+	static partial void BuildDevTools();
 }
