@@ -3,7 +3,7 @@ using UnityEngine;
 public class AndroidLion : MonoBehaviour {
 	void OnGUI() {
 		if(GUI.Button(new Rect(0f, Screen.height - Screen.height / 6f, Screen.width / 3, Screen.height / 6f), "Level++")) {
-			PlayerPrefs.SetInt("PLevel", Mathf.Clamp(PlayerPrefs.GetInt("PLevel") + 1, 1, 100));
+			PlayerPrefs.SetInt("PLevel", Mathf.Clamp(PlayerPrefs.GetInt("PLevel", 1) + 1, 1, 100));
 			PlayerPrefs.SetFloat("PExp", 0f);
 		}
 		if(GUI.Button(new Rect(Screen.width / 3, Screen.height - Screen.height / 6f, Screen.width / 3, Screen.height / 6f), "Level--")) {
