@@ -1,5 +1,5 @@
-// The developer tools that ship in the code: the Android lion's cheat buttons (Menu key), the lion drive, the ID and restart
-// buttons, the EZGUI debug log, and the editor helpers that act only when the inspector asks (OnDrawGizmos).
+// The developer tools that ship in the code: the Android lion's cheat and restart buttons (Menu key), the lion drive, the ID
+// button, the EZGUI debug log, and the editor helpers that act only when the inspector asks (OnDrawGizmos).
 using UnityEngine;
 
 public static partial class MainScene
@@ -9,10 +9,10 @@ public static partial class MainScene
 		Transform dev = Go("DevTools", Managers.transform).transform;
 		AndroidLionController lion = Add<AndroidLionController>("AndroidLionController", dev);
 		lion.mLion = Add<AndroidLion>("AndroidLion", dev).gameObject;
+		lion.mLion.AddComponent<RestartLevel>();
 		lion.mLion.active = false;
 		Add<LionDrive>("LionDrive", dev);
 		Add<UniqueIDTester>("UniqueIDTester", dev);
-		Add<RestartLevel>("RestartLevel", dev);
 
 		EZGUIDebugLog log = Add<EZGUIDebugLog>("DebugLog", GUI.transform);
 		log.mPanel = Panel("DebugPanel", log.transform);

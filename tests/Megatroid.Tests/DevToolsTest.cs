@@ -84,7 +84,8 @@ public class DevToolsTest : GameTest
 
 		Click(Screen.width - 200, 150); // the unique ID button goes away when tapped
 		Assert.Null(GameObject.Find("UniqueIDTester"));
-		Click(75, 25); // Restart
+		MenuKey();
+		Click(75, 25); // Restart, beside the lion's cheats
 		Assert.Equal("0", Application.LastLoadedLevelForHost);
 
 		Transform hali = MainScene.Go("TrailerHali").transform; // the trailer's turntable spins Hali
@@ -120,6 +121,7 @@ public class DevToolsTest : GameTest
 		server.Start();
 		string asked = null;
 		server.BeginGetContext(r => { HttpListenerContext c = server.EndGetContext(r); asked = c.Request.Url.PathAndQuery; c.Response.OutputStream.Write(new byte[] { (byte)'[', (byte)']' }); c.Response.Close(); }, null);
+		string hosts = Environment.GetEnvironmentVariable("MEGATROID_HOSTS");
 		Environment.SetEnvironmentVariable("MEGATROID_HOSTS", "data.playtomic.com=127.0.0.1:" + port);
 		try
 		{
@@ -131,6 +133,6 @@ public class DevToolsTest : GameTest
 			Transform filler = piece.transform.Find("HeatMapFiller");
 			Assert.NotNull(filler.GetComponentInChildren<ParticleEmitter>());
 		}
-		finally { Environment.SetEnvironmentVariable("MEGATROID_HOSTS", null); }
+		finally { Environment.SetEnvironmentVariable("MEGATROID_HOSTS", hosts); }
 	}
 }
