@@ -65,6 +65,8 @@ public static partial class MainScene
 		sm.mWeaponFactory = BuildWeaponFactory();
 		sm.mArmorFactory = BuildArmorFactory();
 		BuildTuning();
+		BuildScenery();
+		BuildDevTools();
 
 		Engine.EndLoad();
 	}
@@ -313,4 +315,6 @@ public static partial class MainScene
 	static partial void BuildBoss();
 	static partial void BuildGhosts();
 	static partial void BuildTuning();
+	static partial void BuildScenery();
+	static partial void BuildDevTools();
 }
