@@ -97,26 +97,16 @@ public static partial class MainScene
 		Wardrobe.mStoreList = new EquipList[] {
 			new EquipList { id = "Weapons", mEquipments = new Item[] { Wardrobe.mWeapon, WeaponPrefab("Orbus Railgun", ProjectileDispersal.Single, 0, 40, 60) } },
 			new EquipList { id = "Armors", mEquipments = new Item[] { Wardrobe.mArmor, ArmorPrefab("Orbus Aegis", 0, 30, 60, 40, 10, 10, false) } },
-			new EquipList { id = "Modules", mEquipments = new Item[] { ArmorPrefab("Drauger Plating Module", 400, 0, 25, 10, 0, 0, true) } },
+			new EquipList { id = "Modules", mEquipments = new Item[] { ArmorPrefab("Drauger Plating Module", 400, 0, 25, 10, 20, 15, true) } },
 		};
 	}
 
+	// The loot each stage pays, which prices are made from.
 	static void BuildLootList()
 	{
 		if (Object.FindObjectOfType(typeof(LootList)) != null) return;
 		LootList loot = Add<LootList>("LootList", Managers.transform);
 		loot.mLootPerStage = new int[] { 100, 100, 150, 200, 260, 330, 410, 500, 600, 710, 830, 960, 1100, 1250, 1410, 1580, 1760, 1950, 2150, 2360, 2580 };
-		Loot small = Add<Loot>("Troid"), big = Add<Loot>("Big Troid");
-		small.mLootValue = 1;
-		big.mLootValue = 5;
-		foreach (Loot l in new Loot[] { small, big })
-		{
-			l.gameObject.AddComponent<SphereCollider>().isTrigger = true;
-			l.mDeathEffects = new EnemyDeathEffect[0];
-			Engine.MakeAsset(l.gameObject);
-		}
-		loot.mLootTables = new LootTableGroup[] { new LootTableGroup { mLevel = 0, mLoot = new Loot[] { small, big }, mRatios = new int[] { 4, 1 } } };
-		loot.mJackpot = new Loot[] { big };
 	}
 
 	static partial void BuildWeapons(GameObject weaponFactory)
@@ -124,6 +114,7 @@ public static partial class MainScene
 		Transform t = weaponFactory.transform;
 		EnsureWardrobe();
 		BuildLootList();
+		ShopServices();
 
 		AdjectiveLists adjectives = Add<AdjectiveLists>("AdjectiveList", t);
 		adjectives.mSlow = Words("Slow", adjectives.transform, "Heavy", "Ponderous", "Thundering");
@@ -158,8 +149,9 @@ public static partial class MainScene
 		EnsureWardrobe();
 		BuildLootList();
 
+		GeneratedArmorManager manager = Add<GeneratedArmorManager>("GeneratedArmorManager", t); // awakes before the factory loads into it
 		ArmorFactory f = armorFactory.AddComponent<ArmorFactory>();
-		f.mManager = Add<GeneratedArmorManager>("GeneratedArmorManager", t);
+		f.mManager = manager;
 		f.mLootList = (LootList)Object.FindObjectOfType(typeof(LootList));
 		f.mDescriptions = Describe(t, "suit");
 		f.mWardrobe = Wardrobe;
@@ -194,5 +186,287 @@ public static partial class MainScene
 		pad.mRotation = Quaternion.identity;
 		pad.gameObject.AddComponent<MeshRenderer>();
 		return new ArmorGFXGroup[] { new ArmorGFXGroup { mLevel = 0, mArmorPieces = new ArmorBoes[] { Asset(pad) } } };
+	}
+
+	// Services the shop reaches, when no other part of the scene has put them in (this runs after every menu part).
+	static T Service<T>(string name) where T : MonoBehaviour
+	{
+		T found = (T)Object.FindObjectOfType(typeof(T));
+		return found != null ? null : Add<T>(name, Managers.transform);
+	}
+
+	static void ShopServices()
+	{
+		Service<MegatroidIAPHandler>("IAP");
+		Service<MegatroidW3iHandler>("W3i");
+		OpenGraphCentral og = Service<OpenGraphCentral>("OpenGraph");
+		if (og == null) return;
+		og.mBoostSentences = new BoostSentence[0];
+		og.mBossSentences = new BossDefeatSentence[0];
+		og.mAchieveSentences = new AchievementSentence[0];
+		og.mChapterSentences = new ChapterSentence[0];
+		og.mLifePodUpgrade = new OpenGraphSentence();
+		og.mLifePodRefill = new OpenGraphSentence();
+		og.mPremiumWeaponSentences = og.mPremiumArmorSentences = new PremiumSentence[0];
+		og.mWeaponManufacturerRandoms = og.mArmorManufacturerRandoms = new ManufacturerRandoms[0];
+	}
+
+	static StatArrowSwitch Arrow(string name, Transform parent)
+	{
+		StatArrowSwitch a = Add<StatArrowSwitch>(name, parent);
+		a.mUpArrowRend = Add<MeshRenderer>("Up", a.transform);
+		a.mDownArrowRend = Add<MeshRenderer>("Down", a.transform);
+		a.mSameArrowRend = Add<MeshRenderer>("Same", a.transform);
+		return a;
+	}
+
+	static CurrencySwitch Currency(string name, Transform parent)
+	{
+		CurrencySwitch c = Add<CurrencySwitch>(name, parent);
+		c.SoftCurrency = Go("Credits", c.transform);
+		c.HardCurrency = Go("Spacebucks", c.transform);
+		c.mSoftCurrencyRends = new Renderer[] { c.SoftCurrency.AddComponent<MeshRenderer>() };
+		c.mHardCurrencyRends = new Renderer[] { c.HardCurrency.AddComponent<MeshRenderer>() };
+		return c;
+	}
+
+	static GameObject Prop(string name)
+	{
+		GameObject g = Go(name);
+		g.AddComponent<MeshRenderer>();
+		Engine.MakeAsset(g);
+		return g;
+	}
+
+	// The list item every tab's entries are made from: state toggle, radio, texts, currency, stat arrow, logo (MT) and part (PT) marks.
+	static GameObject ListItemTemplate()
+	{
+		ListItemTemplateHelp h = Add<ListItemTemplateHelp>("ListItem");
+		Transform t = h.transform;
+		h.gameObject.AddComponent<UIListItemContainer>();
+		h.StateToggle = Control<UIStateToggleBtn>("State", t);
+		h.StateToggle.stateNames = new string[] { "Un", "Av", "Ow", "Eq" };
+		h.RadioButton = Control<UIRadioBtn>("Radio", t);
+		h.NAME = Text("NAME", t);
+		h.POWER = Text("POWER", t);
+		h.PRICE = Text("PRICE", t);
+		h.Currency = Currency("Currency", t);
+		h.StatArrow = Arrow("StatArrow", t);
+		h.ManufacturerTransform = Go("MT", t).transform;
+		h.PreviewTransform = Go("PT", t).transform;
+		h.CreditColor = Color.green;
+		h.SpaceBucksColor = Color.cyan;
+		h.InAffordableColor = Color.red;
+		Engine.MakeAsset(h.gameObject);
+		return h.gameObject;
+	}
+
+	static T Tab<T>(string name, Transform parent, int group, GameObject template) where T : NeoShopBase
+	{
+		T shop = Add<T>(name, parent);
+		shop.mItemScrollList = Add<UIScrollList>(name + " List", shop.transform);
+		shop.mListItemTemplate = template;
+		shop.mObjectsAtStartOfList = new UIListItemContainer[0];
+		shop.mActionBtnPrimary = Control<UIButton>(name + " Buy", shop.transform);
+		shop.mActionBtnSecondary = Control<UIButton>(name + " Unavailable", shop.transform);
+		shop.mRadioGroupID = group;
+		return shop;
+	}
+
+	static NeoShopInventory Inventory(string name, Transform parent, int group, GameObject template, NeoShopInventory.INV_TYPE type)
+	{
+		NeoShopInventory inv = Tab<NeoShopInventory>(name, parent, group, template);
+		inv.mType = type;
+		inv.mActionBtnPrimary.name = name + " Equip";
+		inv.mActionBtnSecondary.name = name + " Equipped";
+		inv.mActionButtonTertiary = Control<UIButton>(name + " None", inv.transform);
+		return inv;
+	}
+
+	static NeoShopBank Bank(string name, Transform parent, int group, GameObject template, bool spacebucks)
+	{
+		NeoShopBank bank = Tab<NeoShopBank>(name, parent, group, template);
+		string currency = spacebucks ? "Spacebucks" : "Credits";
+		int[] amounts = spacebucks ? new int[] { 50, 300 } : new int[] { 5000, 40000 };
+		bank.MoneyIAPs = new MoneyIAP[amounts.Length];
+		for (int i = 0; i < amounts.Length; i++)
+			bank.MoneyIAPs[i] = new MoneyIAP { AndroidProductID = "megatroid." + currency.ToLower() + "." + amounts[i], iOSProductID = "megatroid." + currency.ToLower() + "." + amounts[i],
+				Name = amounts[i] + " " + currency, Description = "A pack of " + amounts[i] + " " + currency + ".", DisplayItemShop = Prop(currency + " Pack"), DisplayItemDP = Prop(currency + " Pack DP"),
+				Spacebucks = spacebucks, amount = amounts[i] };
+		return bank;
+	}
+
+	static UIRadioBtn Radio(string name, Transform parent) { return Control<UIRadioBtn>(name, parent); }
+
+	static UpgradeSomething Upgrade(string id, string name, int credits, int spacebucks, string intPref, int value)
+	{
+		return new UpgradeSomething { UniqueIDforPlayerPrefs = id, Name = name, OwnedName = name + " (owned)", ShopName = name, ShopOwnedName = name + " (owned)",
+			Description = name + ".", OwnedDescription = name + ", installed.", Credits = credits, Spacebucks = spacebucks, INT = true, IntPlayPrefID = intPref, intvalue = value,
+			UpgradeShop = Prop(name), UpgradeDisplayPort = Prop(name + " DP"), UpgradeManufacturer = "orbus" };
+	}
+
+	static partial void BuildShop(EZGUIController c)
+	{
+		EnsureWardrobe();
+		Transform m = Managers.transform, root = c.ShopMenu.transform;
+
+		BoostManager boost = Add<BoostManager>("Boosts", m);
+		boost.mCreditBoostCost = 10;
+		boost.mExpBoostCost = 10;
+		boost.mJetpackBoostCost = 8;
+		boost.mGameBoostCost = 25;
+		boost.mCreditDescription = "Half again as many credits for ten levels.";
+		boost.mExpDescription = "Half again as much experience for ten levels.";
+		boost.mJetpackDescription = "A jetpack for ten levels.";
+		boost.mGameDescription = "Credit and experience boosters for fifteen levels.";
+
+		NeoShopData boosters = Add<NeoShopData>("BoosterData", m);
+		boosters.CreditsBoosterShop = Prop("Credit Booster");
+		boosters.ExpBoosterShop = Prop("Exp Booster");
+		boosters.JetpackBoosterShop = Prop("Jetpack Booster");
+		boosters.GameBoosterShop = Prop("Game Booster");
+		boosters.CreditsBoosterDisplayPort = Prop("Credit Booster DP");
+		boosters.ExpBoosterDisplayPort = Prop("Exp Booster DP");
+		boosters.JetpackBoosterDisplayPort = Prop("Jetpack Booster DP");
+		boosters.GameBoosterDisplayPort = Prop("Game Booster DP");
+		boosters.CreditsBoosterManufacturer = boosters.ExpBoosterManufacturer = "orbus";
+		boosters.JetpackBoosterManufacturer = boosters.GameBoosterManufacturer = "galagic";
+
+		// The preview: a turret that holds the shown weapon, its stage, a collider the weapon ignores, joints on the figure.
+		DisplayPortController dp = c.DisplayPort.GetComponent<DisplayPortController>();
+		dp.mTurret = Add<WeaponTurret>("DPTurret", dp.transform);
+		dp.mTurret.IMINTHESTORE = true;
+		dp.mTurret.mMoreIgnores = new Collider[0];
+		dp.mTurret.mMuzzle = Go("DPMuzzle", dp.mTurret.transform).transform;
+		dp.mSillyWorkaround = Add<BoxCollider>("DPCollider", dp.transform);
+		dp.mWeaponStage = new GameObject[] { Go("DPWeaponStage", dp.transform) };
+		Go("Spine", dp.mAnimation.transform);
+		Go("RightHand", dp.mAnimation.transform);
+
+		GameObject template = ListItemTemplate();
+		NeoShopController s = c.ShopController = Add<NeoShopController>("Shop", root);
+		Transform t = s.transform;
+		s.ElWardrobe = Wardrobe;
+		s.LoadingStore = c.LoadingStore;
+		s.DisplayPort = c.DisplayPort;
+		s.mItemDisplayRotationSpeed = new Vector3(0, 90, 0);
+		s.mArmorDisplayPrefab = Prop("ArmorDisplay");
+		StoreManufacturerDisplay logo = Add<StoreManufacturerDisplay>("ManufacturerLogo");
+		logo.gameObject.AddComponent<MeshRenderer>();
+		logo.mManufacturers = new Texture[6];
+		for (int i = 0; i < 6; i++) logo.mManufacturers[i] = Blank<Texture>(i < 5 ? sManufacturers[i] : "Unknown");
+		s.mManufacturerDisplayPrefab = Asset(logo);
+
+		Transform tabs = Go("Tabs", t).transform;
+		s.mRadioStoreFront = Radio("StoreFrontTab", tabs);
+		s.mRadioRandomStore = Radio("BlackMarketTab", tabs);
+		s.mRadioPremiumStore = Radio("PremiumTab", tabs);
+		s.mRadioInventory = Radio("InventoryTab", tabs);
+		s.mRadioBank = Radio("BankTab", tabs);
+		s.mRadioRandParent = Go("BlackMarketTabs", t);
+		s.mRadioRandWeapon = Radio("RandWeaponTab", s.mRadioRandParent.transform);
+		s.mRadioRandArmor = Radio("RandArmorTab", s.mRadioRandParent.transform);
+		s.mRadioPremParent = Go("PremiumTabs", t);
+		s.mRadioPremWeapon = Radio("PremWeaponTab", s.mRadioPremParent.transform);
+		s.mRadioPremArmor = Radio("PremArmorTab", s.mRadioPremParent.transform);
+		s.mRadioPremModule = Radio("PremModuleTab", s.mRadioPremParent.transform);
+		s.mRadioPremBooster = Radio("PremBoosterTab", s.mRadioPremParent.transform);
+		s.mRadioPremUpgrade = Radio("PremUpgradeTab", s.mRadioPremParent.transform);
+		s.mRadioInvParent = Go("InventoryTabs", t);
+		s.mRadioInvWeapon = Radio("InvWeaponTab", s.mRadioInvParent.transform);
+		s.mRadioInvArmor = Radio("InvArmorTab", s.mRadioInvParent.transform);
+		s.mRadioInvModule = Radio("InvModuleTab", s.mRadioInvParent.transform);
+		s.mRadioInvUpgrade = Radio("InvUpgradeTab", s.mRadioInvParent.transform);
+		s.mRadioInvBooster = Radio("InvBoosterTab", s.mRadioInvParent.transform);
+		s.mRadioBankParent = Go("BankTabs", t);
+		s.mRadioBankHard = Radio("BankHardTab", s.mRadioBankParent.transform);
+		s.mRadioBankSoft = Radio("BankSoftTab", s.mRadioBankParent.transform);
+
+		StoreFrontController front = Add<StoreFrontController>("StoreFront", t);
+		s.StoreFrontParent = front.gameObject;
+		front.LikePage = "http://www.facebook.com/Megatroid";
+		front.LikeAward = 10;
+		front.WispPageiOS = front.WispPageAndroid = "http://www.megatroid.com/wisp";
+		front.FacebookGO = Control<UIButton>("LikeUs", front.transform, front, "LikeOnFacebook").gameObject;
+		front.WispGO = Control<UIButton>("Wisp", front.transform, front, "LikeOnFacebook").gameObject;
+		Control<UIButton>("OfferWall", front.transform, front, "OfferWall");
+
+		Transform shops = Go("Shops", t).transform;
+		s.mShopRandWeapon = Tab<NeoShopBase>("RandWeapon", shops, 801, template);
+		s.mShopRandArmor = Tab<NeoShopBase>("RandArmor", shops, 802, template);
+		s.mShopPremWeapon = Tab<NeoShopBase>("PremWeapon", shops, 803, template);
+		s.mShopPremArmor = Tab<NeoShopBase>("PremArmor", shops, 804, template);
+		s.mShopPremModule = Tab<NeoShopBase>("PremModule", shops, 805, template);
+		s.mShopPremBooster = Tab<NeoShopBase>("PremBooster", shops, 806, template);
+		s.mShopPremUpgrade = Tab<NeoShopBase>("PremUpgrade", shops, 807, template);
+		s.mShopInvWeapon = Inventory("InvWeapon", shops, 808, template, NeoShopInventory.INV_TYPE.WEAPON);
+		s.mShopInvArmor = Inventory("InvArmor", shops, 809, template, NeoShopInventory.INV_TYPE.ARMOR);
+		s.mShopInvModule = Inventory("InvModule", shops, 810, template, NeoShopInventory.INV_TYPE.MODULE);
+		s.mShopInvUpgrade = Inventory("InvUpgrade", shops, 811, template, NeoShopInventory.INV_TYPE.UPGRADE);
+		s.mShopInvBooster = Inventory("InvBooster", shops, 812, template, NeoShopInventory.INV_TYPE.BOOSTER);
+		s.mBankHard = Bank("BankHard", shops, 813, template, true);
+		s.mBankSoft = Bank("BankSoft", shops, 814, template, false);
+
+		// The unavailable button says why.
+		OKPopupTrigger cannot = Add<OKPopupTrigger>("CannotAfford", t);
+		cannot.Title = "Insufficient funds";
+		cannot.message = "You can't afford this right now.";
+		foreach (NeoShopBase shop in new NeoShopBase[] { s.mShopRandWeapon, s.mShopRandArmor, s.mShopPremWeapon, s.mShopPremArmor, s.mShopPremModule, s.mShopPremBooster, s.mShopPremUpgrade })
+		{
+			shop.mActionBtnSecondary.scriptWithMethodToInvoke = cannot;
+			shop.mActionBtnSecondary.methodToInvoke = "Trigger";
+		}
+
+		RefundManager refunds = Add<RefundManager>("Refunds", m);
+		refunds.banks = new NeoShopBank[] { s.mBankHard, s.mBankSoft };
+
+		NeoShopFiller filler = Add<NeoShopFiller>("Filler", t);
+		filler.mNumberOfWeapons = 4;
+		filler.mNumberOfArmors = 4;
+		filler.mMinutesForRefresh = 30;
+		filler.mRefreshButton = Control<UIButton>("RefreshBlackMarket", s.mRadioRandParent.transform, filler, "RerollButtonPress");
+		filler.mRefreshTimer = Text("RefreshTimer", s.mRadioRandParent.transform);
+		filler.RandWep = s.mShopRandWeapon;
+		filler.RandArm = s.mShopRandArmor;
+		filler.FirstWeapon = (Weapon)Wardrobe.mStoreList[0].mEquipments[0];
+		filler.FirstArmor = (Equipment)Wardrobe.mStoreList[1].mEquipments[0];
+		filler.mListItemTemplate = template;
+		filler.ListOfUpgradeLists = new UpgradeList[] {
+			new UpgradeList { LinearUpgrades = new UpgradeSomething[] { Upgrade("LifePod1", "Life Pod I", 500, 0, "AddedLivesFromUpgrades", 1), Upgrade("LifePod2", "Life Pod II", 0, 20, "AddedLivesFromUpgrades", 2) } },
+		};
+
+		Transform preview = (s.mDefaultPreview = Go("Preview", t)).transform;
+		s.mDefaultItemTitle = Text("ItemTitle", preview);
+		s.mDefaultItemStatsHealth = Text("ItemHealth", preview);
+		s.mDefaultItemStatsSpeed = Text("ItemSpeed", preview);
+		s.mDefaultItemStatsJump = Text("ItemJump", preview);
+		s.mDefaultItemPower = Text("ItemPower", preview);
+		s.mDefaultItemPrice = Text("ItemPrice", preview);
+		s.mDefaultStatArrowPower = Arrow("ArrowPower", preview);
+		s.mDefaultStatArrowHealth = Arrow("ArrowHealth", preview);
+		s.mDefaultStatArrowSpeed = Arrow("ArrowSpeed", preview);
+		s.mDefaultStatArrowJump = Arrow("ArrowJump", preview);
+		s.mDefaultItemDescriptionScroll = Add<UIScrollList>("DescriptionScroll", preview);
+		s.mDefaultItemDescription = Text("ItemDescription", s.mDefaultItemDescriptionScroll.transform);
+		s.mCT = Currency("ItemCurrency", preview);
+
+		Transform buy = (s.mBuyPanel = Panel("BuyPanel", t)).transform;
+		s.mBuyCockBlock = Panel("BuyBlock", t);
+		s.mBuyConfirm = Control<UIButton>("BuyConfirm", buy);
+		s.mBuyCancel = Control<UIButton>("BuyCancel", buy);
+		s.mBuyPreviewPos = Go("BuyPreview", buy).transform;
+		s.mBuyCost = Text("BuyCost", buy);
+		s.mBuyItemName = Text("BuyName", buy);
+		s.mBuyItemPower = Text("BuyPower", buy);
+		s.mBuyItemHealth = Text("BuyHealth", buy);
+		s.mBuyItemSpeed = Text("BuySpeed", buy);
+		s.mBuyItemJump = Text("BuyJump", buy);
+		s.mBuyCT = Currency("BuyCurrency", buy);
+		s.mBuyStatArrowPower = Arrow("BuyArrowPower", buy);
+		s.mBuyStatArrowHealth = Arrow("BuyArrowHealth", buy);
+		s.mBuyStatArrowSpeed = Arrow("BuyArrowSpeed", buy);
+		s.mBuyStatArrowJump = Arrow("BuyArrowJump", buy);
+		s.mBuyPanel.gameObject.SetActiveRecursively(false);
+		s.mBuyCockBlock.gameObject.SetActiveRecursively(false);
 	}
 }

@@ -14,10 +14,16 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Environment.SetEnvironmentVariable("MEGATROID_PREFS", PrefsFile);
+		ResetGame();
+		Engine.ThrowOnError = true;
+	}
+
+	/// <summary>The prefs from their file and the game's statics as a fresh process has them.</summary>
+	protected static void ResetGame()
+	{
 		PlayerPrefs.ReloadForHost();
 		ResetStatics(typeof(StateManager).Assembly);
 		ResetStatics(typeof(SwrveComponent).Assembly);
-		Engine.ThrowOnError = true;
 	}
 
 	/// <summary>Sets every static field back to its default and reruns the static initialisers, as a fresh process would.</summary>
