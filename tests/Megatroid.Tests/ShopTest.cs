@@ -48,6 +48,33 @@ public class ShopTest : GameTest
 		Assert.Equal(1000000 - weapon.mCost - armor.mCost, GUIAccess.SpaceDollars);
 		Assert.Equal(armor.name, EquipPlayer.GetArmor().name);
 
+		Touch("PremiumTab");
+		Assert.Equal("Orbus Railgun", Tab("PremWeapon").mSelected.MyItem.name);
+		Assert.Null(GameObject.Find("PremWeapon Buy"));
+		Touch("PremWeapon Unavailable");
+		Assert.True(GameObject.Find("OKPanel").active);
+		Assert.Equal("Insufficient funds", GameObject.Find("OKTitle").GetComponent<SpriteText>().Text);
+		MainScene.Tap("OKButton");
+		Assert.Equal(0, PlayerPrefs.GetInt("Has_Orbus Railgun"));
+
+		GUIAccess.PremiumCash = 30;
+		Touch("PremBoosterTab");
+		Touch("PremBooster Buy");
+		Touch("BuyConfirm");
+		Assert.Equal(20, GUIAccess.PremiumCash);
+		Assert.Equal(10, BoostManager.GetAmount(BoostType.Credit));
+		Assert.Equal(150, new LootResult(100, 0, BoostManager.CreditMultiplier()).Total);
+
+		Prime31.IABAndroidManager.billingSupportedEvent(true);
+		Touch("BankTab");
+		Touch("BankHard Buy");
+		Application.SetPlatformForHost(RuntimePlatform.Android);
+		try { Touch("BuyConfirm"); }
+		finally { Application.SetPlatformForHost(RuntimePlatform.WindowsPlayer); }
+		Assert.Contains("IABAndroid.purchaseProduct megatroid.spacebucks.50", PluginCalls.Calls);
+		Engine.Run(30);
+		Assert.Equal(20, GUIAccess.PremiumCash);
+
 		Engine.Quit();
 		ResetGame();
 		Boot();
