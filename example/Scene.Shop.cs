@@ -199,6 +199,15 @@ public static partial class MainScene
 	{
 		Service<MegatroidIAPHandler>("IAP");
 		Service<MegatroidW3iHandler>("W3i");
+		if (Object.FindObjectOfType(typeof(ProcessingPopup)) == null)
+		{
+			ProcessingPopup p = Add<ProcessingPopup>("Processing", GUI.transform);
+			p.ProcessPanel = Panel("ProcessPanel", p.transform);
+			p.Message = Text("ProcessMessage", p.ProcessPanel.transform);
+			p.CockblockPanel = Panel("ProcessBlock", p.transform);
+			p.ProcessPanel.gameObject.SetActiveRecursively(false);
+			p.CockblockPanel.gameObject.SetActiveRecursively(false);
+		}
 		OpenGraphCentral og = Service<OpenGraphCentral>("OpenGraph");
 		if (og == null) return;
 		og.mBoostSentences = new BoostSentence[0];

@@ -82,4 +82,194 @@ public class ShopTest : GameTest
 		Assert.Equal(armor.mShopName, EquipPlayer.GetArmor().mShopName);
 		Assert.Equal(1000000 - weapon.mCost - armor.mCost, GUIAccess.SpaceDollars);
 	}
+
+	static void OpenShopWith(int credits, int spacebucks)
+	{
+		Boot();
+		GUIAccess.SpaceDollars = credits;
+		GUIAccess.PremiumCash = spacebucks;
+		OpenShop();
+	}
+
+	static bool Shows(StatArrowSwitch a, StatArrowType t)
+	{
+		return a.mUpArrowRend.enabled == (t == StatArrowType.UP) && a.mDownArrowRend.enabled == (t == StatArrowType.DOWN) && a.mSameArrowRend.enabled == (t == StatArrowType.SAME);
+	}
+
+	[Fact]
+	public void PricesAreInTheirCurrencyAndOnlyWhatIsAffordableSells()
+	{
+		OpenShopWith(1000, 39);
+		NeoShopController s = MainScene.Controller.ShopController;
+		Touch("PremiumTab");
+		Item railgun = Tab("PremWeapon").mSelected.MyItem;
+		Assert.Equal("40", s.mDefaultItemPrice.Text);
+		Assert.True(s.mCT.mHardCurrencyRends[0].enabled);
+		Assert.False(s.mCT.mSoftCurrencyRends[0].enabled);
+		Assert.False(railgun.IsAvailble());
+		Tab("PremWeapon").BuySelected(true);
+		Assert.Equal(39, GUIAccess.PremiumCash);
+		Assert.Equal(0, railgun.AlreadyOwned());
+
+		Touch("PremModuleTab");
+		Item module = Tab("PremModule").mSelected.MyItem;
+		Assert.Equal("400", s.mDefaultItemPrice.Text);
+		Assert.True(s.mCT.mSoftCurrencyRends[0].enabled);
+		Touch("PremModule Buy");
+		Touch("BuyConfirm");
+		Assert.Equal(600, GUIAccess.SpaceDollars);
+		Assert.Equal(1, module.AlreadyOwned());
+		Assert.False(module.IsAvailble());
+
+		GUIAccess.PremiumCash = 40;
+		Assert.True(railgun.IsAvailble());
+		Touch("PremWeaponTab");
+		Touch("PremWeapon Buy");
+		Touch("BuyConfirm");
+		Assert.Equal(0, GUIAccess.PremiumCash);
+		Assert.Equal(600, GUIAccess.SpaceDollars);
+		Assert.Equal("Orbus Railgun", PlayerPrefs.GetString("PWeaponName"));
+		Assert.Contains("purchase Orbus Railgun Spacebucks 40 x1", SwrveComponent.EventsForHost);
+		Assert.Equal(0, GeneratedWeaponManager.GetOwnedWeapons().Length);
+	}
+
+	[Fact]
+	public void StatArrowsCompareWithWhatIsEquipped()
+	{
+		OpenShopWith(0, 0);
+		NeoShopController s = MainScene.Controller.ShopController;
+		Touch("PremiumTab");
+		Touch("PremArmorTab");
+		Assert.True(Shows(s.mDefaultStatArrowPower, StatArrowType.UP));
+		Assert.True(Shows(s.mDefaultStatArrowHealth, StatArrowType.UP));
+		Assert.True(Shows(s.mDefaultStatArrowSpeed, StatArrowType.UP));
+
+		Touch("InventoryTab");
+		Touch("InvArmorTab");
+		Assert.Equal("OWNED", s.mDefaultItemPrice.Text);
+		Assert.True(Shows(s.mDefaultStatArrowHealth, StatArrowType.SAME));
+
+		Touch("PremiumTab");
+		Touch("PremWeaponTab");
+		Assert.True(Shows(s.mDefaultStatArrowPower, StatArrowType.UP));
+		Assert.True(Shows(s.mDefaultStatArrowHealth, StatArrowType.DISABLED));
+		EquipPlayer.SetWeapon((Weapon)Tab("PremWeapon").mSelected.MyItem);
+		Touch("InventoryTab");
+		Touch("InvWeaponTab");
+		Assert.True(Shows(s.mDefaultStatArrowPower, StatArrowType.DOWN));
+	}
+
+	[Fact]
+	public void ARerollCostsAFifthOfAStagesLootAndRenewsTheStock()
+	{
+		OpenShopWith(19, 0);
+		Assert.Equal(20, GUIAccess.RerollCost);
+		Touch("BlackMarketTab");
+		string[] before = GUIAccess.GetCurrentRandomWeapons().Select(w => w.name).ToArray();
+		Touch("RefreshBlackMarket");
+		Assert.True(GameObject.Find("OKPanel").active);
+		MainScene.Tap("OKButton");
+		Assert.Equal(19, GUIAccess.SpaceDollars);
+
+		GUIAccess.SpaceDollars = 25;
+		Touch("RefreshBlackMarket");
+		MainScene.Tap("YesButton");
+		Engine.Run(40);
+		Assert.Equal(5, GUIAccess.SpaceDollars);
+		string[] after = GUIAccess.GetCurrentRandomWeapons().Select(w => w.name).ToArray();
+		Assert.Equal(4, after.Length);
+		Assert.Empty(after.Intersect(before));
+		Assert.Equal(4, GUIAccess.GetCurrentRandomArmors().Length);
+	}
+
+	[Fact]
+	public void BoostersAreCountedUsedUpAndKept()
+	{
+		OpenShopWith(0, 24);
+		Touch("PremiumTab");
+		Touch("PremBoosterTab");
+		NeoShopBase boosters = Tab("PremBooster");
+		boosters.SetSelected(GameObject.Find("Game Booster").GetComponent<NeoShopData>());
+		Assert.Null(GameObject.Find("PremBooster Buy"));
+		GUIAccess.PremiumCash = 25;
+		boosters.SetSelected(GameObject.Find("Game Booster").GetComponent<NeoShopData>());
+		Touch("PremBooster Buy");
+		Touch("BuyConfirm");
+		Assert.Equal(0, GUIAccess.PremiumCash);
+		Assert.Equal(15, BoostManager.GetAmount(BoostType.Credit));
+		Assert.Equal(15, BoostManager.GetAmount(BoostType.Exp));
+		Assert.Equal(0, BoostManager.GetAmount(BoostType.Jetpack));
+		Assert.Equal(-1, BoostManager.GetAmount(BoostType.Game));
+		BoostManager.Reduce();
+		Assert.Equal(14, BoostManager.GetAmount(BoostType.Credit));
+
+		Engine.Quit();
+		ResetGame();
+		Boot();
+		Assert.Equal(14, BoostManager.GetAmount(BoostType.Credit));
+		Assert.Equal(0.5f, BoostManager.CreditMultiplier());
+	}
+
+	[Fact]
+	public void BoughtWeaponsAndArmorsReadBackWhole()
+	{
+		Boot();
+		Weapon w = GeneratedWeaponManager.AddOwned(WeaponFactory.CreateRandom());
+		Equipment a = GeneratedArmorManager.AddOwned(ArmorFactory.CreateRandom());
+		Engine.Quit();
+		ResetGame();
+		Boot();
+		Weapon w2 = GeneratedWeaponManager.GetOwnedWeapons().Single();
+		Equipment a2 = GeneratedArmorManager.GetOwnedArmors().Single();
+		Assert.Equal((w.name, w.mShopName, w.mDescription, w.mCost, w.mDamage, w.mCooldown, w.mDispersal, w.mManufacturer, w.mPowerLevel, w.mColor),
+			(w2.name, w2.mShopName, w2.mDescription, w2.mCost, w2.mDamage, w2.mCooldown, w2.mDispersal, w2.mManufacturer, w2.mPowerLevel, w2.mColor));
+		Assert.Equal((w.mFesk.name, w.mShootEffect.name, w.mHitGFXs[0].name, w.mWeaponGFX.name), (w2.mFesk.name, w2.mShootEffect.name, w2.mHitGFXs[0].name, w2.mWeaponGFX.name));
+		Assert.Equal((a.name, a.mShopName, a.mDescription, a.mCost, a.mHP, a.mSpeed, a.mIncreaseJumpStrength, a.mBalance, a.mPowerLevel, a.mShopHealth),
+			(a2.name, a2.mShopName, a2.mDescription, a2.mCost, a2.mHP, a2.mSpeed, a2.mIncreaseJumpStrength, a2.mBalance, a2.mPowerLevel, a2.mShopHealth));
+		Assert.Equal(a.mBoes.Select(b => b.name), a2.mBoes.Select(b => b.name));
+		Assert.Equal(a.mArmorMaterial.name, a2.mArmorMaterial.name);
+	}
+
+	[Fact]
+	public void ABankPackPaysOnlyWhenTheStoreSaysSoAndARefundTakesItBack()
+	{
+		OpenShopWith(0, 0);
+		Prime31.IABAndroidManager.billingSupportedEvent(true);
+		Touch("BankTab");
+		Touch("BankSoftTab");
+		Touch("BankSoft Buy");
+		Application.SetPlatformForHost(RuntimePlatform.Android);
+		try { Touch("BuyConfirm"); }
+		finally { Application.SetPlatformForHost(RuntimePlatform.WindowsPlayer); }
+		Assert.True(MegatroidIAPHandler.CurrentlyBuying);
+		Prime31.IABAndroidManager.purchaseFailedEvent("unpaid");
+		Assert.False(MegatroidIAPHandler.CurrentlyBuying);
+		Assert.Equal(0, GUIAccess.SpaceDollars);
+
+		Application.SetPlatformForHost(RuntimePlatform.Android);
+		try { MainScene.Controller.ShopController.mBankSoft.BuySelected(true); }
+		finally { Application.SetPlatformForHost(RuntimePlatform.WindowsPlayer); }
+		Prime31.IABAndroidManager.purchaseSucceededEvent("megatroid.credits.5000");
+		Assert.Equal(5000, GUIAccess.SpaceDollars);
+		Prime31.IABAndroidManager.purchaseRefundedEvent("megatroid.credits.5000");
+		Assert.Equal(0, GUIAccess.SpaceDollars);
+	}
+
+	[Fact]
+	public void TheStoreFrontShowsOffersAndRewardsALikeOnceBack()
+	{
+		OpenShopWith(0, 0);
+		MainScene.Tap("OfferWall");
+		Engine.Run(2);
+		Assert.Contains("W3iAndroid.showOfferWall", PluginCalls.Calls);
+		MainScene.Tap("LikeUs");
+		Engine.Run(2);
+		Assert.Equal("http://www.facebook.com/Megatroid", Application.LastOpenedURLForHost);
+		Assert.Equal(0, GUIAccess.PremiumCash);
+		Engine.Broadcast("OnApplicationPause", false);
+		Assert.Equal(10, GUIAccess.PremiumCash);
+		Assert.False(GameObject.Find("LikeUs") != null);
+		Engine.Broadcast("OnApplicationPause", false);
+		Assert.Equal(10, GUIAccess.PremiumCash);
+	}
 }
