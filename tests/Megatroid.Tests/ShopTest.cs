@@ -180,6 +180,12 @@ public class ShopTest : GameTest
 		Assert.Equal(4, after.Length);
 		Assert.Empty(after.Intersect(before));
 		Assert.Equal(4, GUIAccess.GetCurrentRandomArmors().Length);
+
+		Engine.Quit();
+		ResetGame();
+		OpenShopWith(0, 0);
+		Touch("BlackMarketTab");
+		Assert.Equal(after, GUIAccess.GetCurrentRandomWeapons().Select(w => w.name).ToArray());
 	}
 
 	[Fact]
@@ -271,5 +277,24 @@ public class ShopTest : GameTest
 		Assert.False(GameObject.Find("LikeUs") != null);
 		Engine.Broadcast("OnApplicationPause", false);
 		Assert.Equal(10, GUIAccess.PremiumCash);
+	}
+
+	[Fact]
+	public void AnUpgradeIsBoughtOnceAndTheNextOneIsOffered()
+	{
+		OpenShopWith(600, 0);
+		Touch("PremiumTab");
+		Touch("PremUpgradeTab");
+		Assert.Equal("Life Pod I", Tab("PremUpgrade").mSelected.ShopName);
+		Touch("PremUpgrade Buy");
+		Touch("BuyConfirm");
+		Assert.Equal(100, GUIAccess.SpaceDollars);
+		Assert.Equal(1, PlayerPrefs.GetInt("AddedLivesFromUpgrades"));
+		NeoShopData next = Tab("PremUpgrade").mSelected;
+		Assert.Equal("Life Pod II", next.ShopName);
+		Assert.Equal(NeoShopData.NeoAvail.UNAVAILABLE, next.DetermineAvailability());
+		Touch("InventoryTab");
+		Touch("InvUpgradeTab");
+		Assert.Equal("Life Pod I (owned)", Tab("InvUpgrade").mSelected.ShopName);
 	}
 }
