@@ -199,7 +199,7 @@ public static partial class MainScene
 		c.BossHPMain = Control<UISlider>("BossHPMain", c.BossBars.transform);
 		c.BossHPSub = new UISlider[] { Control<UISlider>("BossHPSub0", c.BossBars.transform) };
 		c.PauseMenu = Go("PauseMenu", g);
-		c.ShopMenu = Go("ShopMenu", menu);
+		c.ShopMenu = Go("ShopMenu", g);
 		c.LoadingStore = Go("LoadingStore", menu);
 		c.StoryMenu = Go("StoryMenu", menu);
 		c.DisplayPort = Go("DisplayPort", menu);
