@@ -16,6 +16,14 @@ public class ShopTest : GameTest
 		Engine.Run(5);
 	}
 
+	static void Pick(NeoShopBase shop, string item)
+	{
+		NeoShopData data = shop.GetComponentsInChildren<NeoShopData>().First(d => d.Name == item);
+		POINTER_INFO ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP, targetObj = data.mRadio };
+		data.mRadio.OnInput(ref ptr);
+		Engine.Run(5);
+	}
+
 	static NeoShopBase Tab(string name) { return GameObject.Find(name).GetComponent<NeoShopBase>(); }
 
 	static void OpenShop()
@@ -130,6 +138,10 @@ public class ShopTest : GameTest
 		Assert.Equal(600, GUIAccess.SpaceDollars);
 		Assert.Equal("Orbus Railgun", PlayerPrefs.GetString("PWeaponName"));
 		Assert.Contains("purchase Orbus Railgun Spacebucks 40 x1", SwrveComponent.EventsForHost);
+		Engine.Quit();
+		ResetGame();
+		Boot();
+		Assert.Equal("Orbus Railgun", EquipPlayer.GetWeapon().name);
 		Assert.Equal(0, GeneratedWeaponManager.GetOwnedWeapons().Length);
 	}
 
@@ -296,5 +308,24 @@ public class ShopTest : GameTest
 		Touch("InventoryTab");
 		Touch("InvUpgradeTab");
 		Assert.Equal("Life Pod I (owned)", Tab("InvUpgrade").mSelected.ShopName);
+	}
+
+	[Fact]
+	public void AnOwnedWeaponIsEquippedFromTheInventoryAndStaysEquipped()
+	{
+		OpenShopWith(1000, 0);
+		Touch("BlackMarketTab");
+		Touch("RandWeapon Buy");
+		Touch("BuyConfirm");
+		Touch("InventoryTab");
+		NeoShopBase inventory = Tab("InvWeapon");
+		Pick(inventory, EquipPlayer.GetWeapon().name);
+		Assert.Null(GameObject.Find("InvWeapon Equip"));
+		Pick(inventory, "Peashooter");
+		Assert.Equal(NeoShopData.NeoAvail.OWNED, inventory.mSelected.DetermineAvailability());
+		Touch("InvWeapon Equip");
+		Assert.Equal("Peashooter", EquipPlayer.GetWeapon().name);
+		Assert.Equal(NeoShopData.NeoAvail.EQUIPPED, inventory.mSelected.DetermineAvailability());
+		Assert.Equal("Peashooter", PlayerPrefs.GetString("PWeaponName"));
 	}
 }
