@@ -18,7 +18,7 @@ public abstract class GameTest : IDisposable
 		Engine.ThrowOnError = true;
 	}
 
-	/// <summary>The prefs from their file and the game's statics as a fresh process has them.</summary>
+	/// <summary>As a fresh process: PlayerPrefs read from the file, the game's statics reset.</summary>
 	protected static void ResetGame()
 	{
 		PlayerPrefs.ReloadForHost();

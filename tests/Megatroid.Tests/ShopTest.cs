@@ -44,6 +44,7 @@ public class ShopTest : GameTest
 		Touch("BlackMarketTab");
 		NeoShopBase weapons = Tab("RandWeapon");
 		Weapon weapon = (Weapon)weapons.mSelected.MyItem;
+		Assert.Equal(weapon.mShopName, DisplayPortController.WeaponRoot.GetComponent<Weapon>().mShopName);
 		Touch("RandWeapon Buy");
 		Touch("BuyConfirm");
 		Assert.Equal(1000000 - weapon.mCost, GUIAccess.SpaceDollars);
@@ -51,6 +52,7 @@ public class ShopTest : GameTest
 
 		Touch("RandArmorTab");
 		Equipment armor = (Equipment)Tab("RandArmor").mSelected.MyItem;
+		Assert.Equal(armor.mBoes[0].name + "(Clone)", GameObject.Find("Spine").transform.GetChild(0).name);
 		Touch("RandArmor Buy");
 		Touch("BuyConfirm");
 		Assert.Equal(1000000 - weapon.mCost - armor.mCost, GUIAccess.SpaceDollars);
