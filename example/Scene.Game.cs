@@ -197,10 +197,7 @@ public static partial class MainScene
 		p.mForceField.AddComponent<SphereCollider>();
 		p.mForceFieldGFX = Go("ForceFieldGFX", p.transform);
 
-		EquipPlayer wardrobe = Add<EquipPlayer>("Wardrobe", g);
-		wardrobe.mStoreList = new EquipList[] { new EquipList { mEquipments = new Item[0] }, new EquipList { mEquipments = new Item[0] } };
-		ModuleManager modules = Add<ModuleManager>("Modules", g);
-		modules.mWardrobe = wardrobe;
+		ModuleManager modules = Wardrobe.GetComponent<ModuleManager>(); // the shop's wardrobe (Scene.Shop.cs) dresses the player
 		modules.mModules = new ModuleSet[] { Module<UtilityShield>("Shield", 0), Module<UtilityJetpack>("Jetpack", 0), Module<UtilityDash>("Dash", 1) };
 
 		Camera cam = Add<Camera>("GameCamera", g);

@@ -376,8 +376,8 @@ public class NeoShopData : MonoBehaviour
         {
             Type = NeoType.MODULE;
             StatsHealth = (equip.mHP * 100).ToString().Substring(0, Mathf.Clamp(4, 0, equip.mHP.ToString().Length - 1));
-            StatsSpeed = (equip.mSpeed * 100).ToString().Substring(0, Mathf.Clamp(4, 0, equip.mHP.ToString().Length - 1));
-            StatsJump = (equip.mIncreaseJumpStrength * 100).ToString().Substring(0, Mathf.Clamp(4, 0, equip.mHP.ToString().Length - 1));
+            StatsSpeed = (equip.mSpeed * 100).ToString().Substring(0, Mathf.Clamp(4, 0, equip.mSpeed.ToString().Length - 1));
+            StatsJump = (equip.mIncreaseJumpStrength * 100).ToString().Substring(0, Mathf.Clamp(4, 0, equip.mIncreaseJumpStrength.ToString().Length - 1));
             mItemDisplay = Instantiate(NeoShopController.ArmorDisplay) as GameObject;
             mItemDisplay.renderer.material = equip.mArmorMaterial;
             mItemDisplay.transform.localRotation = Quaternion.Euler(new Vector3(-10, 270, 270));
