@@ -44,6 +44,22 @@ public static partial class MainScene
 		modes.mModes = new SpecialMode[] { Mode(modes.transform, "half", SMResult.HalfLength), Mode(modes.transform, "long", SMResult.DoubleLength), Mode(modes.transform, "nocheck", SMResult.NoCheckpoints) };
 
 		BuildPlayer(g);
+		BuildRefill(Controller.eZPOP.GOPanel.transform);
+	}
+
+	/// <summary>The game-over popup's buttons: refill the lives for spacebucks, or leave the level.</summary>
+	static void BuildRefill(Transform panel)
+	{
+		if (Object.FindObjectOfType(typeof(OpenGraphCentral)) == null)
+		{
+			OpenGraphCentral og = Add<OpenGraphCentral>("OpenGraph", Managers.transform);
+			og.mLifePodRefill = new OpenGraphSentence { mTypeOfAction = "refill", mTypeOfObject = "life_pods", mObjectURL = "" };
+		}
+		RefillController r = Add<RefillController>("Refill", panel);
+		r.lives_text = Text("LivesText", panel);
+		r.iap = new MoneyIAP { AndroidProductID = "spacebucks_10", iOSProductID = "spacebucks_10", Name = "10 Spacebucks", amount = 10, Spacebucks = true };
+		Control<UIButton>("RefillButton", panel, r, "PressRefill");
+		Control<UIButton>("GOExitButton", panel, r, "PressExitLevel");
 	}
 
 	static SpecialMode Mode(Transform parent, string trigger, SMResult result)
@@ -67,6 +83,14 @@ public static partial class MainScene
 		slot = Add<EnemySlot>("HardEnemySlot", p.transform);
 		slot.mPath = new Transform[0];
 		slot.mManifestOnlyOnHard = true;
+		if (name.StartsWith("Cave"))
+		{
+			DamageZone zone = Add<DamageZone>("DamageZone", p.transform);
+			zone.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+			zone.mEmitters = new ParticleEmitter[0];
+			zone.mDPS = 500f;
+			zone.mInactiveTime = 1f;
+		}
 		if (hard) Add<TurretSlot>("TurretSlot", p.transform).transform.localPosition = new Vector3(change.x / 2, 6, 0);
 		Engine.MakeAsset(p.gameObject);
 		Resources.AddForHost(name, p.gameObject);
@@ -78,6 +102,7 @@ public static partial class MainScene
 		PieceCollection pc = Add<PieceCollection>("PieceCollection", parent);
 		pc.mStart = Add<Piece>("Start");
 		pc.mStart.mPositionChange = new Vector3(10, 0, 0);
+		Add<BoxCollider>("Floor", pc.mStart.transform).transform.localPosition = new Vector3(5, -0.5f, 0);
 		Engine.MakeAsset(pc.mStart.gameObject);
 
 		pc.mEnd = Add<Piece>("End");
@@ -166,6 +191,7 @@ public static partial class MainScene
 		p.gameObject.layer = LayerMask.NameToLayer("Player");
 		p.gameObject.AddComponent<Rigidbody>();
 		p.gameObject.AddComponent<BoxCollider>();
+		p.mSpeed = 8f;
 		p.mJumpStrength = 5f;
 
 		PlayerSFX sfx = p.mSFX = Add<PlayerSFX>("SFX", p.transform);
@@ -185,7 +211,7 @@ public static partial class MainScene
 		gfx.mRandomIdleAnims = new string[0];
 		p.mNuzzle = Go("Nuzzle", p.transform).transform;
 
-		RagdollStarter rag = p.mRagdoll = Add<RagdollStarter>("Ragdoll", p.transform);
+		RagdollStarter rag = p.mRagdoll = Add<RagdollStarter>("Ragdoll", g);
 		rag.mAnim = gfx;
 		rag.mRoot = Go("RagdollRoot", rag.transform).transform;
 		rag.mRSH = rag.gameObject.AddComponent<RagdollStateHandler>();
@@ -201,7 +227,7 @@ public static partial class MainScene
 		wardrobe.mStoreList = new EquipList[] { new EquipList { mEquipments = new Item[0] }, new EquipList { mEquipments = new Item[0] } };
 		ModuleManager modules = Add<ModuleManager>("Modules", g);
 		modules.mWardrobe = wardrobe;
-		modules.mModules = new ModuleSet[] { Module<UtilityShield>("Shield", 0), Module<UtilityJetpack>("Jetpack", 0), Module<UtilityDash>("Dash", 1) };
+		modules.mModules = new ModuleSet[] { Module<UtilityShield>("Shield", 0), Module<UtilityJetpack>("Jetpack", 2), Module<UtilityDash>("Dash", 0.5f) };
 
 		Camera cam = Add<Camera>("GameCamera", g);
 		cam.tag = "MainCamera";

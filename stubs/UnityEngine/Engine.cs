@@ -66,7 +66,7 @@ namespace UnityEngine
 			Behaviour[] bs = sBehaviours.ToArray();
 			foreach (Behaviour b in bs)
 				if (b.mLive && !b.mStarted && !b.mDestroyed) { b.mStarted = true; Callback(b, "Start"); }
-			if (Time.timeScale > 0f) Phase(bs, "FixedUpdate");
+			if (Time.timeScale > 0f) { Phase(bs, "FixedUpdate"); Integrate(); }
 			Phase(bs, "Update");
 			RunInvokes();
 			RunCoroutines();
