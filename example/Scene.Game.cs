@@ -45,6 +45,22 @@ public static partial class MainScene
 
 		BuildPlayer(g);
 		BuildRefill(Controller.eZPOP.GOPanel.transform);
+		BuildPause(Controller);
+	}
+
+	/// <summary>The in-game pause button, the pause menu (resume, exit level) and the pauser that opens it when the app pauses.</summary>
+	static void BuildPause(EZGUIController c)
+	{
+		PauseController pc = c.PauseMenu.AddComponent<PauseController>();
+		pc.FieldPanel = Panel("PauseFieldPanel", c.PauseMenu.transform);
+		pc.cockblock = Go("PauseBlock", c.PauseMenu.transform);
+		pc.JAGHATARALLTSOMPAUSAS = Go("PauseField", c.PauseMenu.transform);
+		Control<UIButton>("ResumeButton", pc.FieldPanel.transform, pc, "Unpause");
+		Control<UIButton>("ExitLevelButton", pc.FieldPanel.transform, pc, "ExitLevel");
+		Control<UIButton>("PauseButton", c.IngameMenu.transform, pc, "Pause");
+		GamePauser pauser = Add<GamePauser>("GamePauser", GUI.transform);
+		pauser.Control = pc;
+		pauser.Loading = c.LSC;
 	}
 
 	/// <summary>The game-over popup's buttons: refill the lives for spacebucks, or leave the level.</summary>

@@ -83,8 +83,8 @@ namespace UnityEngine
 				foreach (Component c in go.mComponents.ToArray())
 				{
 					if (c.mDestroyed || !(c is Behaviour)) continue;
-					MethodInfo m = FindMethod(c.GetType(), method, args.Length);
-					if (m != null) Run(m, c, args);
+					MethodInfo m = FindMethod(c.GetType(), method, args.Length) ?? FindMethod(c.GetType(), method, 0);
+					if (m != null) Run(m, c, m.GetParameters().Length == args.Length ? args : null); // a message handler may leave out its parameter
 				}
 			}
 		}
