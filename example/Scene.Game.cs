@@ -10,7 +10,7 @@ public static partial class MainScene
 	static partial void BuildGame()
 	{
 		Transform g = Game.transform;
-		if (Controller.menus == null) Controller.menus = new GameObject[0];
+		if (Controller.menus == null) Controller.menus = new GameObject[0]; // the menu screens' part sets them
 		JetpackChecker jc = Add<JetpackChecker>("JetpackChecker", g);
 		jc.level10JetpackPref = "Jetpack1";
 		jc.upgradeJetpackPref = "JetpackUpgrades";
@@ -102,6 +102,7 @@ public static partial class MainScene
 		if (name.StartsWith("Cave"))
 		{
 			DamageZone zone = Add<DamageZone>("DamageZone", p.transform);
+			zone.transform.localPosition = new Vector3(change.x / 2, 0, 0);
 			zone.gameObject.AddComponent<BoxCollider>().isTrigger = true;
 			zone.mEmitters = new ParticleEmitter[0];
 			zone.mDPS = 500f;

@@ -29,16 +29,19 @@ public class PlayTest : GameTest
 
 	static Collider Floor { get { return GenerationTable.Root.Find("Start(Clone)/Floor").collider; } }
 
-	/// <summary>Keeps the player in the stage's first damage zone until it dies.</summary>
-	static DamageZone Burn()
+	/// <summary>Walks into the next damage zone and stays in it, as the physics engine would report it, until the player dies.</summary>
+	static void Burn()
 	{
-		DamageZone zone = GenerationTable.Root.GetComponentsInChildren<DamageZone>(true)[0];
+		DamageZone zone = null;
+		foreach (DamageZone z in GenerationTable.Root.GetComponentsInChildren<DamageZone>(true))
+			if (z.transform.position.x > Player.Position.x && (zone == null || z.transform.position.x < zone.transform.position.x)) zone = z;
+		for (int i = 0; i < 600 && Player.Position.x < zone.transform.position.x; i++) Hold(KeyCode.D, 1);
+		Assert.True(zone.gameObject.activeInHierarchy);
 		for (int i = 0; i < 200 && !Player.Dead; i++)
 		{
 			zone.gameObject.SendMessage("OnTriggerStay", Body);
 			Engine.Step(1f / 30f);
 		}
-		return zone;
 	}
 
 	[Fact]
@@ -53,7 +56,7 @@ public class PlayTest : GameTest
 		Hold(KeyCode.LeftArrow, 10);
 		Assert.True(Player.Position.x < x - 0.5f);
 		float y = Player.Position.y;
-		Hold(KeyCode.None, 1);
+		Hold(KeyCode.None, 1); // stands still, then jumps off the floor
 		Hold(KeyCode.Space, 5, false);
 		Assert.True(Player.Position.y > y + 0.5f);
 
@@ -61,8 +64,8 @@ public class PlayTest : GameTest
 		for (int i = 0; i < 600 && Player.Position.x < cp.transform.position.x; i++) Hold(KeyCode.D, 1);
 		Assert.True(cp.gameObject.activeInHierarchy);
 		cp.gameObject.SendMessage("OnTriggerEnter", Body);
+		Assert.InRange(GameObject.Find("GameCamera").transform.position.x - Player.Position.x, 0f, 4f); // the camera follows
 		int lives = LivesController.LivesLeft();
-		float hp = Player.HPRatio;
 		Burn();
 		Assert.True(Player.Dead);
 		Assert.Equal(0f, Player.HPRatio);
