@@ -51,7 +51,7 @@ public static partial class MainScene
 	/// <summary>The in-game pause button, the pause menu (resume, exit level) and the pauser that opens it when the app pauses.</summary>
 	static void BuildPause(EZGUIController c)
 	{
-		PauseController pc = c.PauseMenu.AddComponent<PauseController>();
+		PauseController pc = Add<PauseController>("PauseController", GUI.transform); // always awake: the back key asks it, the pause field slides back to it
 		pc.FieldPanel = Panel("PauseFieldPanel", c.PauseMenu.transform);
 		pc.cockblock = Go("PauseBlock", c.PauseMenu.transform);
 		pc.JAGHATARALLTSOMPAUSAS = Go("PauseField", c.PauseMenu.transform);

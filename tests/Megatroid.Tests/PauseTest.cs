@@ -51,4 +51,30 @@ public class PauseTest : GameTest
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(pauseMenu.active);
 	}
+
+	static void Back()
+	{
+		Input.SetKeyForHost(KeyCode.Escape, true);
+		Engine.Run(1);
+		Input.SetKeyForHost(KeyCode.Escape, false);
+		Engine.Run(1);
+	}
+
+	[Fact]
+	public void TheBackKeyPausesAndInThePauseLeavesTheLevel()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		LevelTest.Play("Zeta");
+		Engine.Run(2);
+		Back();
+		Assert.True(PauseController.GetPause());
+		Assert.Equal(0f, Time.timeScale);
+		Engine.Run(5);
+		Assert.True(PauseController.GetPause());
+		Back();
+		Engine.Run(15);
+		Assert.True(StateManager.InMainMenu);
+		Assert.Equal(1f, Time.timeScale);
+	}
 }
