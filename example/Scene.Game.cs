@@ -10,7 +10,7 @@ public static partial class MainScene
 	static partial void BuildGame()
 	{
 		Transform g = Game.transform;
-		if (Controller.menus == null) Controller.menus = new GameObject[0];
+		if (Controller.menus == null) Controller.menus = new GameObject[0]; // the menu screens' part sets them
 		JetpackChecker jc = Add<JetpackChecker>("JetpackChecker", g);
 		jc.level10JetpackPref = "Jetpack1";
 		jc.upgradeJetpackPref = "JetpackUpgrades";
@@ -44,6 +44,38 @@ public static partial class MainScene
 		modes.mModes = new SpecialMode[] { Mode(modes.transform, "half", SMResult.HalfLength), Mode(modes.transform, "long", SMResult.DoubleLength), Mode(modes.transform, "nocheck", SMResult.NoCheckpoints) };
 
 		BuildPlayer(g);
+		BuildRefill(Controller.eZPOP.GOPanel.transform);
+		BuildPause(Controller);
+	}
+
+	/// <summary>The in-game pause button, the pause menu (resume, exit level) and the pauser that opens it when the app pauses.</summary>
+	static void BuildPause(EZGUIController c)
+	{
+		PauseController pc = Add<PauseController>("PauseController", GUI.transform); // always awake: the back key asks it, the pause field slides back to it
+		pc.FieldPanel = Panel("PauseFieldPanel", c.PauseMenu.transform);
+		pc.cockblock = Go("PauseBlock", c.PauseMenu.transform);
+		pc.JAGHATARALLTSOMPAUSAS = Go("PauseField", c.PauseMenu.transform);
+		Control<UIButton>("ResumeButton", pc.FieldPanel.transform, pc, "Unpause");
+		Control<UIButton>("ExitLevelButton", pc.FieldPanel.transform, pc, "ExitLevel");
+		Control<UIButton>("PauseButton", c.IngameMenu.transform, pc, "Pause");
+		GamePauser pauser = Add<GamePauser>("GamePauser", GUI.transform);
+		pauser.Control = pc;
+		pauser.Loading = c.LSC;
+	}
+
+	/// <summary>The game-over popup's buttons: refill the lives for spacebucks, or leave the level.</summary>
+	static void BuildRefill(Transform panel)
+	{
+		if (Object.FindObjectOfType(typeof(OpenGraphCentral)) == null)
+		{
+			OpenGraphCentral og = Add<OpenGraphCentral>("OpenGraph", Managers.transform);
+			og.mLifePodRefill = new OpenGraphSentence { mTypeOfAction = "refill", mTypeOfObject = "life_pods", mObjectURL = "" };
+		}
+		RefillController r = Add<RefillController>("Refill", panel);
+		r.lives_text = Text("LivesText", panel);
+		r.iap = new MoneyIAP { AndroidProductID = "spacebucks_10", iOSProductID = "spacebucks_10", Name = "10 Spacebucks", amount = 10, Spacebucks = true };
+		Control<UIButton>("RefillButton", panel, r, "PressRefill");
+		Control<UIButton>("GOExitButton", panel, r, "PressExitLevel");
 	}
 
 	static SpecialMode Mode(Transform parent, string trigger, SMResult result)
@@ -67,6 +99,15 @@ public static partial class MainScene
 		slot = Add<EnemySlot>("HardEnemySlot", p.transform);
 		slot.mPath = new Transform[0];
 		slot.mManifestOnlyOnHard = true;
+		if (name.StartsWith("Cave"))
+		{
+			DamageZone zone = Add<DamageZone>("DamageZone", p.transform);
+			zone.transform.localPosition = new Vector3(change.x / 2, 0, 0);
+			zone.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+			zone.mEmitters = new ParticleEmitter[0];
+			zone.mDPS = 500f;
+			zone.mInactiveTime = 1f;
+		}
 		if (hard) Add<TurretSlot>("TurretSlot", p.transform).transform.localPosition = new Vector3(change.x / 2, 6, 0);
 		Engine.MakeAsset(p.gameObject);
 		Resources.AddForHost(name, p.gameObject);
@@ -78,6 +119,7 @@ public static partial class MainScene
 		PieceCollection pc = Add<PieceCollection>("PieceCollection", parent);
 		pc.mStart = Add<Piece>("Start");
 		pc.mStart.mPositionChange = new Vector3(10, 0, 0);
+		Add<BoxCollider>("Floor", pc.mStart.transform).transform.localPosition = new Vector3(5, -0.5f, 0);
 		Engine.MakeAsset(pc.mStart.gameObject);
 
 		pc.mEnd = Add<Piece>("End");
@@ -166,6 +208,7 @@ public static partial class MainScene
 		p.gameObject.layer = LayerMask.NameToLayer("Player");
 		p.gameObject.AddComponent<Rigidbody>();
 		p.gameObject.AddComponent<BoxCollider>();
+		p.mSpeed = 8f;
 		p.mJumpStrength = 5f;
 
 		PlayerSFX sfx = p.mSFX = Add<PlayerSFX>("SFX", p.transform);
@@ -185,7 +228,7 @@ public static partial class MainScene
 		gfx.mRandomIdleAnims = new string[0];
 		p.mNuzzle = Go("Nuzzle", p.transform).transform;
 
-		RagdollStarter rag = p.mRagdoll = Add<RagdollStarter>("Ragdoll", p.transform);
+		RagdollStarter rag = p.mRagdoll = Add<RagdollStarter>("Ragdoll", g);
 		rag.mAnim = gfx;
 		rag.mRoot = Go("RagdollRoot", rag.transform).transform;
 		rag.mRSH = rag.gameObject.AddComponent<RagdollStateHandler>();
@@ -198,7 +241,7 @@ public static partial class MainScene
 		p.mForceFieldGFX = Go("ForceFieldGFX", p.transform);
 
 		ModuleManager modules = Wardrobe.GetComponent<ModuleManager>(); // the shop's wardrobe (Scene.Shop.cs) dresses the player
-		modules.mModules = new ModuleSet[] { Module<UtilityShield>("Shield", 0), Module<UtilityJetpack>("Jetpack", 0), Module<UtilityDash>("Dash", 1) };
+		modules.mModules = new ModuleSet[] { Module<UtilityShield>("Shield", 0), Module<UtilityJetpack>("Jetpack", 2), Module<UtilityDash>("Dash", 0.5f) };
 
 		Camera cam = Add<Camera>("GameCamera", g);
 		cam.tag = "MainCamera";
