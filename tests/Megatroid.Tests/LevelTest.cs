@@ -133,7 +133,9 @@ public class LevelTest : GameTest
 		int enemies = 0, turrets = 0;
 		foreach (Enemy e in GenerationTable.Root.GetComponentsInChildren<Enemy>(true)) if (e.IsTurret) turrets++; else enemies++;
 		int sections = 0;
-		foreach (string p in Stage()) if (p != "Start" && p != "End" && p != "CheckPoint" && p != "Environment" && p != "EnemyManager") sections++;
+		Stage();
+		foreach (Transform t in GenerationTable.Root)
+			if (t.GetComponent<Piece>() != null && t.name != "Start(Clone)" && t.name != "End(Clone)" && t.name != "CheckPoint(Clone)" && t.name != "Environment(Clone)") sections++;
 		return new int[] { sections, enemies, turrets };
 	}
 
