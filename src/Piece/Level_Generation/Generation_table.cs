@@ -84,6 +84,7 @@ public class GenerationTable : MonoBehaviour
 		
 		Player.Local.mWinGUI = false;
 		Player.mWinTimer = 0.0f;
+		GhostRecorder.Begin();
 		Player.mDeaths = 0;
 
 		Player.StartPosition = Vector3.up * 3.0f;

@@ -45,6 +45,7 @@ public class GhostManager : MonoBehaviour
 		
 		Ghost ghost = Object.Instantiate(Local.mGhostPrefab) as Ghost;
 		ghost.Begin(PlayerPrefs.GetString("Ghost_"+index));
+		StateManager.SetState(1, 0);
 		Local.mEZ.GoToGame();
 		ghost.transform.parent = GenerationTable.Root;
 		return true;

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class GhostTest : GameTest
+{
+	[Fact]
+	public void ARecordedRunIsSavedListedAndReplayedByAGhost()
+	{
+		Boot();
+		LevelTest.Play("Zeta");
+		// the run: the player's position is set each frame (right and up and down), as the level's moves would carry it
+		for (int i = 0; i < 60; i++) { Player.Position = new Vector3(i * 0.5f, 1.2f + (i % 10) * 0.1f, 0); Engine.Step(1f / 30f); }
+		GhostRecorder.End(); // as Player.Win does first
+		float clearTime = Player.mWinTimer;
+		GUIAccess.SaveGhost();
+
+		MetaGhost[] list = GUIAccess.GetGhosts();
+		Assert.Single(list);
+		Assert.Equal("zeta | " + GlobalAccess.LevelDifficulty + ":" + GlobalAccess.LevelLength, list[0].Stage);
+		Assert.Equal(clearTime, list[0].ClearTime, 3);
+		string[] data = GhostManager.GetGhost(0).Split('|');
+		List<Vector3> points = new List<Vector3>();
+		for (int i = 0; i < int.Parse(data[4]); i++) { string[] xy = data[5 + i].Split(','); points.Add(new Vector3(float.Parse(xy[0]), float.Parse(xy[1]), 0)); }
+		Assert.InRange(points[points.Count - 1].x, 28.5f, 29.5f); // the run's last frames
+
+		MainScene.Controller.GoToMainMenu();
+		Engine.Run(2);
+		MainScene.Tap("PlayButton");
+		Engine.Run(60);
+		Assert.True(MainScene.Tap("Ghost0"));
+		Engine.Step(1f / 30f);
+		Ghost ghost = (Ghost)Object.FindObjectOfType(typeof(Ghost));
+		Assert.Equal(GenerationTable.Root, ghost.transform.parent);
+		Assert.Equal("zeta", GlobalAccess.LevelName);
+		List<Vector3> path = new List<Vector3>();
+		for (int i = 0; i < 120; i++) { Engine.Step(1f / 30f); path.Add(ghost.transform.position); }
+		// the ghost passes each recorded point (within half a frame's move), ends on the last and plays the last animation
+		foreach (Vector3 p in points) Assert.Contains(path, q => Vector3.Distance(p, q) < 0.3f);
+		Assert.Equal(points[points.Count - 1], path[path.Count - 1]);
+		Assert.True(ghost.mAnimation.IsPlaying(data[data.Length - 2].Split(',')[0]));
+	}
+}
