@@ -40,4 +40,38 @@ public class GhostTest : GameTest
 		Assert.Equal(points[points.Count - 1], path[path.Count - 1]);
 		Assert.True(ghost.mAnimation.IsPlaying(data[data.Length - 2].Split(',')[0]));
 	}
+
+	static string[] Stages() { return System.Array.ConvertAll(GUIAccess.GetGhosts(), m => m.Index + " " + m.Stage + " " + m.ClearTime); }
+
+	[Fact]
+	public void HeadersGiveStageAndTimeAndRemovalShiftsTheLaterGhostsDown()
+	{
+		Boot();
+		Assert.False(GUIAccess.PlayGhost(-1)); // none saved yet
+		GhostManager.AddGhost("alpha|1|0|12.5|2|3,4|5,4|1|1|1|1|1|1|1|Run,1|");
+		GhostManager.AddGhost("beta|0|1|7|1|0,0|1|1|1|1|1|1|0|");
+		GhostManager.AddGhost("gamma|0|2|30.25|2|0,1|8,1|1.5|1|1|1|1|1|2|Run,0.5|Jump,1|");
+		Assert.Equal(new[] { "0 alpha | Hard:Short 12.5", "1 beta | Easy:Medium 7", "2 gamma | Easy:Long 30.25" }, Stages());
+
+		foreach (int outside in new[] { 3, -1 }) GUIAccess.RemoveGhost(outside);
+		Assert.Equal(3, Stages().Length);
+		GUIAccess.RemoveGhost(0);
+		Assert.Equal(new[] { "0 beta | Easy:Medium 7", "1 gamma | Easy:Long 30.25" }, Stages());
+		Restart();
+		Assert.Equal(new[] { "0 beta | Easy:Medium 7", "1 gamma | Easy:Long 30.25" }, Stages());
+		Assert.StartsWith("gamma|", GhostManager.GetGhost(1));
+
+		Assert.False(GUIAccess.PlayGhost(2));
+		Assert.False(GUIAccess.PlayGhost(-2));
+		Assert.True(GUIAccess.PlayGhost(-1)); // the last one: its header sets the level, its speeds the ghost's clips
+		Ghost ghost = (Ghost)Object.FindObjectOfType(typeof(Ghost));
+		Assert.Equal("gamma", GlobalAccess.LevelName);
+		Assert.Equal(LevelDifficulties.Easy, GlobalAccess.LevelDifficulty);
+		Assert.Equal(LevelLengths.Long, GlobalAccess.LevelLength);
+		Assert.Equal(1.5f, ghost.mAnimation["Run"].speed);
+		Engine.Run(12);
+		Assert.False(ghost.mAnimation.IsPlaying("Jump"));
+		Engine.Run(6); // past the first clip's half second
+		Assert.True(ghost.mAnimation.IsPlaying("Jump"));
+	}
 }
