@@ -245,7 +245,7 @@ namespace UnityEngine
 			return original is Component ? (Object)map[original] : root;
 		}
 
-		static bool Serializable(System.Type t) { return t.IsClass && t.IsDefined(typeof(System.SerializableAttribute), false) && t.Namespace == null; }
+		static bool Serializable(System.Type t) { return t == typeof(AnimationCurve) || (t.IsClass && t.IsDefined(typeof(System.SerializableAttribute), false) && t.Namespace == null); }
 		static bool KeepsOwnValue(object v)
 		{
 			System.Type t = v.GetType();
