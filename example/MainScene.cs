@@ -249,7 +249,45 @@ public static partial class MainScene
 		EZGUIEndScreenController e = root.AddComponent<EZGUIEndScreenController>();
 		Transform t = root.transform;
 		e.MainController = c;
+		e.twoStars = 50; e.threeStars = 90;
+		e.TweenTime = 0.3f; e.GiveExpTime = 1.5f; e.LevelUpTime = 2f;
+		e.ExpBarTotal = Control<UIButton>("ExpBarTotal", t);
+		e.ExpBarTotal.SetSize(300, 20);
+		e.ExpBarBase = Control<UIButton>("ExpBarBase", t);
+		e.ExpBarNew = Control<UIButton>("ExpBarNew", t);
+		e.CockBlockPanel = Panel("LevelUpBlock", t);
+		e.LevelUpPanel = Panel("LevelUpPanel", t);
+		e.LevelName = Text("EndLevelName", t);
+		e.StatsDescText = Text("StatsDesc", t);
+		e.StatsActText = Text("StatsAct", t);
+		e.ModuleInfoText = Text("ModuleInfo", t);
+		SpriteText none;
+		e.CreditsCollected = CreditRow("CreditsCollected", t, out none, out e.CreditsCollectedAmount);
+		e.CreditsDeath = CreditRow("CreditsDeath", t, out e.CreditsDeathText, out e.CreditsDeathAmount);
+		e.CreditsModule = CreditRow("CreditsModule", t, out e.CreditsModuleText, out e.CreditsModuleAmount);
+		e.CreditsTotal = CreditRow("CreditsTotal", t, out none, out e.CreditsTotalAmount);
+		e.CreditsBossBonus = CreditRow("CreditsBossBonus", t, out e.CreditsBossText, out e.CreditsBossAmount);
+		e.CreditsTotalBoss = CreditRow("CreditsTotalBoss", t, out none, out e.CreditsTotalBossAmount);
+		e.CreditsTroids = CreditRow("CreditsTroids", t, out none, out e.CreditsTroidsAmount);
+		e.CreditNotGetTint = e.waitColor = new Color(0.5f, 0.5f, 0.5f, 1);
+		e.CreditInitPosX = -480; e.CreditMoveBase = 0.2f; e.CreditMoveTime = 0.3f; e.CreditMoveWait = 0.1f;
+		e.CreditEaseType = EZAnimation.EASING_TYPE.QuadraticOut;
+		Control<UIButton>("EndSkipButton", t, e, "GoToEndOfResults");
+		e.onwardsButtons = new UIButton[] { Control<UIButton>("EndMenuButton", t, e, "GoToMainMenu"), Control<UIButton>("EndShopButton", t, e, "GoToShop"),
+			Control<UIButton>("EndNewLevelButton", t, e, "NewLevel"), Control<UIButton>("EndAgainButton", t, e, "PlayLevelAgain") };
+		e.PlayRadio = c.PlayRadio;
+		e.ShopRadio = Control<UIRadioBtn>("ShopRadio", GUI.transform);
+		e.deathMultipliers = new EZGUIEndScreenController.DeathAmountCreditMult[5];
+		for (int i = 0; i < 5; i++) e.deathMultipliers[i] = new EZGUIEndScreenController.DeathAmountCreditMult { deaths = 5 - i, mult = (5 - i) / 5f };
 		return e;
+	}
+
+	static GameObject CreditRow(string name, Transform parent, out SpriteText text, out SpriteText amount)
+	{
+		UIButton row = Control<UIButton>(name, parent);
+		text = Text(name + "Text", row.transform);
+		amount = Text(name + "Amount", row.transform);
+		return row.gameObject;
 	}
 
 	static void BuildMenus(EZGUIController c)
