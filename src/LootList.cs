@@ -157,7 +157,7 @@ public class LootList : MonoBehaviour
   }
   else
    mPrevResult = CreateResult();
-  PlayerPrefs.SetInt("Troid", PlayerPrefs.GetInt("Troid", 0) + mPrevResult.Total);
+  PlayerPrefs.SetInt("Troid", PlayerPrefs.GetInt("Troid", 0) + mPrevResult.Collected);
   return mPrevResult;
  }
 
