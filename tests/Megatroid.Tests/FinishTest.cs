@@ -119,7 +119,12 @@ public class FinishTest : GameTest
 	{
 		Boot();
 		PlayerPrefs.SetInt("AchievedCredits", 9989);
+		AchievementTrigger cave = new GameObject("Cave").AddComponent<AchievementTrigger>();
+		cave.mAchievementToGive = Achievements.Underground;
+		GameObject runner = new GameObject("Runner");
+		cave.SendMessage("OnTriggerEnter", runner.AddComponent<BoxCollider>());	// only the player earns it
 		AchievementSystem.EndLevel(2, 0.5f, new LootResult(10, 5, 0));
+		Assert.False(Has(Achievements.Underground));
 		Assert.True(Has(Achievements.MakeDue));
 		Assert.True(Has(Achievements.JustCheckingItOut));
 		Assert.False(Has(Achievements.CloseEnough));
@@ -129,7 +134,9 @@ public class FinishTest : GameTest
 		Assert.False(Has(Achievements.Looter));
 
 		GlobalAccess.SetLevelDifficulty(LevelDifficulties.Hard);
-		AchievementSystem.ReportStageTrigger(Achievements.Underground);
+		runner.tag = "Player";
+		cave.SendMessage("OnTriggerEnter", runner.collider);
+		Assert.False(Has(Achievements.Underground));	// counted at the level's end
 		AchievementSystem.EndLevel(1, 1f, new LootResult(1, 0, 0));
 		Assert.True(Has(Achievements.Samurai));
 		Assert.True(Has(Achievements.HxC));
