@@ -1,5 +1,11 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -33,5 +39,85 @@ public class OnlineTest : GameTest
 		Assert.False(sharing.mFacebookButton.active);
 		Assert.Equal(1, Count("event Social.Share.Facebool"));
 		Assert.Equal(2, PluginCalls.Calls.Count(c => c.StartsWith("Facebook.postMessage Just cleared")));
+	}
+
+	// Serves TimeReader's page on loopback with the Date the test sets; MEGATROID_HOSTS maps news.example to it.
+	sealed class DateServer : IDisposable
+	{
+		readonly TcpListener mListener = new TcpListener(IPAddress.Loopback, 0);
+		readonly string mOldHosts = Environment.GetEnvironmentVariable("MEGATROID_HOSTS");
+		public DateTime Now = new DateTime(2026, 3, 2, 9, 0, 0, DateTimeKind.Utc);
+
+		public DateServer()
+		{
+			mListener.Start();
+			Environment.SetEnvironmentVariable("MEGATROID_HOSTS", "news.example=127.0.0.1:" + ((IPEndPoint)mListener.LocalEndpoint).Port);
+			Task.Run(Serve);
+		}
+
+		async Task Serve()
+		{
+			try
+			{
+				while (true)
+				{
+					using (TcpClient client = await mListener.AcceptTcpClientAsync())
+					{
+						NetworkStream s = client.GetStream();
+						byte[] buf = new byte[4096];
+						string request = "";
+						while (!request.Contains("\r\n\r\n"))
+						{
+							int n = await s.ReadAsync(buf, 0, buf.Length);
+							if (n == 0) break;
+							request += Encoding.ASCII.GetString(buf, 0, n);
+						}
+						byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nDate: " + Now.ToString("r") + "\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
+						await s.WriteAsync(answer, 0, answer.Length);
+					}
+				}
+			}
+			catch (Exception) { }	// stopped
+		}
+
+		public void Dispose()
+		{
+			mListener.Stop();
+			Environment.SetEnvironmentVariable("MEGATROID_HOSTS", mOldHosts);
+		}
+	}
+
+	// The app comes back to the front; waits for TimeReader's request to the served Date to end.
+	static void Resume()
+	{
+		Engine.Broadcast("OnApplicationPause", true);
+		Engine.Broadcast("OnApplicationPause", false);
+		TimeReader reader = (TimeReader)Object.FindObjectOfType(typeof(TimeReader));
+		FieldInfo request = typeof(TimeReader).GetField("mRequest", BindingFlags.Instance | BindingFlags.NonPublic);
+		for (int i = 0; i < 1000 && request.GetValue(reader) != null; i++)
+		{
+			Thread.Sleep(2);
+			Engine.Step(1f / 30f);
+		}
+		Assert.Null(request.GetValue(reader));
+		MainScene.Tap("OKButton");
+	}
+
+	[Fact]
+	public void DailyRewardIsPaidOnceADay()
+	{
+		using (DateServer server = new DateServer())
+		{
+			Boot();
+			MainScene.Tap("OKButton");
+			Resume();	// the first answer only starts the count
+			Assert.Equal(0, GUIAccess.SpaceDollars);
+			Resume();
+			Assert.Equal(250, GUIAccess.SpaceDollars);
+			Assert.Equal("Day 1: You earned [#FFCC33]250 Credits[#FFFFFF]!", MainScene.Controller.eZPOP.OKMessage.Text);
+			server.Now = server.Now.AddHours(5);
+			Resume();
+			Assert.Equal(250, GUIAccess.SpaceDollars);
+		}
 	}
 }
