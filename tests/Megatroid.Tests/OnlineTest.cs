@@ -120,4 +120,31 @@ public class OnlineTest : GameTest
 			Assert.Equal(250, GUIAccess.SpaceDollars);
 		}
 	}
+
+	[Fact]
+	public void LoginComboPaysFiveDaysThenStartsOverAndResetsAfterAMissedDay()
+	{
+		using (DateServer server = new DateServer())
+		{
+			Boot();
+			MainScene.Tap("OKButton");
+			Resume();
+			Resume();
+			int[] credits = { 250, 750, 1750, 1750, 1750, 2000 };
+			int[] spacebucks = { 0, 0, 0, 2, 5, 5 };
+			for (int day = 0; day < 6; day++)
+			{
+				if (day > 0)
+				{
+					server.Now = server.Now.AddHours(24);
+					Resume();
+				}
+				Assert.Equal(credits[day], GUIAccess.SpaceDollars);
+				Assert.Equal(spacebucks[day], GUIAccess.PremiumCash);
+			}
+			server.Now = server.Now.AddHours(72);	// two days missed: day 1 again, not day 2
+			Resume();
+			Assert.Equal(2250, GUIAccess.SpaceDollars);
+		}
+	}
 }

@@ -84,6 +84,7 @@ public class TimeReader : MonoBehaviour
 		{
 			combo = 0;
 			PlayerPrefs.SetString("RRLastDaily", time.ToString());
+			PlayerPrefs.SetInt("RRDailyCombo", combo);
 		}
 		else																					// If they have played before.
 		{
