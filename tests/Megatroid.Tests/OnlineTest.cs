@@ -147,4 +147,26 @@ public class OnlineTest : GameTest
 			Assert.Equal(2250, GUIAccess.SpaceDollars);
 		}
 	}
+
+	[Fact]
+	public void FirstBootIsReportedOnceAndPostedWithThePlayersId()
+	{
+		Boot();
+		Assert.Equal(1, Count("event Misc.First_BootUp"));
+		Assert.Equal(1, Count("session_start"));
+		Engine.Broadcast("OnApplicationPause", true);
+		string post = "post " + PlayerPrefs.GetString("UniqueTrioID") + " v7: not sent";
+		Assert.Equal(post, SwrveComponent.EventsForHost.Last());
+		Assert.Matches("^post [a-z0-9]{15} v7", post);
+		MainScene.Tap("OKButton");
+		Engine.Broadcast("OnApplicationPause", false);
+		Engine.Run(60);
+		Assert.Equal(1, Count("event Misc.BootUp"));
+		Assert.Equal(2, Count("session_start"));
+
+		Boot();	// the next start, same player
+		Assert.Equal(1, Count("event Misc.First_BootUp"));
+		Engine.Broadcast("OnApplicationPause", true);
+		Assert.Equal(post, SwrveComponent.EventsForHost.Last());
+	}
 }
