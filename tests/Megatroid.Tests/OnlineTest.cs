@@ -169,4 +169,45 @@ public class OnlineTest : GameTest
 		Engine.Broadcast("OnApplicationPause", true);
 		Assert.Equal(post, SwrveComponent.EventsForHost.Last());
 	}
+
+	[Fact]
+	public void DailyRewardWaitsMoreThan23HoursAfterTheLast()
+	{
+		using (DateServer server = new DateServer())
+		{
+			Boot();
+			MainScene.Tap("OKButton");
+			Resume();
+			Resume();
+			server.Now = server.Now.AddHours(23);
+			Resume();
+			Assert.Equal(250, GUIAccess.SpaceDollars);
+			server.Now = server.Now.AddMinutes(1);
+			Resume();
+			Assert.Equal(750, GUIAccess.SpaceDollars);
+		}
+	}
+
+	[Fact]
+	public void PlayHavenAsksForDailyContentOncePer24HoursAndPaysItsReward()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		Func<int> requests = () => PluginCalls.Calls.Count(c => c.StartsWith("PlayHaven.Request"));
+		Assert.Equal(1, requests());	// on reaching the main menu
+		Engine.Broadcast("OnApplicationPause", true);
+		Engine.Broadcast("OnApplicationPause", false);
+		Assert.Equal(1, requests());
+		PlayerPrefs.SetString("PrevDailyPH", DateTime.Now.AddHours(-25).ToString());
+		Engine.Broadcast("OnApplicationPause", false);
+		Assert.Equal(2, requests());
+
+		GameObject content = GameObject.Find("DailyContent");
+		content.SendMessage("OnPlayHavenRewardGiven", new PlayHaven.Reward { name = "free_stuff" });
+		Assert.Equal(0, GUIAccess.SpaceDollars);
+		content.SendMessage("OnPlayHavenRewardGiven", new PlayHaven.Reward { name = " Daily_Reward " });
+		Engine.Run(2);
+		Assert.Equal(250, GUIAccess.SpaceDollars);
+		Assert.Equal("Day 1: You earned [#FFCC33]250 Credits[#FFFFFF]!", MainScene.Controller.eZPOP.NoteText.Text);
+	}
 }
