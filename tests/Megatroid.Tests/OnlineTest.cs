@@ -239,4 +239,25 @@ public class OnlineTest : GameTest
 			Application.SetPlatformForHost(RuntimePlatform.WindowsPlayer);
 		}
 	}
+
+	[Fact]
+	public void OnlineMenuLinksWaitHalfASecondAndInvitesOpenTheComposers()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		for (int i = 0; i < 3; i++)
+		{
+			MainScene.Tap("FacebookPageButton");
+			Engine.Run(i == 0 ? 1 : 16);
+		}
+		Assert.Equal(2, Count("event Social.Lannelia.Facebook"));
+		Assert.Equal("http://www.facebook.com/megatroid", Application.LastOpenedURLForHost);
+
+		MainScene.Tap("InviteEmail");
+		MainScene.Tap("ShareSMS");
+		Engine.Run(1);
+		Assert.Contains("EtceteraAndroid.showEmailComposer Yo bro, MEGATROID!", PluginCalls.Calls);
+		Assert.Contains("EtceteraAndroid.showSMSComposer MEGATROID WHALE\n\n\n\n\n.____.", PluginCalls.Calls);
+		Assert.Equal(1, Count("event Social.Invite.SMS"));
+	}
 }
