@@ -260,4 +260,32 @@ public class OnlineTest : GameTest
 		Assert.Contains("EtceteraAndroid.showSMSComposer MEGATROID WHALE\n\n\n\n\n.____.", PluginCalls.Calls);
 		Assert.Equal(1, Count("event Social.Invite.SMS"));
 	}
+
+	[Fact]
+	public void TweetGrantsOncePerResultAndALostLevelHidesSharing()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		GameObject endScreen = MainScene.Controller.EndScreen;
+		endScreen.SetActiveRecursively(true);
+		SharingController.NewResultToShare();
+		SharingController sharing = (SharingController)Object.FindObjectOfType(typeof(SharingController));
+		for (int i = 0; i < 2; i++)
+		{
+			TwitterAndroidManager.loginDidSucceedEvent("megafan");
+			MainScene.Tap("YesButton");
+		}
+		Assert.Equal(sharing.creditsGetForTwitter, GUIAccess.SpaceDollars);
+
+		SharingController.NewResultToShare();	// the next cleared level
+		endScreen.SetActiveRecursively(true);
+		MainScene.Tap("TwitterShareButton");
+		Engine.Run(1);
+		MainScene.Tap("YesButton");
+		Assert.Equal(2 * sharing.creditsGetForTwitter, GUIAccess.SpaceDollars);
+		Assert.Equal(2, Count("event Social.Share.Twitter"));
+
+		SharingController.NoSharePls();	// a level not finished
+		Assert.False(sharing.transform.parent.gameObject.active);
+	}
 }
