@@ -72,7 +72,8 @@ public class OnlineTest : GameTest
 							if (n == 0) break;
 							request += Encoding.ASCII.GetString(buf, 0, n);
 						}
-						byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nDate: " + Now.ToString("r") + "\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
+						string status = request.Contains("/ingamenews/test.html") ? "200 OK" : "404 Not Found"; // the news pages are not served here
+						byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nDate: " + Now.ToString("r") + "\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
 						await s.WriteAsync(answer, 0, answer.Length);
 					}
 				}
@@ -164,8 +165,8 @@ public class OnlineTest : GameTest
 		Assert.Equal(1, Count("event Misc.BootUp"));
 		Assert.Equal(2, Count("session_start"));
 
-		Boot();	// the next start, same player
-		Assert.Equal(1, Count("event Misc.First_BootUp"));
+		Restart();	// the next start, same player
+		Assert.Equal(0, Count("event Misc.First_BootUp"));
 		Engine.Broadcast("OnApplicationPause", true);
 		Assert.Equal(post, SwrveComponent.EventsForHost.Last());
 	}
@@ -245,6 +246,8 @@ public class OnlineTest : GameTest
 	{
 		Boot();
 		MainScene.Tap("OKButton");
+		MainScene.Controller.GoToOnline();
+		Engine.Run(60);
 		for (int i = 0; i < 3; i++)
 		{
 			MainScene.Tap("FacebookPageButton");
