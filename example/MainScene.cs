@@ -83,6 +83,7 @@ public static partial class MainScene
 		BuildFinish();
 		BuildBoss();
 		BuildGhosts();
+		BuildPieceExtras();
 		Engine.EndLoad();
 	}
 
@@ -352,6 +353,7 @@ public static partial class MainScene
 	static partial void BuildFinish();
 	static partial void BuildBoss();
 	static partial void BuildGhosts();
+	static partial void BuildPieceExtras();
 	static partial void BuildTuning();
 	static partial void BuildScenery();
 	static partial void BuildDevTools();
