@@ -271,7 +271,7 @@ public static partial class MainScene
 		EZGUIStoryLevel l = Add<EZGUIStoryLevel>("Story " + boss, story.StoryScreen.transform);
 		l.OutwardName = name;
 		l.level_id = boss;
-		l.boss_id = boss;
+		l.boss_id = boss + "main";
 		l.levelReq = req;
 		l.StartProgressLevel = from;
 		l.EndProgressLevel = to;
