@@ -170,6 +170,7 @@ public static partial class MainScene
 		e.ExpBarNew = Control<UIButton>("ExpBarNew", t);
 		e.CockBlockPanel = Panel("CockBlock", t);
 		e.LevelUpPanel = Panel("LevelUpPanel", t);
+		e.TweenTime = 0.3f;
 		e.onwardsButtons = new UIButton[0];
 		e.deathMultipliers = new EZGUIEndScreenController.DeathAmountCreditMult[] { new EZGUIEndScreenController.DeathAmountCreditMult { deaths = 3, mult = 0.5f } };
 		e.CreditsCollected = Go("CreditsCollected", t);

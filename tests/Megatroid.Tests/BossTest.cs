@@ -45,26 +45,9 @@ public class BossTest : GameTest
 		Engine.Run(2);
 	}
 
-	[Fact]
-	public void AnUnlockedBossLoadsFallsToHitsOnItsCoreAndPaysItsRewardOnce()
+	/// <summary>Meets the boss, talks, hits its core until it falls, talks, and runs to the end screen's tally.</summary>
+	static void Fight()
 	{
-		ReadyForBoss1();
-		Boot();
-		int credits = GUIAccess.SpaceDollars, troids = GUIAccess.PremiumCash;
-		ToStoryMap();
-		MainScene.Tap("Play boss1");
-		MainScene.Tap("YesButton");
-		RunWhile(() => EZGUILoadingScreenController.GetIsLoading());
-		Assert.Equal(3, StateManager.CurrentState);
-		Assert.True(StateManager.IsPreBossStage);
-
-		Enter("Warning");
-		Assert.True(EZGUIPopups.GetTalking());
-		TalkThrough();
-		Enter("BossGate");
-		Assert.True(StateManager.IsBoss);
-		Assert.Equal("boss1main", GlobalAccess.BossName);
-
 		Enter("BossCamTrigger");
 		Enter("Megatroid");
 		Assert.True(Boss.BossInProgress);
@@ -82,12 +65,46 @@ public class BossTest : GameTest
 		TalkThrough();
 		RunWhile(() => StateManager.CurrentState != 2);
 		Engine.Run(20);
+	}
 
+	[Fact]
+	public void AnUnlockedBossLoadsFallsToHitsOnItsCoreAndPaysItsRewardOnce()
+	{
+		ReadyForBoss1();
+		Boot();
+		int credits = GUIAccess.SpaceDollars, troids = GUIAccess.PremiumCash;
+		ToStoryMap();
+		MainScene.Tap("Play boss2");
+		Assert.Equal("INSUFFICIENT EXPERIENCE", MainScene.Controller.eZPOP.OKTitle.Text);
+		MainScene.Tap("OKButton");
+		Engine.Run(5);
+		Assert.Equal(0, StateManager.CurrentState);
+
+		MainScene.Tap("Play boss1");
+		MainScene.Tap("YesButton");
+		RunWhile(() => EZGUILoadingScreenController.GetIsLoading());
+		Assert.Equal(3, StateManager.CurrentState);
+		Assert.True(StateManager.IsPreBossStage);
+		Enter("Warning");
+		Assert.True(EZGUIPopups.GetTalking());
+		TalkThrough();
+		Enter("BossGate");
+		Assert.True(StateManager.IsBoss);
+		Assert.Equal("boss1main", GlobalAccess.BossName);
+		Fight();
 		Assert.Equal(5, GUIAccess.PlayerLevel);
 		Assert.Equal(1, PlayerPrefs.GetInt("StoryLevelClearedboss1main"));
 		Assert.Equal("+500", MainScene.Controller.EndScreenController.CreditsBossAmount.Text);
 		Assert.Equal(credits + 500, GUIAccess.SpaceDollars);
 		Assert.Equal(troids + 5, GUIAccess.PremiumCash);
 
+		Engine.Run(300);
+		MainScene.Controller.EndScreenController.PlayLevelAgain();
+		RunWhile(() => EZGUILoadingScreenController.GetIsLoading());
+		Assert.True(StateManager.IsBoss);
+		Fight();
+		Assert.Equal("Boss Already Defeated", MainScene.Controller.EndScreenController.CreditsBossText.Text);
+		Assert.Equal(credits + 500, GUIAccess.SpaceDollars);
+		Assert.Equal(5, GUIAccess.PlayerLevel);
 	}
 }
