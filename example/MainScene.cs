@@ -278,9 +278,11 @@ public static partial class MainScene
 		l.EndProgressExp = 1;
 		l.clearedReq = new EZGUIStoryLevel[0];
 		l.LockStar = Control<UIStateToggleBtn>("LockStar " + boss, l.transform);
+		l.LockStar.stateNames = new string[] { "LOCK", "READY", "STAR" };
 		l.ProgressSlider = Control<UISlider>("Progress " + boss, l.transform);
 		l.turnOnAndOffWithSlider = new GameObject[0];
 		l.frame = Control<UIStateToggleBtn>("Frame " + boss, l.transform);
+		l.frame.stateNames = new string[] { "Unavailable", "Available", "Cleared" };
 		l.playButton = Control<UIButton>("Play " + boss, l.transform);
 		return l;
 	}

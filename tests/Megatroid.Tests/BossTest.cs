@@ -107,4 +107,81 @@ public class BossTest : GameTest
 		Assert.Equal(credits + 500, GUIAccess.SpaceDollars);
 		Assert.Equal(5, GUIAccess.PlayerLevel);
 	}
+
+	[Fact]
+	public void ABossIsAvailableFromTheLevelBeforeItWhenReadyAndClearedOnceBeaten()
+	{
+		Boot();
+		EZGUIStoryLevel[] levels = MainScene.Controller.StoryMenu.GetComponent<EZGUIStoryController>().levels;
+		EZGUIStoryLevel boss1 = levels[0], boss2 = levels[1];
+		Assert.Equal(1, boss1.Refresh());
+		PlayerPrefs.SetInt("PLevel", 4);
+		Assert.Equal(1, boss1.Refresh());
+		Assert.Equal("LOCK", boss1.LockStar.StateName);
+		PlayerPrefs.SetFloat("PExp", 4.5f);
+		Progression.AddExp(1);
+		Assert.True(Progression.ReadyForBoss);
+		Assert.Equal(0, boss1.Refresh());
+		Assert.Equal("READY", boss1.LockStar.StateName);
+		Assert.Equal(1, boss2.Refresh());
+		PlayerPrefs.SetInt("PLevel", 9);
+		Assert.Equal(0, boss2.Refresh());
+		PlayerPrefs.SetInt("StoryLevelClearedboss1main", 1);
+		Assert.Equal(2, boss1.Refresh());
+		Assert.Equal("Cleared", boss1.frame.StateName);
+		Assert.False(boss1.ProgressSlider.gameObject.active);
+	}
+
+	[Fact]
+	public void OnlyAnActiveWeakPointHurtsTheFightingBossAndItsPhaseFollowsItsHealth()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		GUIAccess.CreateBossLevel("boss1main");
+		Engine.Run(5);
+		Boss boss = Object.FindObjectOfType(typeof(Boss)) as Boss;
+		GameObject core = GameObject.Find("Core");
+		Shoot(core, 30);
+		boss.Damage(30);
+		Assert.Equal(1f, boss.HPRatio);
+
+		Enter("Megatroid");
+		TalkThrough();
+		Engine.Run(40);
+		Assert.True(GameObject.Find("Gun Top") != null);
+		Assert.True(GameObject.Find("Gun Bottom") == null);
+		Shoot(core, 40);
+		Assert.Equal(0.6f, GUIAccess.BossMainHP, 3);
+		Assert.True(GameObject.Find("Gun Bottom") == null);
+		Shoot(core, 20);
+		Assert.True(GameObject.Find("Gun Bottom") != null);
+		Assert.Equal(0, PlayerPrefs.GetInt("BossDefeated0"));
+
+		Shoot(core, 100);
+		Assert.True(boss.IsDefeated);
+		Assert.Equal(0f, GUIAccess.BossMainHP);
+		Assert.Equal(1, PlayerPrefs.GetInt("BossDefeated0"));
+		Assert.False(core.active);
+		Assert.False(Boss.BossInProgress);
+	}
+
+	[Fact]
+	public void ABossRewardIsPaidOnceForTheFirstDefeatEvenOverARestart()
+	{
+		Boot();
+		int credits = GUIAccess.SpaceDollars, troids = GUIAccess.PremiumCash;
+		Assert.Null(BossRewards.GetReward());
+		BossRewards.BossDefeated(1);
+		Restart();
+		AtomicBossReward r = BossRewards.GetReward();
+		Assert.Equal(1000, r.CreditReward);
+		Assert.Equal(credits + 1000, GUIAccess.SpaceDollars);
+		Assert.Equal(troids + 10, GUIAccess.PremiumCash);
+		Assert.Null(BossRewards.GetReward());
+		BossRewards.BossDefeated(1);
+		Assert.Null(BossRewards.GetReward());
+		BossRewards.BossDefeated(5);
+		Assert.Null(BossRewards.GetReward());
+		Assert.Equal(credits + 1000, GUIAccess.SpaceDollars);
+	}
 }
