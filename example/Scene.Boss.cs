@@ -10,7 +10,7 @@ public static partial class MainScene
 		Transform g = Game.transform;
 		PremadeLevels premades = Add<PremadeLevels>("PremadeLevels", g);
 		premades.mStages = new PremadeLevel[0];
-		premades.mBosses = new PremadeLevel[] { BossCorridor("boss1", "boss1main"), Boss1Main() };
+		premades.mBosses = new PremadeLevel[] { BossCorridor("boss1", "boss1main"), Boss1Main(), BossCorridor("boss2", "boss2main"), Boss2Main() };
 
 		BossRewards rewards = Add<BossRewards>("BossRewards", g);
 		rewards.mRewards = new AtomicBossReward[] { new AtomicBossReward { CreditReward = 500, TroidReward = 5 }, new AtomicBossReward { CreditReward = 1000, TroidReward = 10 } };
@@ -147,6 +147,109 @@ public static partial class MainScene
 				mOnEnter = new BossAction[] { Do(1, BossCommand.ActivateF, 0, 0, 2), Do(4, BossCommand.ActivateI, 1) },
 				mActions = new BossAction[] { Do(1, BossCommand.Activate, 0, 1), Do(5, BossCommand.Activate, 0, 3) } } };
 		boss.mDefeat = new BossPhase { mOnEnter = new BossAction[] { Do(6, BossCommand.Activate) } };
+		Engine.MakeAsset(level.gameObject);
+		return level;
+	}
+
+	static ObjectWeakpoint Weakpoint(string name, Transform parent, float hp)
+	{
+		ObjectWeakpoint w = Add<ObjectWeakpoint>(name, parent);
+		w.mHP = hp;
+		w.gameObject.AddComponent<BoxCollider>();
+		w.gameObject.AddComponent<MeshRenderer>();
+		w.mDmgFlash = w.gameObject.AddComponent<Blinking>();
+		w.mEmitter = w.gameObject.AddComponent<ParticleEmitter>();
+		w.mMaxEmission = 20;
+		return w;
+	}
+
+	static T Part<T>(string name, Transform parent, float x, float y) where T : Component
+	{
+		T c = Add<T>(name, parent);
+		c.transform.localPosition = new Vector3(x, y, 0);
+		return c;
+	}
+
+	/// <summary>The second boss (Boss19): turrets, a drone spawner and a laser face, each with a weak point;
+	/// its data core behind the exit door records the defeat and opens the way out.</summary>
+	static PremadeLevel Boss2Main()
+	{
+		PremadeLevel level = Add<PremadeLevel>("boss2main");
+		level.mString = "boss2main";
+		level.mIsBoss = true;
+		level.mUseEndPiece = false;
+		level.mPieceNames = new string[] { "Boss Arena" };
+		Transform t = level.transform;
+
+		Boss19 b = Part<Boss19>("Boss19", t, 34, 0);
+		Transform bt = b.transform;
+		b.mBossCam = Part<BossCamera>("BossCamera", t, 26, 5);
+		b.mBossCam.mFieldOfView = 70;
+		Trigger<BossCamTrigger>("BossCamTrigger", t, 12).mBossCam = b.mBossCam;
+		Trigger<Boss19Activater>("Boss19Activater", t, 16).mBoss = b;
+
+		b.mFace = Part<Transform>("Face", bt, 0, 4);
+		b.mTopWaypoint = Part<Transform>("Top", bt, 0, 8);
+		b.mBotWaypoint = Part<Transform>("Bottom", bt, 0, 1);
+		b.mCenterWaypoint = Part<Transform>("Center", bt, 0, 4);
+		b.mJaw = Part<Transform>("Jaw", b.mFace, 0, -1);
+		b.mJawOpenPos = new Vector3(0, -2, 0);
+		b.mMouthCannon = Part<Transform>("MouthCannon", b.mFace, 0.5f, -0.5f);
+		b.mCannonActivePos = new Vector3(-1, -0.5f, 0);
+		b.mMouthLower = Part<Transform>("MouthLower", b.mFace, 0, -1.5f);
+		b.mMouthLowerActivePos = new Vector3(0, -2.5f, 0);
+		b.mMouthWeakpoint = Weakpoint("MouthWeakpoint", b.mMouthCannon, 60);
+		b.mEyeLasors = new WeaponTurret[] { Part<WeaponTurret>("EyeLaser L", b.mFace, -1, 1), Part<WeaponTurret>("EyeLaser R", b.mFace, 1, 1) };
+		b.mMouthLasor = Add<WeaponTurret>("MouthLaser", b.mMouthCannon);
+		b.mBossFaceCollider = Add<BoxCollider>("FaceCollider", b.mFace).gameObject;
+		b.mFaceRagdoll = Add<EnemyRagdoller>("FaceRagdoll", b.mFace);
+		b.mFaceRagdoll.mBodies = new Rigidbody[0];
+		b.mChargeUpEffect = Add<ParticleSystem>("ChargeUp", b.mMouthCannon);
+		b.mLaserChargeUpLight = Add<Light>("LaserChargeUpLight", b.mMouthCannon).gameObject;
+		b.mLaserLight = Add<Light>("LaserLight", b.mMouthCannon).gameObject;
+		b.mPhaseTwoStartupEffect = Go("PhaseTwoEffect", bt);
+
+		TurretManager turrets = b.mTurretManager = Part<TurretManager>("Turrets", bt, -2, 0);
+		turrets.mActivePosition = Part<Transform>("TurretsOut", turrets.transform, -2, 6);
+		turrets.mInactivePosition = Part<Transform>("TurretsIn", turrets.transform, 0, 6);
+		turrets.mTurrets = new WeaponTurret[] { Part<WeaponTurret>("Turret A", turrets.transform, 0, 6), Part<WeaponTurret>("Turret B", turrets.transform, 0, 6) };
+		turrets.mTransforms = new Transform[] { turrets.mTurrets[0].transform, turrets.mTurrets[1].transform };
+		b.mTurretWeakpoint = Weakpoint("TurretWeakpoint", turrets.transform, 40);
+
+		EnemyFollower drone = EnemyPrefab<EnemyFollower>("Boss Drone");
+		drone.mUseOrbit = false;
+		drone.mDistanceDisable = false;
+		drone.gameObject.AddComponent<Rigidbody>();
+		EnemyPool pool = b.mEnemyPool = Part<EnemyPool>("Spawner", bt, -2, 2);
+		pool.mEnemyPrefab = drone;
+		pool.mMaxNumOfEnemies = 3;
+		pool.mSpawnPos = Part<Transform>("SpawnPos", pool.transform, -1, 0);
+		b.mSpawnerWeakpoint = Weakpoint("SpawnerWeakpoint", pool.transform, 40);
+		b.mInactiveSpawner = Go("InactiveSpawner", pool.transform);
+		b.mSpawnerJaws = new Transform[] { Go("SpawnerJaw Top", pool.transform).transform, Go("SpawnerJaw Bottom", pool.transform).transform };
+
+		b.mBossExplosion = Add<BossExplosion>("Explosion", bt);
+		b.mBossExplosionSeries = Add<BossExplosion>("ExplosionSeries", bt);
+		b.mBossFinalExplosion = Add<BossExplosion>("FinalExplosion", bt);
+		b.mExitDoor = Part<ActivatedMover>("ExitDoor", t, 37, 2);
+		b.mExitDoor.mTargetOffset = new Vector3(0, 6, 0);
+		b.mExitDoor.mChainTriggered = new ActivatedPiece[0];
+		b.mStartDialog = Add<BossDialogResource>("StartDialog", bt);
+		b.mStartDialog.mDialog = DialogPrefab("Boss19Intro", "Boss19", "INTRUDER. PREPARE FOR DELETION.");
+		b.mEndDialog = Add<BossDialogResource>("EndDialog", bt);
+		b.mEndDialog.mDialog = DialogPrefab("Boss19Defeat", "Spakk", "It's down! Grab its data core.");
+		b.mBossMusicName = "music_boss";
+		b.mBossMusicVolume = 1;
+		b.mPhaseOneInterval = 4; b.mPhaseOneChangeDelay = 1; b.mPhaseTransitionTime = 1;
+		b.mEyePhaseLength = 3; b.mEyePhaseChargeTime = 0.5f; b.mMouthPhaseLength = 4; b.mMouthChargeTime = 1;
+		b.mConfrontDialogDelay = 0.5f; b.mExplosionSeriesDelay = 1; b.mReadyToDieDelay = 1; b.mReadyToEndBossDelay = 1;
+
+		PickUp core = Trigger<PickUp>("DataCore", t, 39);
+		core.mRewardID = 1;
+		core.mDialog = DialogPrefab("DataCoreDialog", "Spakk", "Core secured. Get out of there!");
+		core.mToActivate = new GameObject[] { Trigger<WinTrigger>("ExitPortal", t, 40).gameObject };
+		core.mToDeactivate = new GameObject[] { Go("CoreModel", core.transform) };
+		core.mToInstantiate = new GameObject[0];
 		Engine.MakeAsset(level.gameObject);
 		return level;
 	}

@@ -109,6 +109,50 @@ public class BossTest : GameTest
 	}
 
 	[Fact]
+	public void Boss19FallsWhenItsOpenedWeakPointsAreShotAndItsDataCorePaysTheReward()
+	{
+		PlayerPrefs.SetInt("PLevel", 9);
+		PlayerPrefs.SetInt("ReadyForBoss", 1);
+		Boot();
+		int credits = GUIAccess.SpaceDollars;
+		ToStoryMap();
+		MainScene.Tap("Play boss2");
+		MainScene.Tap("YesButton");
+		RunWhile(() => EZGUILoadingScreenController.GetIsLoading());
+		Enter("BossGate");
+		Assert.Equal("boss2main", GlobalAccess.BossName);
+		Enter("BossCamTrigger");
+		Enter("Boss19Activater");
+		Assert.True(Boss.BossInProgress);
+		Boss19 boss = (Boss19)Object.FindObjectOfType(typeof(Boss19));
+		ObjectWeakpoint mouth = boss.mMouthWeakpoint;
+		ObjectWeakpoint[] points = { boss.mSpawnerWeakpoint, boss.mTurretWeakpoint, mouth };
+		int opened = 0;
+		for (int i = 0; i < 60 && !mouth.IsDestroyed; i++)
+		{
+			Engine.Run(10);
+			TalkThrough();
+			foreach (ObjectWeakpoint w in points)
+				if (w.mActive && !w.IsDestroyed) { opened++; Shoot(w.gameObject, 100); }
+		}
+		Assert.Equal(3, opened);
+		Assert.True(GUIAccess.BossMainHP <= 0);
+		RunWhile(() => !EZGUIPopups.GetTalking(), 200);
+		TalkThrough();
+		RunWhile(() => Boss.BossInProgress, 200);
+		Assert.Equal(0, PlayerPrefs.GetInt("BossDefeated1"));
+		Enter("DataCore");
+		Assert.Equal(1, PlayerPrefs.GetInt("BossDefeated1"));
+		RunWhile(() => !EZGUIPopups.GetTalking(), 100);
+		TalkThrough();
+		Enter("ExitPortal");
+		RunWhile(() => StateManager.CurrentState != 2);
+		Engine.Run(20);
+		Assert.Equal(10, GUIAccess.PlayerLevel);
+		Assert.Equal(credits + 1000, GUIAccess.SpaceDollars);
+	}
+
+	[Fact]
 	public void ABossIsAvailableFromTheLevelBeforeItWhenReadyAndClearedOnceBeaten()
 	{
 		Boot();
