@@ -49,11 +49,7 @@ public class Boss : MonoBehaviour
 
 	public BossPhase mDefeat;
 
-	public ObjectWeakpoint[] mSubParts = new ObjectWeakpoint[0];
-
 	public int mRewardID = -1;
-
-	public float mWinDelay = -1f;
 
 	private float mMaxHP;
 
@@ -105,7 +101,7 @@ public class Boss : MonoBehaviour
 		UnityEngine.Debug.Log(Time.frameCount + ": " + base.name + " starts the fight.");
 		this.mFighting = true;
 		Boss.BossInProgress = true;
-		GUIAccess.BossSubHP = new float[this.mSubParts.Length];
+		GUIAccess.BossSubHP = new float[0];
 		this.UpdateBars();
 		this.EnterPhase(0);
 	}
@@ -241,28 +237,11 @@ public class Boss : MonoBehaviour
 			BossRewards.BossDefeated(this.mRewardID);
 		}
 		this.Begin(this.mDefeat);
-		if (this.mWinDelay >= 0f)
-		{
-			base.Invoke("Win", this.mWinDelay);
-		}
-	}
-
-	private void Win()
-	{
-		Player.Local.Win();
 	}
 
 	private void UpdateBars()
 	{
 		GUIAccess.BossMainHP = this.HPRatio;
-		if (GUIAccess.BossSubHP == null || GUIAccess.BossSubHP.Length != this.mSubParts.Length)
-		{
-			GUIAccess.BossSubHP = new float[this.mSubParts.Length];
-		}
-		for (int i = 0; i < this.mSubParts.Length; i++)
-		{
-			GUIAccess.BossSubHP[i] = (this.mSubParts[i].MaxHP > 0f) ? Mathf.Max(this.mSubParts[i].mHP / this.mSubParts[i].MaxHP, 0f) : 0f;
-		}
 	}
 
 	private void OnDestroy()
