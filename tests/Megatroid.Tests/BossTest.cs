@@ -22,6 +22,16 @@ public class BossTest : GameTest
 		for (int i = 0; i < max && cond(); i++) Engine.Step(1f / 30f);
 	}
 
+	/// <summary>The player runs a few steps on the arena's floor, as the physics engine would report it.</summary>
+	static void Walk()
+	{
+		Collision floor = new Collision { collider = GenerationTable.Root.Find("Boss Arena(Clone)/Floor").collider, contacts = new ContactPoint[] { new ContactPoint { normal = Vector3.up } } };
+		Input.SetKeyForHost(KeyCode.D, true);
+		for (int i = 0; i < 10; i++) { MainScene.GamePlayer.gameObject.SendMessage("OnCollisionStay", floor); Engine.Step(1f / 30f); }
+		Input.SetKeyForHost(KeyCode.D, false);
+		Engine.Run(1);
+	}
+
 	static void Enter(string name)
 	{
 		GameObject.Find(name).SendMessage("OnTriggerEnter", MainScene.GamePlayer.collider);
@@ -48,6 +58,7 @@ public class BossTest : GameTest
 	/// <summary>Meets the boss, talks, hits its core until it falls, talks, and runs to the end screen's tally.</summary>
 	static void Fight()
 	{
+		Walk();
 		Enter("BossCamTrigger");
 		Enter("Megatroid");
 		Assert.True(Boss.BossInProgress);
@@ -121,6 +132,7 @@ public class BossTest : GameTest
 		RunWhile(() => EZGUILoadingScreenController.GetIsLoading());
 		Enter("BossGate");
 		Assert.Equal("boss2main", GlobalAccess.BossName);
+		Walk();
 		Enter("BossCamTrigger");
 		Enter("Boss19Activater");
 		Assert.True(Boss.BossInProgress);
