@@ -1,0 +1,243 @@
+using UnityEngine;
+using Xunit;
+
+public class BossTest : GameTest
+{
+	/// <summary>A player one level short of the boss, with the experience to face it.</summary>
+	static void ReadyForBoss1()
+	{
+		PlayerPrefs.SetInt("PLevel", 4);
+		PlayerPrefs.SetInt("ReadyForBoss", 1);
+	}
+
+	static void ToStoryMap()
+	{
+		MainScene.Tap("OKButton");
+		MainScene.Controller.GoToStoryFromPlay(); // what the play screen's story button does (the scene hides it from level 3 on)
+		Engine.Run(50);
+	}
+
+	static void RunWhile(System.Func<bool> cond, int max = 600)
+	{
+		for (int i = 0; i < max && cond(); i++) Engine.Step(1f / 30f);
+	}
+
+	/// <summary>The player runs a few steps on the arena's floor, as the physics engine would report it.</summary>
+	static void Walk()
+	{
+		Collision floor = new Collision { collider = GenerationTable.Root.Find("Boss Arena(Clone)/Floor").collider, contacts = new ContactPoint[] { new ContactPoint { normal = Vector3.up } } };
+		Input.SetKeyForHost(KeyCode.D, true);
+		for (int i = 0; i < 10; i++) { MainScene.GamePlayer.gameObject.SendMessage("OnCollisionStay", floor); Engine.Step(1f / 30f); }
+		Input.SetKeyForHost(KeyCode.D, false);
+		Engine.Run(1);
+	}
+
+	static void Enter(string name)
+	{
+		GameObject.Find(name).SendMessage("OnTriggerEnter", MainScene.GamePlayer.collider);
+		Engine.Run(2);
+	}
+
+	static void TalkThrough()
+	{
+		for (int i = 0; i < 10 && EZGUIPopups.GetTalking(); i++) { MainScene.Tap("DialogButton"); Engine.Run(1); }
+	}
+
+	/// <summary>A shot of the player's hitting the object.</summary>
+	static void Shoot(GameObject target, float damage)
+	{
+		HitDamage hit = MainScene.Add<HitDamage>("Shot");
+		hit.mDamage = damage;
+		hit.mRealDamage = damage;
+		hit.mHitEffects = new GameObject[0];
+		hit.Hit(target.transform.position, target, null);
+		Object.Destroy(hit.gameObject);
+		Engine.Run(2);
+	}
+
+	/// <summary>Meets the boss, talks, hits its core until it falls, talks, and runs to the end screen's tally.</summary>
+	static void Fight()
+	{
+		Walk();
+		Enter("BossCamTrigger");
+		Enter("Megatroid");
+		Assert.True(Boss.BossInProgress);
+		TalkThrough();
+		Engine.Run(10);
+		Assert.True(MainScene.Controller.BossBars.active);
+		GameObject core = GameObject.Find("Core");
+		Shoot(core, 30);
+		Assert.Equal(0.7f, MainScene.Controller.BossHPMain.Value, 3);
+		Shoot(core, 30);
+		Shoot(core, 30);
+		Shoot(core, 30);
+		Assert.False(Boss.BossInProgress);
+		Assert.False(core.active);
+		TalkThrough();
+		RunWhile(() => StateManager.CurrentState != 2);
+		Engine.Run(20);
+	}
+
+	[Fact]
+	public void AnUnlockedBossLoadsFallsToHitsOnItsCoreAndPaysItsRewardOnce()
+	{
+		ReadyForBoss1();
+		Boot();
+		int credits = GUIAccess.SpaceDollars, troids = GUIAccess.PremiumCash;
+		ToStoryMap();
+		MainScene.Tap("Play boss2");
+		Assert.Equal("INSUFFICIENT EXPERIENCE", MainScene.Controller.eZPOP.OKTitle.Text);
+		MainScene.Tap("OKButton");
+		Engine.Run(5);
+		Assert.Equal(0, StateManager.CurrentState);
+
+		MainScene.Tap("Play boss1");
+		MainScene.Tap("YesButton");
+		RunWhile(() => EZGUILoadingScreenController.GetIsLoading());
+		Assert.Equal(3, StateManager.CurrentState);
+		Assert.True(StateManager.IsPreBossStage);
+		Enter("Warning");
+		Assert.True(EZGUIPopups.GetTalking());
+		TalkThrough();
+		Enter("BossGate");
+		Assert.True(StateManager.IsBoss);
+		Assert.Equal("boss1main", GlobalAccess.BossName);
+		Fight();
+		Assert.Equal(5, GUIAccess.PlayerLevel);
+		Assert.Equal(1, PlayerPrefs.GetInt("StoryLevelClearedboss1main"));
+		Assert.Equal("+500", MainScene.Controller.EndScreenController.CreditsBossAmount.Text);
+		Assert.Equal(credits + 500, GUIAccess.SpaceDollars);
+		Assert.Equal(troids + 5, GUIAccess.PremiumCash);
+
+		Engine.Run(300);
+		MainScene.Controller.EndScreenController.PlayLevelAgain();
+		RunWhile(() => EZGUILoadingScreenController.GetIsLoading());
+		Assert.True(StateManager.IsBoss);
+		Fight();
+		Assert.Equal("Boss Already Defeated", MainScene.Controller.EndScreenController.CreditsBossText.Text);
+		Assert.Equal(credits + 500, GUIAccess.SpaceDollars);
+		Assert.Equal(5, GUIAccess.PlayerLevel);
+	}
+
+	[Fact]
+	public void Boss19FallsWhenItsOpenedWeakPointsAreShotAndItsDataCorePaysTheReward()
+	{
+		PlayerPrefs.SetInt("PLevel", 9);
+		PlayerPrefs.SetInt("ReadyForBoss", 1);
+		Boot();
+		int credits = GUIAccess.SpaceDollars;
+		ToStoryMap();
+		MainScene.Tap("Play boss2");
+		MainScene.Tap("YesButton");
+		RunWhile(() => EZGUILoadingScreenController.GetIsLoading());
+		Enter("BossGate");
+		Assert.Equal("boss2main", GlobalAccess.BossName);
+		Walk();
+		Enter("BossCamTrigger");
+		Enter("Boss19Activater");
+		Assert.True(Boss.BossInProgress);
+		Boss19 boss = (Boss19)Object.FindObjectOfType(typeof(Boss19));
+		ObjectWeakpoint mouth = boss.mMouthWeakpoint;
+		ObjectWeakpoint[] points = { boss.mSpawnerWeakpoint, boss.mTurretWeakpoint, mouth };
+		int opened = 0;
+		for (int i = 0; i < 60 && !mouth.IsDestroyed; i++)
+		{
+			Engine.Run(10);
+			TalkThrough();
+			foreach (ObjectWeakpoint w in points)
+				if (w.mActive && !w.IsDestroyed) { opened++; Shoot(w.gameObject, 100); }
+		}
+		Assert.Equal(3, opened);
+		Assert.True(GUIAccess.BossMainHP <= 0);
+		RunWhile(() => !EZGUIPopups.GetTalking(), 200);
+		TalkThrough();
+		RunWhile(() => Boss.BossInProgress, 200);
+		Assert.Equal(0, PlayerPrefs.GetInt("BossDefeated1"));
+		Enter("DataCore");
+		Assert.Equal(1, PlayerPrefs.GetInt("BossDefeated1"));
+		RunWhile(() => !EZGUIPopups.GetTalking(), 100);
+		TalkThrough();
+		Enter("ExitPortal");
+		RunWhile(() => StateManager.CurrentState != 2);
+		Engine.Run(20);
+		Assert.Equal(10, GUIAccess.PlayerLevel);
+		Assert.Equal(credits + 1000, GUIAccess.SpaceDollars);
+	}
+
+	[Fact]
+	public void ABossIsAvailableFromTheLevelBeforeItWhenReadyAndClearedOnceBeaten()
+	{
+		Boot();
+		EZGUIStoryLevel[] levels = MainScene.Controller.StoryMenu.GetComponent<EZGUIStoryController>().levels;
+		EZGUIStoryLevel boss1 = levels[0], boss2 = levels[1];
+		Assert.Equal(1, boss1.Refresh());
+		PlayerPrefs.SetInt("PLevel", 4);
+		Assert.Equal(1, boss1.Refresh());
+		Assert.Equal("LOCK", boss1.LockStar.StateName);
+		PlayerPrefs.SetFloat("PExp", 4.5f);
+		Progression.AddExp(1);
+		Assert.True(Progression.ReadyForBoss);
+		Assert.Equal(0, boss1.Refresh());
+		Assert.Equal("READY", boss1.LockStar.StateName);
+		Assert.Equal(1, boss2.Refresh());
+		PlayerPrefs.SetInt("PLevel", 9);
+		Assert.Equal(0, boss2.Refresh());
+		PlayerPrefs.SetInt("StoryLevelClearedboss1main", 1);
+		Assert.Equal(2, boss1.Refresh());
+		Assert.Equal("Cleared", boss1.frame.StateName);
+		Assert.False(boss1.ProgressSlider.gameObject.active);
+	}
+
+	[Fact]
+	public void OnlyAnActiveWeakPointHurtsTheFightingBossAndItsPhaseFollowsItsHealth()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		GUIAccess.CreateBossLevel("boss1main");
+		Engine.Run(5);
+		Boss boss = Object.FindObjectOfType(typeof(Boss)) as Boss;
+		GameObject core = GameObject.Find("Core");
+		Shoot(core, 30);
+		boss.Damage(30);
+		Assert.Equal(1f, boss.HPRatio);
+
+		Enter("Megatroid");
+		TalkThrough();
+		Engine.Run(40);
+		Assert.True(GameObject.Find("Gun Top") != null);
+		Assert.True(GameObject.Find("Gun Bottom") == null);
+		Shoot(core, 40);
+		Assert.Equal(0.6f, GUIAccess.BossMainHP, 3);
+		Assert.True(GameObject.Find("Gun Bottom") == null);
+		Shoot(core, 20);
+		Assert.True(GameObject.Find("Gun Bottom") != null);
+		Assert.Equal(0, PlayerPrefs.GetInt("BossDefeated0"));
+
+		Shoot(core, 100);
+		Assert.True(boss.IsDefeated);
+		Assert.Equal(0f, GUIAccess.BossMainHP);
+		Assert.Equal(1, PlayerPrefs.GetInt("BossDefeated0"));
+		Assert.False(core.active);
+		Assert.False(Boss.BossInProgress);
+	}
+
+	[Fact]
+	public void ABossRewardIsPaidOnceForTheFirstDefeatEvenOverARestart()
+	{
+		Boot();
+		int credits = GUIAccess.SpaceDollars, troids = GUIAccess.PremiumCash;
+		Assert.Null(BossRewards.GetReward());
+		BossRewards.BossDefeated(1);
+		Restart();
+		AtomicBossReward r = BossRewards.GetReward();
+		Assert.Equal(1000, r.CreditReward);
+		Assert.Equal(credits + 1000, GUIAccess.SpaceDollars);
+		Assert.Equal(troids + 10, GUIAccess.PremiumCash);
+		Assert.Null(BossRewards.GetReward());
+		BossRewards.BossDefeated(1);
+		Assert.Null(BossRewards.GetReward());
+		BossRewards.BossDefeated(5);
+		Assert.Null(BossRewards.GetReward());
+		Assert.Equal(credits + 1000, GUIAccess.SpaceDollars);
+	}
+}
