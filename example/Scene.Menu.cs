@@ -18,8 +18,7 @@ public static partial class MainScene
 		Transform play = MenuPlace("PlayScreen", main, c.TransPlay);
 		Control<UIButton>("MenuButton", play, c, "GoToCenter");
 		PrefState story = Control<UIButton>("StoryButton", play, c, "GoToStoryFromPlay").gameObject.AddComponent<PrefState>();
-		story.mPref = "BossScreenOFF";
-		story.mStateOnPref = false;
+		story.mPref = "BossScreenOFF"; // the story map opens from level 3 (ModuleManager)
 		Add<LevelState>("BossSign", play).mLevel = 5;
 		Control<UIButton>("RandomNameButton", c.TextField.transform, c, "rampageKeyboard");
 		Control<UIButton>("GoButton", c.TextField.transform, c, "SweepTowardsGate");

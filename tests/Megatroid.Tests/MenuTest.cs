@@ -25,6 +25,7 @@ public class MenuTest : GameTest
 	[Fact]
 	public void ScreensOpenAndReturnAndOptionsAndLevelNameSurviveARestart()
 	{
+		PlayerPrefs.SetInt("PLevel", 3); // the story map opens from level 3
 		Boot();
 		Assert.True(At(C.TransPlay));
 		MainScene.Tap("OKButton");
@@ -46,12 +47,12 @@ public class MenuTest : GameTest
 		C.myText.Text = "neon";
 		GUIAccess.SpaceDollars = 120;
 		GUIAccess.PremiumCash = 7;
-		GUIAccess.AddExp(0.5f);
+		GUIAccess.AddExp(1.5f);
 		Engine.Run(3);
 		Assert.Equal("neon", GlobalAccess.LevelName);
 		Assert.Equal("120", Text("Credits"));
 		Assert.Equal("7", Text("Spacebucks"));
-		Assert.Equal("LVL:1", Text("Level"));
+		Assert.Equal("LVL:3", Text("Level"));
 		Assert.Equal(0.5f, GameObject.Find("ExpSlider").GetComponent<UISlider>().Value);
 
 		Go("MenuButton", C.TransCenter);
@@ -126,12 +127,12 @@ public class MenuTest : GameTest
 		Boot();
 		Transform play = MainScene.Menu.transform.Find("MainMenu/PlayScreen");
 		GameObject story = play.Find("StoryButton").gameObject, sign = play.Find("BossSign").gameObject;
-		Assert.True(story.active);
+		Assert.False(story.active);
 		Assert.False(sign.active);
 		PlayerPrefs.SetInt("BossScreenOFF", 1);
 		PlayerPrefs.SetInt("PLevel", 5);
 		PrefStateManager.ForceUpdate();
-		Assert.False(story.active);
+		Assert.True(story.active);
 		Assert.True(sign.active);
 	}
 }
