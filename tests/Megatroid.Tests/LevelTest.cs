@@ -15,7 +15,7 @@ public class LevelTest : GameTest
 	static List<string> Stage()
 	{
 		List<string> names = new List<string>();
-		foreach (Transform t in GenerationTable.Root) names.Add(t.name.Replace("(Clone)", ""));
+		foreach (Transform t in GenerationTable.Root) if (t.GetComponent<Piece>() != null) names.Add(t.name.Replace("(Clone)", "")); // the pieces: loot, effects and the weapon lie there too
 		System.Console.WriteLine(GlobalAccess.LevelName + ": " + string.Join(", ", names));
 		return names;
 	}
