@@ -6,8 +6,37 @@ public class CombatTest : GameTest
 {
 	static BProjectile Flying()
 	{
-		foreach (BProjectile p in Object.FindObjectsOfType(typeof(BProjectile))) if (p.gameObject.active) return p;
-		return null;
+		List<BProjectile> all = Flights();
+		return all.Count > 0 ? all[0] : null;
+	}
+
+	static List<BProjectile> Flights()
+	{
+		List<BProjectile> all = new List<BProjectile>();
+		foreach (BProjectile p in Object.FindObjectsOfType(typeof(BProjectile))) if (p.gameObject.active) all.Add(p);
+		return all;
+	}
+
+	// A copy of the starting weapon with other settings, in the player's hand.
+	static Weapon Arm(ProjectileHitType hit, ProjectileDispersal dispersal, float damage, int tier = 1)
+	{
+		Weapon w = Object.Instantiate(MainScene.Wardrobe.mWeapon) as Weapon;
+		w.mPenetrationTier = tier;
+		w.mHitType = hit;
+		w.mDispersal = dispersal;
+		w.mDamage = damage;
+		w.mSpreadShots = 4;
+		w.mExplosionRadius = 3;
+		w.mNuzzle = MainScene.GamePlayer.mNuzzle;
+		w.Initiate(null, MainScene.GamePlayer.collider);
+		return w;
+	}
+
+	static List<Enemy> Drones(bool sleeping = false)
+	{
+		List<Enemy> all = new List<Enemy>();
+		foreach (Enemy e in GenerationTable.Root.GetComponentsInChildren<Enemy>(sleeping)) if (!e.IsTurret) all.Add(e);
+		return all;
 	}
 
 	static void Shoot()
@@ -84,5 +113,127 @@ public class CombatTest : GameTest
 		foreach (Projectile p in Object.FindObjectsOfType(typeof(Projectile)))
 			if (p.gameObject.active && Vector3.Dot(p.transform.forward, (Player.Position - p.transform.position).normalized) > 0.9f) return p;
 		return null;
+	}
+
+	[Fact]
+	public void EachHitTypeDealsItsDamageWithinItsReach()
+	{
+		Boot();
+		GlobalAccess.SetLevelDifficulty(LevelDifficulties.Hard);
+		LevelTest.Play("Zeta");
+		Player.Position = new Vector3(16, 1, 0);
+		InterestSystem.Force();
+		List<Enemy> d = Drones();
+		Assert.True(d.Count >= 3);
+
+		Arm(ProjectileHitType.Damage, ProjectileDispersal.Single, 0.5f).Shoot();
+		BProjectile shot = Flying();
+		shot.SendMessage("OnTriggerEnter", MainScene.GamePlayer.collider);
+		Assert.True(shot.gameObject.active);
+		shot.SendMessage("OnTriggerEnter", d[0].collider);
+		shot.SendMessage("OnTriggerEnter", d[0].collider);
+		Assert.Equal(2.5f, d[0].mCurHP);
+		Assert.False(shot.gameObject.active);
+
+		Arm(ProjectileHitType.Explosion, ProjectileDispersal.Single, 1).Shoot();
+		shot = Flying();
+		Vector3 at = shot.transform.position;
+		d[0].transform.position = at + Vector3.right * 10;
+		d[1].transform.position = at + Vector3.up * 2.9f;
+		d[2].transform.position = at + Vector3.right * 3.1f;
+		shot.SendMessage("OnTriggerEnter", d[0].collider);
+		Assert.Equal(new float[] { 1.5f, 2, 3 }, new float[] { d[0].mCurHP, d[1].mCurHP, d[2].mCurHP });
+		Engine.Run(1);
+
+		Arm(ProjectileHitType.Constant, ProjectileDispersal.Single, 30).Shoot();
+		shot = Flying();
+		for (int i = 0; i < 3; i++) shot.SendMessage("OnTriggerStay", d[2].collider);
+		Assert.Equal(3 - 3 * 30 * Time.fixedDeltaTime, d[2].mCurHP, 3);
+		Assert.True(shot.gameObject.active);
+	}
+
+	[Fact]
+	public void SingleFiresOneSpreadFiresAFanAtOnceBurstFiresOverTime()
+	{
+		Boot();
+		LevelTest.Play("Zeta");
+		Weapon single = Arm(ProjectileHitType.Damage, ProjectileDispersal.Single, 1);
+		Assert.True(single.Shoot());
+		Assert.False(single.Shoot());
+		Assert.Single(Flights());
+		Engine.Run(40);
+		Assert.Empty(Flights());
+
+		Arm(ProjectileHitType.Damage, ProjectileDispersal.Spread, 1).Shoot();
+		List<BProjectile> fan = Flights();
+		Assert.Equal(4, fan.Count);
+		HashSet<string> aims = new HashSet<string>();
+		foreach (BProjectile p in fan) aims.Add(p.transform.forward.ToString());
+		Assert.Equal(4, aims.Count);
+		Enemy drone = Drones()[0];
+		fan[0].SendMessage("OnTriggerEnter", drone.collider);
+		fan[1].SendMessage("OnTriggerEnter", drone.collider);
+		Assert.Equal(2 - 1 - 0.75f, drone.mCurHP, 3);
+		Engine.Run(40);
+
+		Weapon burst = Arm(ProjectileHitType.Damage, ProjectileDispersal.Burst, 1);
+		burst.mBurstDelay = 0.1f;
+		burst.Shoot();
+		Engine.Step(0.01f);
+		Assert.Single(Flights());
+		Engine.Run(4, 0.05f);
+		Assert.Equal(3, Flights().Count);
+		Engine.Run(4, 0.05f);
+		Assert.Equal(4, Flights().Count);
+	}
+
+	[Fact]
+	public void DamageScalesWithTheStageLevelAgainstTheWeaponTier()
+	{
+		Boot();
+		PlayerPrefs.SetInt("PLevel", 5);
+		LevelTest.Play("Zeta");
+		Assert.Equal(5, Progression.StageLevel);
+		List<Enemy> d = Drones(true);
+		float[] dealt = new float[3];
+		int[] tiers = { 1, 8, 20 };
+		for (int i = 0; i < 3; i++)
+		{
+			Arm(ProjectileHitType.Damage, ProjectileDispersal.Single, 0.5f, tiers[i]).Shoot();
+			Flying().SendMessage("OnTriggerEnter", d[i].collider);
+			dealt[i] = 2 - d[i].mCurHP;
+		}
+		Assert.Equal(0.5f * (2 - Mathf.Pow(5, 0.08f * 4)), dealt[0], 3);
+		Assert.Equal(0.5f * 1.1f * 1.1f * 1.1f, dealt[1], 3);
+		Assert.Equal(1, dealt[2], 3);
+		Assert.Equal(0.1f, Scaling.CalculateDamageCoefficient(-40), 3);
+	}
+
+	[Fact]
+	public void LootComesFromTheStageLevelsTableInItsRatios()
+	{
+		Boot();
+		LootTableGroup shop = MainScene.Managers.GetComponentInChildren<LootList>().mLootTables[0];
+		LootTableGroup group = new LootTableGroup { mLoot = shop.mLoot, mRatios = new int[] { 3, 1 } };
+		group.Initialize();
+		int[] picks = new int[2];
+		for (int i = 0; i < 4000; i++) picks[group.GetLoot(0)]++;
+		Assert.InRange(picks[1], 850, 1150);
+		Assert.Equal(1, group.GetLoot(10));
+		Assert.Equal(0, group.GetLoot(-10));
+
+		LootList level = MainScene.Game.GetComponentsInChildren<LootList>(true)[0];
+		level.mLootTables = new LootTableGroup[] {
+			new LootTableGroup { mLevel = 0, mLoot = new Loot[] { shop.mLoot[0] }, mRatios = new int[] { 1 } },
+			new LootTableGroup { mLevel = 3, mLoot = new Loot[] { shop.mLoot[1] }, mRatios = new int[] { 1 } } };
+		foreach (int stage in new int[] { 2, 3 })
+		{
+			PlayerPrefs.SetInt("PLevel", stage);
+			LevelTest.Play("Zeta");
+			HashSet<string> dropped = new HashSet<string>();
+			foreach (Enemy e in GenerationTable.Root.GetComponentsInChildren<Enemy>(true)) if (e.mLoot != null) dropped.Add(e.mLoot.name);
+			Assert.Equal(new string[] { (stage < 3 ? "Troid" : "Big Troid") + "(Clone)" }, dropped);
+			MainScene.Controller.GoToMainMenu();
+		}
 	}
 }

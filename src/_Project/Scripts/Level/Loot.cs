@@ -320,7 +320,7 @@ public class LootTableGroup
 
 	public int GetLoot(float modifier)
 	{
-		int var = Random.Range(0, mTotalRatio);
+		int var = Random.Range(1, mTotalRatio + 1);
 		var = Mathf.Clamp(var + Mathf.CeilToInt(modifier * mBalancer), 0, mTotalRatio);
 		int index = -1;
 		int sum = 0;
