@@ -65,5 +65,42 @@ public static partial class MainScene
 		pool.mHitEffect = Effect("TurretShotHit");
 		pool.mMuzzleFlashPrefab = Add<ParticleEmitter>("TurretFlash");
 		Engine.MakeAsset(pool.mMuzzleFlashPrefab.gameObject);
+
+		ModuleManager modules = Game.GetComponentInChildren<ModuleManager>();
+		if (modules != null)
+		{
+			ModuleSet[] sets = new ModuleSet[modules.mModules.Length + 1];
+			modules.mModules.CopyTo(sets, 0);
+			sets[sets.Length - 1] = new ModuleSet { mID = "Spakk2", mModule = BuildDrone() };
+			modules.mModules = sets;
+		}
+	}
+
+	// Spakk, the drone module: it orbits the player and its gun fires at enemies near it.
+	static UtilityDrone BuildDrone()
+	{
+		Drone d = Add<Drone>("Spakk");
+		d.gameObject.AddComponent<Rigidbody>().useGravity = false;
+		OrbitPoint orbit = d.mOrbitPrefab = Add<OrbitPoint>("SpakkOrbit");
+		orbit.mOrbitPoint = Go("Point", orbit.transform).transform;
+		orbit.mOrbitPoint.localPosition = new Vector3(0, 2, 0);
+		orbit.gameObject.AddComponent<Attatch>().mRotate = false;
+		Engine.MakeAsset(orbit.gameObject);
+		d.mFinController = Add<DroneFinController>("Fins", d.transform);
+		d.mFinController.mFins = new Transform[0];
+		d.mFinController.mRotationAxises = new Vector3[0];
+		d.mTurret = Add<WeaponTurret>("Gun", d.transform);
+		d.mTurret.mWeapon = Wardrobe.mWeapon;
+		d.mTurret.mMoreIgnores = new Collider[0];
+		d.mFace = Add<MeshRenderer>("Face", d.transform);
+		d.mFaces = new SpakkFaceGroup[5];
+		for (int i = 0; i < d.mFaces.Length; i++) d.mFaces[i] = new SpakkFaceGroup { mFaces = new Material[] { Blank<Material>("SpakkFace" + i) } };
+		Engine.MakeAsset(d.gameObject);
+
+		UtilityDrone m = Add<UtilityDrone>("Spakk Module");
+		m.mDrone = d;
+		m.mBoes = new ArmorBoes[0];
+		Engine.MakeAsset(m.gameObject);
+		return m;
 	}
 }

@@ -18,10 +18,10 @@ public class CombatTest : GameTest
 	}
 
 	// A copy of the starting weapon with other settings, in the player's hand.
-	static Weapon Arm(ProjectileHitType hit, ProjectileDispersal dispersal, float damage, int tier = 1)
+	static Weapon Arm(ProjectileHitType hit, ProjectileDispersal dispersal, float damage, System.Action<Weapon> more = null)
 	{
 		Weapon w = Object.Instantiate(MainScene.Wardrobe.mWeapon) as Weapon;
-		w.mPenetrationTier = tier;
+		if (more != null) more(w);
 		w.mHitType = hit;
 		w.mDispersal = dispersal;
 		w.mDamage = damage;
@@ -143,7 +143,12 @@ public class CombatTest : GameTest
 		d[2].transform.position = at + Vector3.right * 3.1f;
 		shot.SendMessage("OnTriggerEnter", d[0].collider);
 		Assert.Equal(new float[] { 1.5f, 2, 3 }, new float[] { d[0].mCurHP, d[1].mCurHP, d[2].mCurHP });
-		Engine.Run(1);
+		Arm(ProjectileHitType.Explosion, ProjectileDispersal.Single, 1, w => w.mExplosionDelay = 0.3f).Shoot();
+		Flying().SendMessage("OnTriggerEnter", d[1].collider);
+		Engine.Run(8);
+		Assert.Equal(2, d[1].mCurHP);
+		Engine.Run(2);
+		Assert.Equal(1, d[1].mCurHP);
 
 		Arm(ProjectileHitType.Constant, ProjectileDispersal.Single, 30).Shoot();
 		shot = Flying();
@@ -199,7 +204,7 @@ public class CombatTest : GameTest
 		int[] tiers = { 1, 8, 20 };
 		for (int i = 0; i < 3; i++)
 		{
-			Arm(ProjectileHitType.Damage, ProjectileDispersal.Single, 0.5f, tiers[i]).Shoot();
+			Arm(ProjectileHitType.Damage, ProjectileDispersal.Single, 0.5f, w => w.mPenetrationTier = tiers[i]).Shoot();
 			Flying().SendMessage("OnTriggerEnter", d[i].collider);
 			dealt[i] = 2 - d[i].mCurHP;
 		}
@@ -235,5 +240,32 @@ public class CombatTest : GameTest
 			Assert.Equal(new string[] { (stage < 3 ? "Troid" : "Big Troid") + "(Clone)" }, dropped);
 			MainScene.Controller.GoToMainMenu();
 		}
+	}
+
+	[Fact]
+	public void TheDroneFromLevelFiveFiresAtAnEnemyNearIt()
+	{
+		Boot();
+		PlayerPrefs.SetInt("PLevel", 5);
+		Restart();
+		LevelTest.Play("Zeta");
+		Drone spakk = (Drone)Object.FindObjectOfType(typeof(Drone));
+		Assert.NotNull(spakk);
+		Input.SetKeyForHost(KeyCode.D, true);
+		Engine.Run(2);
+		Input.SetKeyForHost(KeyCode.D, false);
+		Assert.False(Player.ForceFieldUp);
+		Enemy target = Drones()[0];
+		BProjectile shot = null;
+		for (int i = 0; i < 30 && shot == null; i++)
+		{
+			Player.Position = target.transform.position - new Vector3(0, 3, 0);
+			Engine.Step(1f / 30f);
+			shot = Flying();
+		}
+		Assert.NotNull(shot);
+		Assert.True(Vector3.Dot(shot.transform.forward, (target.transform.position - shot.transform.position).normalized) > 0.9f);
+		shot.SendMessage("OnTriggerEnter", target.collider);
+		Assert.True(target.mCurHP < target.mHP);
 	}
 }
