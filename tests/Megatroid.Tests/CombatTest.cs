@@ -268,4 +268,21 @@ public class CombatTest : GameTest
 		shot.SendMessage("OnTriggerEnter", target.collider);
 		Assert.True(target.mCurHP < target.mHP);
 	}
+
+	[Fact]
+	public void EveryProjectileTypeBuildsItsPoolAndFires()
+	{
+		Boot();
+		LevelTest.Play("Zeta");
+		foreach (ProjectileType type in System.Enum.GetValues(typeof(ProjectileType)))
+		{
+			if (type == ProjectileType.Spinner) continue; // its own code warns it is unmaintained
+			Weapon w = Arm(ProjectileHitType.Damage, ProjectileDispersal.Single, 1, x => x.mType = type);
+			Assert.True(w.Shoot());
+			Engine.Run(2);
+			Assert.Single(Flights());
+			Engine.Run(60);
+			Assert.Empty(Flights());
+		}
+	}
 }
