@@ -1,7 +1,6 @@
 // The level's combat part: the equipped weapon in the level's wardrobe, the loot the level deals, enemy loot markers and
-// death effects, the turrets' aim and damage, and the turrets' projectile pool.
+// death effects, the turrets' aim and damage, the turrets' projectile pool, and the drone module.
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 public static partial class MainScene
 {

@@ -79,6 +79,7 @@ public class CombatTest : GameTest
 		Engine.Run(1);
 		Assert.True(drone.mCurHP <= 0);
 		Assert.False(drone.gameObject.active);
+		Assert.Contains(Object.FindObjectsOfType(typeof(EnemyDeathEffect)), f => ((EnemyDeathEffect)f).transform.position == drone.transform.position + Vector3.back);
 		Loot loot = drone.mLoot;
 		Assert.True(loot.gameObject.active);
 		Assert.Equal(drone.transform.position, loot.transform.position);
