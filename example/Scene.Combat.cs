@@ -1,5 +1,4 @@
-// The level's combat part: the equipped weapon in the level's wardrobe, the loot the level deals, enemy loot markers and
-// death effects, the turrets' aim and damage, the turrets' projectile pool, and the drone module.
+// The level's combat part: the loot the level deals, enemy loot markers and death effects, the turrets' aim and damage, the turrets' projectile pool, and the drone module.
 using UnityEngine;
 
 public static partial class MainScene
@@ -16,19 +15,19 @@ public static partial class MainScene
 	static partial void BuildCombat()
 	{
 		Transform g = Game.transform;
-		EquipPlayer wardrobe = Game.GetComponentInChildren<EquipPlayer>();
-		if (wardrobe != null && wardrobe.mWeapon == null)
-		{
-			wardrobe.mWeapon = Wardrobe.mWeapon;
-			wardrobe.mStoreList = Wardrobe.mStoreList;
-		}
 		LootList shopLoot = Managers.GetComponentInChildren<LootList>(), loot = Game.GetComponentInChildren<LootList>();
-		if (shopLoot != null && loot != null)
+		loot.mLootPerStage = shopLoot.mLootPerStage;
+		Loot small = Add<Loot>("Troid"), big = Add<Loot>("Big Troid");
+		small.mLootValue = 1;
+		big.mLootValue = 5;
+		foreach (Loot l in new Loot[] { small, big })
 		{
-			loot.mLootTables = shopLoot.mLootTables;
-			loot.mJackpot = shopLoot.mJackpot;
-			loot.mLootPerStage = shopLoot.mLootPerStage;
+			l.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+			l.mDeathEffects = new EnemyDeathEffect[0];
+			Engine.MakeAsset(l.gameObject);
 		}
+		loot.mLootTables = new LootTableGroup[] { new LootTableGroup { mLevel = 0, mLoot = new Loot[] { small, big }, mRatios = new int[] { 4, 1 } } };
+		loot.mJackpot = new Loot[] { big };
 
 		EnemyDeathEffect death = Effect("EnemyExplosion");
 		EnemyManager em = Game.GetComponentInChildren<GenerationTable>().mEnemyManager.GetComponent<EnemyManager>();
@@ -65,14 +64,11 @@ public static partial class MainScene
 		pool.mMuzzleFlashPrefab = Add<ParticleEmitter>("TurretFlash");
 		Engine.MakeAsset(pool.mMuzzleFlashPrefab.gameObject);
 
-		ModuleManager modules = Game.GetComponentInChildren<ModuleManager>();
-		if (modules != null)
-		{
-			ModuleSet[] sets = new ModuleSet[modules.mModules.Length + 1];
-			modules.mModules.CopyTo(sets, 0);
-			sets[sets.Length - 1] = new ModuleSet { mID = "Spakk2", mModule = BuildDrone() };
-			modules.mModules = sets;
-		}
+		ModuleManager modules = Wardrobe.GetComponent<ModuleManager>();
+		ModuleSet[] sets = new ModuleSet[modules.mModules.Length + 1];
+		modules.mModules.CopyTo(sets, 0);
+		sets[sets.Length - 1] = new ModuleSet { mID = "Spakk2", mModule = BuildDrone() };
+		modules.mModules = sets;
 	}
 
 	// Spakk, the drone module: it orbits the player and its gun fires at enemies near it.

@@ -219,8 +219,9 @@ public class CombatTest : GameTest
 	public void LootComesFromTheStageLevelsTableInItsRatios()
 	{
 		Boot();
-		LootTableGroup shop = MainScene.Managers.GetComponentInChildren<LootList>().mLootTables[0];
-		LootTableGroup group = new LootTableGroup { mLoot = shop.mLoot, mRatios = new int[] { 3, 1 } };
+		LootList level = MainScene.Game.GetComponentsInChildren<LootList>(true)[0];
+		LootTableGroup table = level.mLootTables[0];
+		LootTableGroup group = new LootTableGroup { mLoot = table.mLoot, mRatios = new int[] { 3, 1 } };
 		group.Initialize();
 		int[] picks = new int[2];
 		for (int i = 0; i < 4000; i++) picks[group.GetLoot(0)]++;
@@ -228,10 +229,9 @@ public class CombatTest : GameTest
 		Assert.Equal(1, group.GetLoot(10));
 		Assert.Equal(0, group.GetLoot(-10));
 
-		LootList level = MainScene.Game.GetComponentsInChildren<LootList>(true)[0];
 		level.mLootTables = new LootTableGroup[] {
-			new LootTableGroup { mLevel = 0, mLoot = new Loot[] { shop.mLoot[0] }, mRatios = new int[] { 1 } },
-			new LootTableGroup { mLevel = 3, mLoot = new Loot[] { shop.mLoot[1] }, mRatios = new int[] { 1 } } };
+			new LootTableGroup { mLevel = 0, mLoot = new Loot[] { table.mLoot[0] }, mRatios = new int[] { 1 } },
+			new LootTableGroup { mLevel = 3, mLoot = new Loot[] { table.mLoot[1] }, mRatios = new int[] { 1 } } };
 		foreach (int stage in new int[] { 2, 3 })
 		{
 			PlayerPrefs.SetInt("PLevel", stage);
