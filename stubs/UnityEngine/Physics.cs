@@ -15,10 +15,11 @@ namespace UnityEngine
 
 	public partial struct LayerMask
 	{
-		// The project's layer settings are not here: Unity's built-in layers, then the layer names the scripts use, from slot 8 on.
+		// The project's layer settings are not here: Unity's built-in layers, then the layer names the scripts use, from slot 8 on
+		// ("Player" in slot 11, where Booster and BoosterConstant look for it).
 		static readonly string[] sLayers = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", null, null, null,
-			"BoesTrigger", "Booster", "BulletPhase", "EZGUIText", "Enemy", "EnemyFollow", "EnemyProjectile", "IgnoreCollision",
-			"Lethal Bits", "Player", "PlayerProjectile", "ProjectileIgnore", "Ragdoll", "Z-Tower 1" };
+			"BoesTrigger", "Booster", "BulletPhase", "Player", "Enemy", "EnemyFollow", "EnemyProjectile", "IgnoreCollision",
+			"Lethal Bits", "EZGUIText", "PlayerProjectile", "ProjectileIgnore", "Ragdoll", "Z-Tower 1" };
 
 		public int value { get; set; }
 
