@@ -74,4 +74,55 @@ public class PiecesTest : GameTest
 		Engine.Run(30);
 		Assert.False(gun.enabled);
 	}
+
+	[Fact]
+	public void BoosterThrowsElevatorCarriesLifeareaEndsAndLethalGooKills()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		LevelTest.Play("Beta");
+		Booster booster = In<Booster>("Flat A");
+		WalkTo(booster.transform.position.x);
+		float y = Player.Position.y;
+		booster.gameObject.SendMessage("OnTriggerEnter", Body);
+		Engine.Run(10);
+		Assert.True(Player.Position.y > y + 2f);
+		Lifearea crate = In<Lifearea>("Flat A");
+		booster.gameObject.SendMessage("OnTriggerEnter", crate.collider); // thrown out of its area, it is gone
+		Assert.True(crate.rigidbody.velocity.y > 0f);
+		Engine.Run(2);
+		Assert.True(crate == null);
+
+		Elevator lift = In<Elevator>("Flat B");
+		WalkTo(lift.transform.position.x);
+		Vector3 bottom = lift.transform.position;
+		Player.Position = bottom + Vector3.up;
+		for (int i = 0; i < 150; i++) // stood on, as the physics engine reports it
+		{
+			lift.gameObject.SendMessage("OnCollisionStay", Touch(Body));
+			Engine.Step(Time.fixedDeltaTime);
+		}
+		Assert.Equal(bottom + Vector3.up * 6f, lift.transform.position);
+		Assert.True(Player.Position.y > bottom.y + 5f);
+		Engine.Run(60); // left alone, it comes back down
+		Assert.Equal(bottom, lift.transform.position);
+
+		Collider goo = In<BaconAnimation>("Cave B").collider;
+		WalkTo(goo.transform.position.x);
+		int lives = LivesController.LivesLeft();
+		MainScene.GamePlayer.gameObject.SendMessage("OnCollisionEnter", Touch(goo));
+		for (int i = 0; i < 5 && !Player.Dead; i++)
+		{
+			MainScene.GamePlayer.gameObject.SendMessage("OnCollisionStay", Touch(goo));
+			Engine.Step(Time.fixedDeltaTime);
+		}
+		Assert.True(Player.Dead);
+		Assert.Equal(lives - 1, LivesController.LivesLeft());
+		Rigidbody[] bones = MainScene.GamePlayer.mRagdoll.mRSH.mBodies;
+		Assert.False(bones[1].isKinematic); // the ragdoll takes over, its bones flung but kept at their length
+		Engine.Run(20);
+		Assert.NotEqual(Vector3.zero, bones[1].velocity);
+		float step = (bones[1].velocity - bones[0].velocity).magnitude * Time.fixedDeltaTime; // moved on after the fixed step's pull
+		Assert.InRange(Vector3.Distance(bones[0].position, bones[1].position), 0.1f, 0.801f + step);
+	}
 }
