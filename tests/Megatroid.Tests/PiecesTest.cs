@@ -41,8 +41,13 @@ public class PiecesTest : GameTest
 
 		DarkZone dz = In<DarkZone>("Drop");
 		Light lamp = dz.transform.parent.Find("DarkLamp").light;
-		WalkTo(dz.transform.position.x);
+		WalkTo(dz.transform.position.x - 3f);
 		Assert.Equal(2f, lamp.intensity, 3);
+		Player.Position = dz.transform.position + Vector3.left * 3f; // between its heart (1) and its edge (4): (9 - 1) / (16 - 1) of the light
+		dz.gameObject.SendMessage("OnTriggerStay", Body);
+		Engine.Run(1);
+		Assert.Equal(2f * 8f / 15f, lamp.intensity, 2);
+		WalkTo(dz.transform.position.x);
 		dz.gameObject.SendMessage("OnTriggerStay", Body);
 		Engine.Run(1);
 		Assert.Equal(0.4f, lamp.intensity, 3);
@@ -124,5 +129,28 @@ public class PiecesTest : GameTest
 		Assert.NotEqual(Vector3.zero, bones[1].velocity);
 		float step = (bones[1].velocity - bones[0].velocity).magnitude * Time.fixedDeltaTime; // moved on after the fixed step's pull
 		Assert.InRange(Vector3.Distance(bones[0].position, bones[1].position), 0.1f, 0.801f + step);
+	}
+
+	[Fact]
+	public void FarPiecesDropTheirTexturesAndLowQualityHidesDecorButNotBoosters()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		GlobalAccess.LowQuality = true;
+		LevelTest.Play("Beta");
+		TextureUnloader wall = In<TextureUnloader>("Climb");
+		Assert.NotNull(wall.mMaterial.mainTexture);
+		Assert.False(In<MyParticles>("Climb").gameObject.active);
+		WalkTo(In<Piece>("Climb").transform.position.x + 8f + 16f); // out of the area of interest, by the booster
+		Engine.Run(31);
+		GameObject glow = In<Booster>("Flat A").transform.Find("BoostGlow").gameObject;
+		Assert.True(glow.active);
+		Assert.Null(glow.GetComponent<QualityDisabler>());
+		Assert.False(wall.gameObject.active);
+		Assert.Null(wall.mMaterial.mainTexture);
+		Player.Position = wall.transform.position;
+		Engine.Run(31);
+		Assert.True(wall.gameObject.active);
+		Assert.NotNull(wall.mMaterial.mainTexture);
 	}
 }
