@@ -1,4 +1,4 @@
-// The level pieces' effects and interactables, placed as a level designer would: a booster, an elevator, a loose crate,
+// The level pieces' effects and interactables, placed as a level designer would: boosters, an elevator, a loose crate,
 // a dark zone, lethal goo, lamps, vents and springs in the pieces; the checkpoint's hologram, the portal at the end, the backgrounds
 // and far towers in the environment, the global lights, the player's ragdoll and hair, the drone's core and shell.
 using UnityEngine;
@@ -69,7 +69,7 @@ public static partial class MainScene
 		crate.mMaxDistance = 12f;
 	}
 
-	/// <summary>A lift between two marks that starts when the player stands on it and comes back down when he leaves.</summary>
+	/// <summary>A lift between two marks that starts when the player stands on it and comes back down when he leaves; a vent's updraft.</summary>
 	static void BuildElevator(Transform piece)
 	{
 		Elevator e = At<Elevator>("Elevator", piece, 6, 0);
@@ -84,6 +84,9 @@ public static partial class MainScene
 		pe.minEmission = pe.maxEmission = 10f;
 		vent.mTargetTransform = Mark("VentTarget", piece, 2, 4);
 		vent.gameObject.AddComponent<Particler>();
+		BoosterConstant draft = At<BoosterConstant>("Updraft", piece, 2, 2);
+		draft.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+		draft.mForce = Vector3.up * 400f;
 	}
 
 	/// <summary>Decorations: a streamed texture on the wall, sparks, a flickering and pulsing lamp, a swaying vine, a spinning fan.</summary>

@@ -81,7 +81,7 @@ public class PiecesTest : GameTest
 	}
 
 	[Fact]
-	public void BoosterThrowsElevatorCarriesLifeareaEndsAndLethalGooKills()
+	public void BoostersLiftElevatorCarriesLifeareaEndsAndLethalGooKills()
 	{
 		Boot();
 		MainScene.Tap("OKButton");
@@ -98,6 +98,11 @@ public class PiecesTest : GameTest
 		Engine.Run(2);
 		Assert.True(crate == null);
 
+		BoosterConstant draft = In<BoosterConstant>("Flat B");
+		WalkTo(draft.transform.position.x);
+		float vy = MainScene.GamePlayer.rigidbody.velocity.y;
+		draft.gameObject.SendMessage("OnTriggerStay", Body);
+		Assert.Equal(vy + 400f * Time.fixedDeltaTime, MainScene.GamePlayer.rigidbody.velocity.y, 3);
 		Elevator lift = In<Elevator>("Flat B");
 		WalkTo(lift.transform.position.x);
 		Vector3 bottom = lift.transform.position;
