@@ -1,0 +1,161 @@
+using UnityEngine;
+using Xunit;
+
+public class PiecesTest : GameTest
+{
+	static Collider Body { get { return MainScene.GamePlayer.collider; } }
+
+	static Collision Touch(Collider c) { return new Collision { collider = c, contacts = new ContactPoint[] { new ContactPoint { point = c.transform.position, normal = Vector3.up } } }; }
+
+	/// <summary>Holds D on the floor, as the physics engine would report it, until the player passes x.</summary>
+	static void WalkTo(float x)
+	{
+		Collider floor = GenerationTable.Root.Find("Start(Clone)/Floor").collider;
+		Input.SetKeyForHost(KeyCode.D, true);
+		for (int i = 0; i < 900 && Player.Position.x < x && !Player.Local.mWinGUI; i++)
+		{
+			if (MainScene.GamePlayer.gameObject.active) MainScene.GamePlayer.gameObject.SendMessage("OnCollisionStay", Touch(floor));
+			Engine.Step(1f / 30f);
+		}
+		Input.SetKeyForHost(KeyCode.D, false);
+		Engine.Run(1);
+		Assert.True(Player.Position.x >= x || Player.Local.mWinGUI);
+	}
+
+	static T In<T>(string piece) where T : Component
+	{
+		foreach (Transform t in GenerationTable.Root) if (t.name == piece + "(Clone)") return t.GetComponentsInChildren<T>(true)[0];
+		return null;
+	}
+
+	[Fact]
+	public void LevelEffectsDimLightTintAndFlashAsThePlayerWalksThrough()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		LevelTest.Play("Beta");
+		Light sun = GameObject.Find("Sun").light;
+		Assert.Equal(0.8f, sun.intensity, 3);
+		Material sky = Camera.main.transform.Find("Sky").renderer.material;
+		Assert.Equal(new Color(0.3f, 0.4f, 0.6f, 1f), sky.GetColor("_Color"));
+
+		DarkZone dz = In<DarkZone>("Drop");
+		Light lamp = dz.transform.parent.Find("DarkLamp").light;
+		WalkTo(dz.transform.position.x - 3f);
+		Assert.Equal(2f, lamp.intensity, 3);
+		Player.Position = dz.transform.position + Vector3.left * 3f; // between its heart (1) and its edge (4): (9 - 1) / (16 - 1) of the light
+		dz.gameObject.SendMessage("OnTriggerStay", Body);
+		Engine.Run(1);
+		Assert.Equal(2f * 8f / 15f, lamp.intensity, 2);
+		WalkTo(dz.transform.position.x);
+		dz.gameObject.SendMessage("OnTriggerStay", Body);
+		Engine.Run(1);
+		Assert.Equal(0.4f, lamp.intensity, 3);
+		dz.gameObject.SendMessage("OnTriggerExit", Body);
+		Engine.Run(1);
+		Assert.Equal(2f, lamp.intensity, 3);
+
+		Checkpoint cp = In<Checkpoint>("CheckPoint");
+		WalkTo(cp.transform.position.x);
+		Transform holo = cp.mHologram.mModel;
+		Assert.False(holo.renderer.enabled);
+		cp.gameObject.SendMessage("OnTriggerEnter", Body);
+		Engine.Run(1);
+		Assert.True(holo.renderer.enabled);
+		Assert.NotEqual(Quaternion.identity, holo.localRotation);
+		Assert.NotEqual(Vector2.zero, sky.mainTextureOffset);
+
+		float exit = GlobalAccess.WinX;
+		WalkTo(exit - 6f);
+		Assert.InRange(sun.intensity, 0.2f, 0.6f); // the exit's glow outshines the sun
+		Light gun = GameObject.Find("GunLight").light;
+		Assert.False(gun.enabled);
+		WalkTo(exit + 1f);
+		Assert.True(Player.Local.mWinGUI);
+		Assert.Equal(0f, sun.intensity);
+		Assert.True(gun.enabled); // the portal's flash
+		Assert.Equal(Color.cyan, gun.color);
+		Assert.InRange(gun.intensity, 0.1f, 6f);
+		Engine.Run(30);
+		Assert.False(gun.enabled);
+	}
+
+	[Fact]
+	public void BoostersLiftElevatorCarriesLifeareaEndsAndLethalGooKills()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		LevelTest.Play("Beta");
+		Booster booster = In<Booster>("Flat A");
+		WalkTo(booster.transform.position.x);
+		float y = Player.Position.y;
+		booster.gameObject.SendMessage("OnTriggerEnter", Body);
+		Engine.Run(10);
+		Assert.True(Player.Position.y > y + 2f);
+		Lifearea crate = In<Lifearea>("Flat A");
+		booster.gameObject.SendMessage("OnTriggerEnter", crate.collider); // thrown out of its area, it is gone
+		Assert.True(crate.rigidbody.velocity.y > 0f);
+		Engine.Run(2);
+		Assert.True(crate == null);
+
+		BoosterConstant draft = In<BoosterConstant>("Flat B");
+		WalkTo(draft.transform.position.x);
+		float vy = MainScene.GamePlayer.rigidbody.velocity.y;
+		draft.gameObject.SendMessage("OnTriggerStay", Body);
+		Assert.Equal(vy + 400f * Time.fixedDeltaTime, MainScene.GamePlayer.rigidbody.velocity.y, 3);
+		Elevator lift = In<Elevator>("Flat B");
+		WalkTo(lift.transform.position.x);
+		Vector3 bottom = lift.transform.position;
+		Player.Position = bottom + Vector3.up;
+		for (int i = 0; i < 150; i++) // stood on, as the physics engine reports it
+		{
+			lift.gameObject.SendMessage("OnCollisionStay", Touch(Body));
+			Engine.Step(Time.fixedDeltaTime);
+		}
+		Assert.Equal(bottom + Vector3.up * 6f, lift.transform.position);
+		Assert.True(Player.Position.y > bottom.y + 5f);
+		Engine.Run(60); // left alone, it comes back down
+		Assert.Equal(bottom, lift.transform.position);
+
+		Collider goo = In<BaconAnimation>("Cave B").collider;
+		WalkTo(goo.transform.position.x);
+		int lives = LivesController.LivesLeft();
+		MainScene.GamePlayer.gameObject.SendMessage("OnCollisionEnter", Touch(goo));
+		for (int i = 0; i < 5 && !Player.Dead; i++)
+		{
+			MainScene.GamePlayer.gameObject.SendMessage("OnCollisionStay", Touch(goo));
+			Engine.Step(Time.fixedDeltaTime);
+		}
+		Assert.True(Player.Dead);
+		Assert.Equal(lives - 1, LivesController.LivesLeft());
+		Rigidbody[] bones = MainScene.GamePlayer.mRagdoll.mRSH.mBodies;
+		Assert.False(bones[1].isKinematic); // the ragdoll takes over, its bones flung but kept at their length
+		Engine.Run(20);
+		Assert.NotEqual(Vector3.zero, bones[1].velocity);
+		float step = (bones[1].velocity - bones[0].velocity).magnitude * Time.fixedDeltaTime; // moved on after the fixed step's pull
+		Assert.InRange(Vector3.Distance(bones[0].position, bones[1].position), 0.1f, 0.801f + step);
+	}
+
+	[Fact]
+	public void FarPiecesDropTheirTexturesAndLowQualityHidesDecorButNotBoosters()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		GlobalAccess.LowQuality = true;
+		LevelTest.Play("Beta");
+		TextureUnloader wall = In<TextureUnloader>("Climb");
+		Assert.NotNull(wall.mMaterial.mainTexture);
+		Assert.False(In<MyParticles>("Climb").gameObject.active);
+		WalkTo(In<Piece>("Climb").transform.position.x + 8f + 16f); // out of the area of interest, by the booster
+		Engine.Run(31);
+		GameObject glow = In<Booster>("Flat A").transform.Find("BoostGlow").gameObject;
+		Assert.True(glow.active);
+		Assert.Null(glow.GetComponent<QualityDisabler>());
+		Assert.False(wall.gameObject.active);
+		Assert.Null(wall.mMaterial.mainTexture);
+		Player.Position = wall.transform.position;
+		Engine.Run(31);
+		Assert.True(wall.gameObject.active);
+		Assert.NotNull(wall.mMaterial.mainTexture);
+	}
+}
