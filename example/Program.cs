@@ -11,7 +11,7 @@ public static class Program
 		Engine.Run(3);
 		string line;
 		bool any = false;
-		while (!Console.IsInputRedirected ? false : (line = Console.In.ReadLine()) != null)
+		while ((line = Console.In.ReadLine()) != null) // a person at a terminal plays line by line; end with Ctrl-D
 		{
 			any = true;
 			MainScene.Command(line.Trim());
