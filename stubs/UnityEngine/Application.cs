@@ -10,7 +10,7 @@ namespace UnityEngine
 
 	public static partial class Application
 	{
-		public static RuntimePlatform platform { get; private set; } = RuntimePlatform.WindowsPlayer;
+		public static RuntimePlatform platform { get; private set; } = RuntimePlatform.Android; // a phone: the game's editor-only paths (free purchases) stay out of reach
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static string dataPath { get { return Directory.GetCurrentDirectory(); } }
 		public static bool genuine { get { return false; } }

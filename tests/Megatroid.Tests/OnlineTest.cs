@@ -215,30 +215,22 @@ public class OnlineTest : GameTest
 	[Fact]
 	public void OffersAndMoneySyncRunOnAndroidWithoutChangingMoney()
 	{
-		Application.SetPlatformForHost(RuntimePlatform.Android);
-		try
-		{
-			Boot();
-			MainScene.Tap("OKButton");
-			GUIAccess.SpaceDollars = 1000;
-			GUIAccess.PremiumCash = 10;
-			Engine.Run(200);	// the offer wall starts after 0.5 s, the sync checks the login after 5 s
-			MainScene.Tap("SyncButton");
-			FacebookManager.loginSucceededEvent();
-			Engine.Broadcast("OnApplicationPause", true);
-			Engine.Broadcast("OnApplicationPause", false);
-			Engine.Run(10);
-			Engine.Quit();
+		Boot();
+		MainScene.Tap("OKButton");
+		GUIAccess.SpaceDollars = 1000;
+		GUIAccess.PremiumCash = 10;
+		Engine.Run(200);	// the offer wall starts after 0.5 s, the sync checks the login after 5 s
+		MainScene.Tap("SyncButton");
+		FacebookManager.loginSucceededEvent();
+		Engine.Broadcast("OnApplicationPause", true);
+		Engine.Broadcast("OnApplicationPause", false);
+		Engine.Run(10);
+		Engine.Quit();
 
-			Assert.Equal(1000, GUIAccess.SpaceDollars);
-			Assert.Equal(10, GUIAccess.PremiumCash);
-			Assert.Contains("W3iAndroid.redeemCurrency", PluginCalls.Calls);
-			Assert.Equal("OUT", ((MoneySyncer)Object.FindObjectOfType(typeof(MoneySyncer))).LoginButton.StateName);
-		}
-		finally
-		{
-			Application.SetPlatformForHost(RuntimePlatform.WindowsPlayer);
-		}
+		Assert.Equal(1000, GUIAccess.SpaceDollars);
+		Assert.Equal(10, GUIAccess.PremiumCash);
+		Assert.Contains("W3iAndroid.redeemCurrency", PluginCalls.Calls);
+		Assert.Equal("OUT", ((MoneySyncer)Object.FindObjectOfType(typeof(MoneySyncer))).LoginButton.StateName);
 	}
 
 	[Fact]

@@ -78,9 +78,7 @@ public class ShopTest : GameTest
 		Prime31.IABAndroidManager.billingSupportedEvent(true);
 		Touch("BankTab");
 		Touch("BankHard Buy");
-		Application.SetPlatformForHost(RuntimePlatform.Android);
-		try { Touch("BuyConfirm"); }
-		finally { Application.SetPlatformForHost(RuntimePlatform.WindowsPlayer); }
+		Touch("BuyConfirm");
 		Assert.Contains("IABAndroid.purchaseProduct megatroid.spacebucks.50", PluginCalls.Calls);
 		Engine.Run(30);
 		Assert.Equal(20, GUIAccess.PremiumCash);
@@ -250,17 +248,13 @@ public class ShopTest : GameTest
 		Touch("BankTab");
 		Touch("BankSoftTab");
 		Touch("BankSoft Buy");
-		Application.SetPlatformForHost(RuntimePlatform.Android);
-		try { Touch("BuyConfirm"); }
-		finally { Application.SetPlatformForHost(RuntimePlatform.WindowsPlayer); }
+		Touch("BuyConfirm");
 		Assert.True(MegatroidIAPHandler.CurrentlyBuying);
 		Prime31.IABAndroidManager.purchaseFailedEvent("unpaid");
 		Assert.False(MegatroidIAPHandler.CurrentlyBuying);
 		Assert.Equal(0, GUIAccess.SpaceDollars);
 
-		Application.SetPlatformForHost(RuntimePlatform.Android);
-		try { MainScene.Controller.ShopController.mBankSoft.BuySelected(true); }
-		finally { Application.SetPlatformForHost(RuntimePlatform.WindowsPlayer); }
+		MainScene.Controller.ShopController.mBankSoft.BuySelected(true);
 		Prime31.IABAndroidManager.purchaseSucceededEvent("megatroid.credits.5000");
 		Assert.Equal(5000, GUIAccess.SpaceDollars);
 		Prime31.IABAndroidManager.purchaseRefundedEvent("megatroid.credits.5000");
