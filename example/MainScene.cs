@@ -244,6 +244,7 @@ public static partial class MainScene
 		c.EndScreen = Go("EndScreen", g);
 		c.EndScreenController = BuildEndScreen(c.EndScreen, c);
 
+		BuildPause(c);
 		BuildMenus(c);
 	}
 

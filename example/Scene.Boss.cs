@@ -1,5 +1,5 @@
 // The boss levels: premade boss stages (a corridor into the boss stage), the boss with its weak point and actions,
-// the boss camera, dialogs, the reward table, and the end screen's boss rows.
+// the boss camera, dialogs and the reward table.
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -24,8 +24,6 @@ public static partial class MainScene
 		Trigger<LevelUpDialogTrigger>("LevelUpDialogTrigger", start, 3);
 		Engine.MakeAsset(start.gameObject);
 
-		if (Object.FindObjectOfType(typeof(BoostManager)) == null) Add<BoostManager>("Boosts", Managers.transform);
-		BossEndScreenRows(Controller.EndScreenController);
 	}
 
 	static EZGUIPopups.DialogItem[] Lines(params string[] nameAndText)
@@ -257,41 +255,5 @@ public static partial class MainScene
 	static BossAction Do(int resource, BossCommand command, int i = 0, float time = 0, float f = 0)
 	{
 		return new BossAction { mResource = resource, mCommand = command, mInt = i, mTime = time, mFloat = f };
-	}
-
-	/// <summary>The end screen's rows that a boss level's end reads, unless the finish part has built them.</summary>
-	static void BossEndScreenRows(EZGUIEndScreenController e)
-	{
-		if (e.CreditsBossAmount != null) return;
-		Transform t = e.transform;
-		e.LevelName = Text("EndLevelName", t);
-		e.StatsDescText = Text("StatsDesc", t);
-		e.StatsActText = Text("StatsAct", t);
-		e.ModuleInfoText = Text("ModuleInfo", t);
-		e.ExpBarTotal = Control<UIButton>("ExpBarTotal", t);
-		e.ExpBarBase = Control<UIButton>("ExpBarBase", t);
-		e.ExpBarNew = Control<UIButton>("ExpBarNew", t);
-		e.CockBlockPanel = Panel("CockBlock", t);
-		e.LevelUpPanel = Panel("LevelUpPanel", t);
-		e.TweenTime = 0.3f;
-		e.onwardsButtons = new UIButton[0];
-		e.deathMultipliers = new EZGUIEndScreenController.DeathAmountCreditMult[] { new EZGUIEndScreenController.DeathAmountCreditMult { deaths = 3, mult = 0.5f } };
-		e.CreditsCollected = Go("CreditsCollected", t);
-		e.CreditsCollectedAmount = Text("CreditsCollectedAmount", e.CreditsCollected.transform);
-		e.CreditsDeath = Go("CreditsDeath", t);
-		e.CreditsDeathText = Text("CreditsDeathText", e.CreditsDeath.transform);
-		e.CreditsDeathAmount = Text("CreditsDeathAmount", e.CreditsDeath.transform);
-		e.CreditsModule = Go("CreditsModule", t);
-		e.CreditsModuleText = Text("CreditsModuleText", e.CreditsModule.transform);
-		e.CreditsModuleAmount = Text("CreditsModuleAmount", e.CreditsModule.transform);
-		e.CreditsTotal = Go("CreditsTotal", t);
-		e.CreditsTotalAmount = Text("CreditsTotalAmount", e.CreditsTotal.transform);
-		e.CreditsBossBonus = Go("CreditsBossBonus", t);
-		e.CreditsBossText = Text("CreditsBossText", e.CreditsBossBonus.transform);
-		e.CreditsBossAmount = Text("CreditsBossAmount", e.CreditsBossBonus.transform);
-		e.CreditsTotalBoss = Go("CreditsTotalBoss", t);
-		e.CreditsTotalBossAmount = Text("CreditsTotalBossAmount", e.CreditsTotalBoss.transform);
-		e.CreditsTroids = Go("CreditsTroids", t);
-		e.CreditsTroidsAmount = Text("CreditsTroidsAmount", e.CreditsTroids.transform);
 	}
 }

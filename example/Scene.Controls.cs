@@ -62,14 +62,7 @@ public static partial class MainScene
 		cc.editBlockers = new UIPanel[] { blocker };
 
 		// The editor opens from the pause menu's panel, which it hides while editing.
-		PauseController pause = c.PauseMenu.GetComponentInChildren<PauseController>();
-		if (pause == null)
-		{
-			pause = c.PauseMenu.AddComponent<PauseController>();
-			pause.FieldPanel = Panel("PauseField", c.PauseMenu.transform);
-			pause.cockblock = Go("PauseBlock", c.PauseMenu.transform);
-			pause.JAGHATARALLTSOMPAUSAS = Go("PauseSlide", c.PauseMenu.transform);
-		}
+		PauseController pause = GUI.GetComponentInChildren<PauseController>();
 		Control<UIButton>("EditControls", pause.FieldPanel.transform, cc, "StartEditing");
 
 		BuildKSGUI(g);

@@ -10,7 +10,6 @@ public static partial class MainScene
 	static partial void BuildGame()
 	{
 		Transform g = Game.transform;
-		if (Controller.menus == null) Controller.menus = new GameObject[0]; // the menu screens' part sets them
 		JetpackChecker jc = Add<JetpackChecker>("JetpackChecker", g);
 		jc.level10JetpackPref = "Jetpack1";
 		jc.upgradeJetpackPref = "JetpackUpgrades";
@@ -45,10 +44,9 @@ public static partial class MainScene
 
 		BuildPlayer(g);
 		BuildRefill(Controller.eZPOP.GOPanel.transform);
-		BuildPause(Controller);
 	}
 
-	/// <summary>The in-game pause button, the pause menu (resume, exit level) and the pauser that opens it when the app pauses.</summary>
+	/// <summary>The in-game pause button, the pause menu (resume, exit level) and the pauser that opens it when the app pauses (main scene GUI).</summary>
 	static void BuildPause(EZGUIController c)
 	{
 		PauseController pc = Add<PauseController>("PauseController", GUI.transform); // always awake: the back key asks it, the pause field slides back to it
@@ -66,11 +64,6 @@ public static partial class MainScene
 	/// <summary>The game-over popup's buttons: refill the lives for spacebucks, or leave the level.</summary>
 	static void BuildRefill(Transform panel)
 	{
-		if (Object.FindObjectOfType(typeof(OpenGraphCentral)) == null)
-		{
-			OpenGraphCentral og = Add<OpenGraphCentral>("OpenGraph", Managers.transform);
-			og.mLifePodRefill = new OpenGraphSentence { mTypeOfAction = "refill", mTypeOfObject = "life_pods", mObjectURL = "" };
-		}
 		RefillController r = Add<RefillController>("Refill", panel);
 		r.lives_text = Text("LivesText", panel);
 		r.iap = new MoneyIAP { AndroidProductID = "spacebucks_10", iOSProductID = "spacebucks_10", Name = "10 Spacebucks", amount = 10, Spacebucks = true };

@@ -188,36 +188,14 @@ public static partial class MainScene
 		return new ArmorGFXGroup[] { new ArmorGFXGroup { mLevel = 0, mArmorPieces = new ArmorBoes[] { Asset(pad) } } };
 	}
 
-	// Services the shop reaches, when no other part of the scene has put them in (this runs after every menu part).
-	static T Service<T>(string name) where T : MonoBehaviour
-	{
-		T found = (T)Object.FindObjectOfType(typeof(T));
-		return found != null ? null : Add<T>(name, Managers.transform);
-	}
-
 	static void ShopServices()
 	{
-		Service<MegatroidIAPHandler>("IAP");
-		Service<MegatroidW3iHandler>("W3i");
-		if (Object.FindObjectOfType(typeof(ProcessingPopup)) == null)
-		{
-			ProcessingPopup p = Add<ProcessingPopup>("Processing", GUI.transform);
-			p.ProcessPanel = Panel("ProcessPanel", p.transform);
-			p.Message = Text("ProcessMessage", p.ProcessPanel.transform);
-			p.CockblockPanel = Panel("ProcessBlock", p.transform);
-			p.ProcessPanel.gameObject.SetActiveRecursively(false);
-			p.CockblockPanel.gameObject.SetActiveRecursively(false);
-		}
-		OpenGraphCentral og = Service<OpenGraphCentral>("OpenGraph");
-		if (og == null) return;
-		og.mBoostSentences = new BoostSentence[0];
-		og.mBossSentences = new BossDefeatSentence[0];
-		og.mAchieveSentences = new AchievementSentence[0];
-		og.mChapterSentences = new ChapterSentence[0];
-		og.mLifePodUpgrade = new OpenGraphSentence();
-		og.mLifePodRefill = new OpenGraphSentence();
-		og.mPremiumWeaponSentences = og.mPremiumArmorSentences = new PremiumSentence[0];
-		og.mWeaponManufacturerRandoms = og.mArmorManufacturerRandoms = new ManufacturerRandoms[0];
+		ProcessingPopup p = Add<ProcessingPopup>("Processing", GUI.transform);
+		p.ProcessPanel = Panel("ProcessPanel", p.transform);
+		p.Message = Text("ProcessMessage", p.ProcessPanel.transform);
+		p.CockblockPanel = Panel("ProcessBlock", p.transform);
+		p.ProcessPanel.gameObject.SetActiveRecursively(false);
+		p.CockblockPanel.gameObject.SetActiveRecursively(false);
 	}
 
 	static StatArrowSwitch Arrow(string name, Transform parent)
