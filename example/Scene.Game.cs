@@ -34,10 +34,7 @@ public static partial class MainScene
 		LootTable table = Add<LootTable>("LootTable", g);
 		table.mLootPrefabs = new Loot[0];
 		table.mRarity = new int[] { 0, 600, 850, 950, 990 };
-		LootList loot = Add<LootList>("LootList", g);
-		loot.mLootPerStage = new int[] { 4 };
-		loot.mJackpot = new Loot[0];
-		loot.mLootTables = new LootTableGroup[] { new LootTableGroup { mLevel = 0, mLoot = new Loot[0], mRatios = new int[0] } };
+		Add<LootList>("LootList", g);
 		SpecialModes modes = Add<SpecialModes>("SpecialModes", g);
 		modes.mAlwaysModes = new SpecialMode[0];
 		modes.mModes = new SpecialMode[] { Mode(modes.transform, "half", SMResult.HalfLength), Mode(modes.transform, "long", SMResult.DoubleLength), Mode(modes.transform, "nocheck", SMResult.NoCheckpoints) };

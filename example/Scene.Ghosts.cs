@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static partial class MainScene
 {
-	static readonly string[] GhostClips = { "Run", "Jump", "AirJump", "Fall", "Up", "Idle", "Hang", "ShootRun", "ShootStand", "ShootFall", "ShootUp", "ShootHang" };
+	static readonly string[] GhostClips = { "Run", "Jump", "AirJump", "Fall", "Up", "Idle" };
 
 	static partial void BuildGhosts()
 	{

@@ -10,7 +10,7 @@ namespace UnityEngine
 
 	public static partial class Application
 	{
-		public static RuntimePlatform platform { get; private set; } = RuntimePlatform.Android; // a phone: the game's editor-only paths (free purchases) stay out of reach
+		public static RuntimePlatform platform { get; } = RuntimePlatform.Android; // a phone: the game's editor-only paths (free purchases) stay out of reach
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static string dataPath { get { return Directory.GetCurrentDirectory(); } }
 		public static bool genuine { get { return false; } }
@@ -27,8 +27,5 @@ namespace UnityEngine
 		public static void Quit() { QuitCalledForHost = true; }
 		public static void LoadLevel(int index) { loadedLevel = index; LastLoadedLevelForHost = index.ToString(); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { LastLoadedLevelForHost = levelName; if (LoadSceneForHost != null) LoadSceneForHost(levelName); return new AsyncOperation(); }
-
-		// Host hook (not Unity API).
-		public static void SetPlatformForHost(RuntimePlatform p) { platform = p; }
 	}
 }

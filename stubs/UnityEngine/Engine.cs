@@ -369,11 +369,6 @@ namespace UnityEngine
 			sInvokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return sInvokes.Exists(i => i.owner == (object)owner && i.method == method);
-		}
-
 		static void RunInvokes()
 		{
 			foreach (Invocation inv in sInvokes.ToArray())

@@ -11,7 +11,6 @@ namespace UnityEngine
 		string mName = "";
 
 		public virtual string name { get { return mName; } set { mName = value; } }
-		public int GetInstanceID() { return mId; }
 		internal Object CopyObject() { Object o = (Object)MemberwiseClone(); o.mId = ++sNextId; return o; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
@@ -27,7 +26,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object target) { }
 
 		public static Object FindObjectOfType(System.Type type)
 		{

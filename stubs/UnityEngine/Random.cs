@@ -8,8 +8,5 @@ namespace UnityEngine
 		public static float value { get { return (float)sRng.NextDouble(); } }
 		public static float Range(float min, float max) { return min + (max - min) * (float)sRng.NextDouble(); }
 		public static int Range(int min, int max) { return max > min ? sRng.Next(min, max) : min; }
-
-		// Host hook (not Unity API): makes the sequence repeatable.
-		public static void SetSeedForHost(int seed) { sRng = new System.Random(seed); }
 	}
 }

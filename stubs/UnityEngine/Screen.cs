@@ -3,10 +3,7 @@ namespace UnityEngine
 {
 	public static partial class Screen
 	{
-		public static int width { get; private set; } = 480;
-		public static int height { get; private set; } = 320;
-
-		// Host hook (not Unity API).
-		public static void SetSizeForHost(int w, int h) { width = w; height = h; }
+		public static int width { get; } = 480;
+		public static int height { get; } = 320;
 	}
 }

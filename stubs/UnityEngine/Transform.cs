@@ -48,7 +48,6 @@ namespace UnityEngine
 			return Mul(new Vector3(Inv(mLocalScale.x), Inv(mLocalScale.y), Inv(mLocalScale.z)), Quaternion.Inverse(mLocalRotation) * (p - mLocalPosition));
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection(translation) : translation; }
@@ -71,13 +70,6 @@ namespace UnityEngine
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-		{
-			Vector3 d = worldPosition - position;
-			if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp);
-		}
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 
 		public Transform parent
 		{
@@ -100,15 +92,8 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { Transform t = this; while (t.mParent != null) t = t.mParent; return t; } }
-		public int childCount { get { return mChildren.Count; } }
 		public int GetChildCount() { return mChildren.Count; }
 		public Transform GetChild(int index) { return mChildren[index]; }
-		public void DetachChildren() { foreach (Transform c in mChildren.ToArray()) c.parent = null; }
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.mParent) if (t == parent) return true;
-			return false;
-		}
 		public Transform Find(string name)
 		{
 			Transform t = this;

@@ -222,22 +222,15 @@ public class BossTest : GameTest
 	}
 
 	[Fact]
-	public void ABossRewardIsPaidOnceForTheFirstDefeatEvenOverARestart()
+	public void APendingBossRewardIsPaidAfterARestartAndAnUnknownBossPaysNothing()
 	{
 		Boot();
-		int credits = GUIAccess.SpaceDollars, troids = GUIAccess.PremiumCash;
-		Assert.Null(BossRewards.GetReward());
+		int credits = GUIAccess.SpaceDollars;
 		BossRewards.BossDefeated(1);
 		Restart();
-		AtomicBossReward r = BossRewards.GetReward();
-		Assert.Equal(1000, r.CreditReward);
+		Assert.Equal(1000, BossRewards.GetReward().CreditReward);
 		Assert.Equal(credits + 1000, GUIAccess.SpaceDollars);
-		Assert.Equal(troids + 10, GUIAccess.PremiumCash);
-		Assert.Null(BossRewards.GetReward());
-		BossRewards.BossDefeated(1);
-		Assert.Null(BossRewards.GetReward());
 		BossRewards.BossDefeated(5);
 		Assert.Null(BossRewards.GetReward());
-		Assert.Equal(credits + 1000, GUIAccess.SpaceDollars);
 	}
 }

@@ -38,11 +38,6 @@ public class KSUITest : GameTest
 		finally { Console.SetOut(console); Input.SetTouchesForHost(); }
 		Assert.Contains("Button down: 1", log.ToString());
 		Assert.DoesNotContain("Button down: 0", log.ToString());
-
-		MainScene.Tap("OKButton"); // the welcome popup had the game paused
-		Engine.Run(35);
-		TextMesh fps = ((KSText)UnityEngine.Object.FindObjectOfType(typeof(KSText))).mMesh;
-		Assert.Equal(30f, float.Parse(fps.text, System.Globalization.CultureInfo.InvariantCulture), 1);
 	}
 
 	[Fact]

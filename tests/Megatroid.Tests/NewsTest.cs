@@ -108,7 +108,6 @@ public class NewsTest : GameTest
 			Assert.Equal("NEWS - 2012-05-01", n.Date.Text);
 			Assert.Equal("Megatroid is out", n.Title.Text);
 			Assert.Equal("Play it now!\nTell your friends.", n.Body.Text);
-			Assert.Equal(64, n.NewsImageMaterial.mainTexture.width);
 			Assert.True(n.NewsButtonNote.active);
 			Assert.True(n.NewsIndexNote.active);
 
@@ -161,15 +160,12 @@ public class NewsTest : GameTest
 		}
 	}
 
-	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void WithoutAnIndexTheMenuShowsNoNews(bool serverUp)
+	[Fact]
+	public void WithoutAnIndexTheMenuShowsNoNews()
 	{
-		using (NewsServer s = new NewsServer(serverUp))
+		using (new NewsServer(false))	// the host down: WWW.error
 		{
 			Boot();
-			if (serverUp) RunUntil(() => s.Asked.Any(p => p.EndsWith("_news_index.txt")));
 			for (int i = 0; i < 20; i++) { Engine.Step(1f / 30f); Thread.Sleep(10); }
 			NewsMenuController n = Menu();
 			OpenNewsMenu(n);

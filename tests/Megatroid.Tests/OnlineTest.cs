@@ -105,24 +105,6 @@ public class OnlineTest : GameTest
 	}
 
 	[Fact]
-	public void DailyRewardIsPaidOnceADay()
-	{
-		using (DateServer server = new DateServer())
-		{
-			Boot();
-			MainScene.Tap("OKButton");
-			Resume();	// the first answer only starts the count
-			Assert.Equal(0, GUIAccess.SpaceDollars);
-			Resume();
-			Assert.Equal(250, GUIAccess.SpaceDollars);
-			Assert.Equal("Day 1: You earned [#FFCC33]250 Credits[#FFFFFF]!", MainScene.Controller.eZPOP.OKMessage.Text);
-			server.Now = server.Now.AddHours(5);
-			Resume();
-			Assert.Equal(250, GUIAccess.SpaceDollars);
-		}
-	}
-
-	[Fact]
 	public void LoginComboPaysFiveDaysThenStartsOverAndResetsAfterAMissedDay()
 	{
 		using (DateServer server = new DateServer())
@@ -178,8 +160,10 @@ public class OnlineTest : GameTest
 		{
 			Boot();
 			MainScene.Tap("OKButton");
+			Resume();	// the first answer only starts the count
+			Assert.Equal(0, GUIAccess.SpaceDollars);
 			Resume();
-			Resume();
+			Assert.Equal("Day 1: You earned [#FFCC33]250 Credits[#FFFFFF]!", MainScene.Controller.eZPOP.OKMessage.Text);
 			server.Now = server.Now.AddHours(23);
 			Resume();
 			Assert.Equal(250, GUIAccess.SpaceDollars);

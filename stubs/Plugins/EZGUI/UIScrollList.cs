@@ -6,10 +6,8 @@ public class UIScrollList : MonoBehaviour
 {
 	public float itemSpacing = 1f;
 	readonly List<UIListItemContainer> mItems = new List<UIListItemContainer>();
-	float mScrollPos;
 
 	public int Count { get { return mItems.Count; } }
-	public float ScrollPosition { get { return mScrollPos; } }
 	public UIListItemContainer GetItem(int index) { return mItems[index]; }
 
 	public void AddItem(UIListItemContainer item) { InsertItem(item, mItems.Count); }
@@ -19,13 +17,6 @@ public class UIScrollList : MonoBehaviour
 		UIListItemContainer item = itemGO.GetComponent<UIListItemContainer>();
 		if (item == null) { Debug.LogError("GameObject \"" + itemGO.name + "\" has no list item component to add to the list."); return; }
 		AddItem(item);
-	}
-
-	public UIListItemContainer CreateItem(GameObject prefab)
-	{
-		GameObject go = (GameObject)Object.Instantiate(prefab);
-		AddItem(go);
-		return go.GetComponent<UIListItemContainer>();
 	}
 
 	public void InsertItem(UIListItemContainer item, int position)
@@ -54,7 +45,6 @@ public class UIScrollList : MonoBehaviour
 	public void ClearList(bool destroy)
 	{
 		while (mItems.Count > 0) RemoveItem(mItems.Count - 1, destroy);
-		mScrollPos = 0f;
 	}
 
 	// Items stack downwards from the list's origin, itemSpacing apart.
@@ -64,11 +54,7 @@ public class UIScrollList : MonoBehaviour
 		for (int i = 0; i < mItems.Count; i++) mItems[i].transform.localPosition = new Vector3(0f, -i * itemSpacing, 0f);
 	}
 
-	public void ScrollListTo(float pos) { mScrollPos = Mathf.Clamp01(pos); }
-
-	public void ScrollToItem(UIListItemContainer item, float scrollTime)
-	{
-		int index = mItems.IndexOf(item);
-		if (index >= 0) ScrollListTo(mItems.Count > 1 ? index / (float)(mItems.Count - 1) : 0f);
-	}
+	// Scrolling only moves what is drawn.
+	public void ScrollListTo(float pos) { }
+	public void ScrollToItem(UIListItemContainer item, float scrollTime) { }
 }

@@ -5,7 +5,6 @@ public class UIStateToggleBtn : AutoSpriteControlBase
 	public string[] stateNames = { "On", "Off" };
 	int curStateIndex;
 
-	public int StateNum { get { return curStateIndex; } }
 	public string StateName { get { return curStateIndex < stateNames.Length ? stateNames[curStateIndex] : null; } }
 
 	public void SetToggleState(int s)

@@ -1,4 +1,4 @@
-// Stand-in for the Playtomic API: logging is kept in memory and printed, never sent; GameVars holds only what a test sets.
+// Stand-in for the Playtomic API: logging is printed, never sent; GameVars holds only what a test sets.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,11 +13,8 @@ public static class Playtomic
 
 public class Playtomic_Log
 {
-	public static readonly List<string> CallsForHost = new List<string>();
-
 	internal void Keep(string call)
 	{
-		CallsForHost.Add(call);
 		Debug.Log("[Playtomic stand-in] " + call);
 	}
 
