@@ -1,5 +1,5 @@
-// Runs the main scene: without input a bounded number of frames; each standard-input line is a key held for a frame
-// (A, D, Space, J, ...), "tap NAME" (EZGUI input to the control of that name) or "frames N".
+// Runs the main scene: without input a bounded number of frames; otherwise each standard-input line is what a phone gives
+// the game (see Commands.cs), until the input ends or the game quits.
 using System;
 using UnityEngine;
 
@@ -11,13 +11,14 @@ public static class Program
 		Engine.Run(3);
 		string line;
 		bool any = false;
-		while ((line = Console.In.ReadLine()) != null) // a person at a terminal plays line by line; end with Ctrl-D
+		while (!Application.QuitCalledForHost && (line = Console.In.ReadLine()) != null) // a person at a terminal plays line by line; end with Ctrl-D
 		{
 			any = true;
 			MainScene.Command(line.Trim());
 		}
+		if (Application.QuitCalledForHost) Debug.Log("The game quit; the start ends");
 		if (!any) Engine.Run(args.Length > 0 ? int.Parse(args[0]) : 300);
-		Debug.Log("State " + StateManager.CurrentState + ", level " + Progression.Level + ", frame " + Engine.Frame);
+		Debug.Log("State " + StateManager.CurrentState + ", level " + Progression.Level + ", frame " + Engine.Frame + ", player at " + Player.Position);
 		Engine.Quit();
 	}
 }
