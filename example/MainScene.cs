@@ -73,6 +73,7 @@ public static partial class MainScene
 
 	static void LoadScene(string name)
 	{
+		if (name == "0") { Build(); return; } // LoadLevel of the main scene (the developer Restart): the game boots again on its prefs
 		if (name != "LTTGame") return;
 		Engine.BeginLoad();
 		Game = Go("Game");
@@ -84,6 +85,7 @@ public static partial class MainScene
 		BuildBoss();
 		BuildGhosts();
 		BuildPieceExtras();
+		BuildTuningTargets();
 		Engine.EndLoad();
 	}
 
@@ -358,6 +360,7 @@ public static partial class MainScene
 	static partial void BuildGhosts();
 	static partial void BuildPieceExtras();
 	static partial void BuildTuning();
+	static partial void BuildTuningTargets();
 	static partial void BuildScenery();
 	static partial void BuildDevTools();
 }

@@ -10,7 +10,7 @@ public static partial class MainScene
 		Transform g = Game.transform;
 		PremadeLevels premades = Add<PremadeLevels>("PremadeLevels", g);
 		premades.mStages = new PremadeLevel[0];
-		premades.mBosses = new PremadeLevel[] { BossCorridor("boss1", "boss1main"), Boss1Main(), BossCorridor("boss2", "boss2main"), Boss2Main() };
+		premades.mBosses = new PremadeLevel[] { BossCorridor("boss1", "boss1main"), Boss1Main(), BossCorridor("boss2", "boss2main"), Boss2Main(), Tutorial() };
 
 		BossRewards rewards = Add<BossRewards>("BossRewards", g);
 		rewards.mRewards = new AtomicBossReward[] { new AtomicBossReward { CreditReward = 500, TroidReward = 5 }, new AtomicBossReward { CreditReward = 1000, TroidReward = 10 } };
@@ -78,6 +78,25 @@ public static partial class MainScene
 		level.mUseEndPiece = false;
 		level.mPieceNames = new string[] { corridor.name };
 		level.gameObject.AddComponent<StartBossCorridor>();
+		Engine.MakeAsset(level.gameObject);
+		return level;
+	}
+
+	/// <summary>The tutorial (StartTutorial loads it by the id "tutorial"): fired in by the start lazor, a run and a climb to a gate
+	/// the player walks into; its win is the tutorial's own (WinTutorial), back to the menu.</summary>
+	static PremadeLevel Tutorial()
+	{
+		PremadeLevel level = Add<PremadeLevel>("tutorial");
+		level.mString = "tutorial";
+		level.mIsPreBossStage = true; // a premade stage won at its gate, not at an end piece's line
+		level.mUseStartPiece = false; // its own start: the lazor fires the player in
+		level.mUseEndPiece = false;
+		level.mPieceNames = new string[] { "Flat A", "Climb" };
+		BuildStartLazor(level.transform);
+		WinTrigger gate = Trigger<WinTrigger>("TutorialGate", level.transform, 17);
+		gate.transform.localPosition = new Vector3(17, 4, 0); // on the climb's top (y 2), from the floor up
+		gate.GetComponent<BoxCollider>().size = new Vector3(1, 4, 4);
+		Go("WinTutorial", level.transform).AddComponent<WinTutorial>();
 		Engine.MakeAsset(level.gameObject);
 		return level;
 	}

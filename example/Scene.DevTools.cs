@@ -1,5 +1,5 @@
 // The developer tools that ship in the code: the Android lion's cheat and restart buttons (Menu key), the lion drive, the ID
-// button, the EZGUI debug log, and the editor helpers that act only when the inspector asks (OnDrawGizmos).
+// button, the trailer's turntable, the EZGUI debug log, and the editor helpers that act only when the inspector asks (OnDrawGizmos).
 using UnityEngine;
 
 public static partial class MainScene
@@ -13,6 +13,11 @@ public static partial class MainScene
 		lion.mLion.active = false;
 		Add<LionDrive>("LionDrive", dev);
 		Add<UniqueIDTester>("UniqueIDTester", dev);
+		HaliTrailerDisplay trailer = Add<HaliTrailerDisplay>("TrailerDisplay", dev); // the trailer's turntable, switched on by a developer
+		trailer.mHali = Add<SkinnedMeshRenderer>("TrailerHali", trailer.transform).transform;
+		trailer.mArmors = new Equipment[0];
+		trailer.mWeapons = new Weapon[0];
+		trailer.gameObject.active = false;
 
 		EZGUIDebugLog log = Add<EZGUIDebugLog>("DebugLog", GUI.transform);
 		log.mPanel = Panel("DebugPanel", log.transform);

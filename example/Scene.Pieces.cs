@@ -1,4 +1,4 @@
-// The level pieces' effects and interactables, placed as a level designer would: boosters, an elevator, a loose crate,
+// The level pieces' effects and interactables, placed as a level designer would: the level start's beam; boosters, an elevator, a loose crate,
 // a dark zone, lethal goo, lamps, vents and springs in the pieces; the checkpoint's hologram, the portal at the end, the backgrounds
 // and far towers in the environment, the global lights, the player's ragdoll and hair, the drone's core and shell.
 using UnityEngine;
@@ -25,6 +25,9 @@ public static partial class MainScene
 		holo.mModel = Add<MeshRenderer>("HoloModel", holo.transform).transform;
 		holo.mRenderers = new Renderer[] { holo.mModel.renderer };
 		Engine.MakeAsset(pc.mCheckPoint.gameObject);
+
+		BuildLevelStart(pc.mStart.transform);
+		Engine.MakeAsset(pc.mStart.gameObject);
 
 		BuildPortal(pc.mEnd.transform);
 		Engine.MakeAsset(pc.mEnd.gameObject);
@@ -89,7 +92,8 @@ public static partial class MainScene
 		draft.mForce = Vector3.up * 400f;
 	}
 
-	/// <summary>Decorations: a streamed texture on the wall, sparks, a flickering and pulsing lamp, a swaying vine, a spinning fan.</summary>
+	/// <summary>Decorations: a streamed texture on the wall, sparks, a flickering and pulsing lamp, a swaying vine, a spinning fan,
+	/// a hovering sign between two marks and a ledge that crumbles away.</summary>
 	static void BuildDecor(Transform piece)
 	{
 		TextureUnloader wall = At<TextureUnloader>("Wall", piece, 4, 2);
@@ -104,12 +108,19 @@ public static partial class MainScene
 		lamp.gameObject.AddComponent<MeshRenderer>();
 		lamp.gameObject.AddComponent<Light>();
 		lamp.mColors = new Color[] { Color.white, new Color(1f, 0.8f, 0.5f, 1f) };
-		lamp.gameObject.AddComponent<Pulsate>();
+		Pulsate pulse = lamp.gameObject.AddComponent<Pulsate>();
+		pulse.mMin = 0.6f;
+		pulse.mMax = 1.4f;
+		pulse.mSpeed = 0.5f;
 		Sway vine = At<Sway>("Vine", piece, 6, 5);
 		vine.mSwayCurve = new AnimationCurve(new Keyframe(0, -1), new Keyframe(1, 1));
 		vine.gameObject.AddComponent<ClampRelative>().clamps = new Clamp[] { new Clamp { pos = Mark("VineFloor", piece, 6, 4.5f), mode = ClampRelative.ClampMode.DOWN } };
 		At<Scaler>("Fan", piece, 1, 3);
 		At<Stabilizer>("Beacon", piece, 7, 3);
+		TransformLerp sign = At<TransformLerp>("HoloSign", piece, 5, 6);
+		sign.mTargets = new Transform[] { Mark("SignHigh", piece, 5, 7), Mark("SignLow", piece, 5, 6) };
+		sign.mTimeBetween = 0.5f;
+		At<Shrinking>("CrumblingLedge", piece, 6, 2).gameObject.AddComponent<BoxCollider>().size = new Vector3(2, 0.5f, 2); // crumbles a second after the piece comes in
 	}
 
 	/// <summary>A pocket of darkness that dims the piece's lamp as the player comes near its heart.</summary>
@@ -147,6 +158,25 @@ public static partial class MainScene
 		arm.mJoints = new Transform[] { Mark("Joint0", arm.transform, 0, 0), Mark("Joint1", arm.transform, 0, 1), Mark("Joint2", arm.transform, 0, 2) };
 		arm.mBones = new Transform[] { Mark("Bone0", arm.transform, 0, 0.5f), Mark("Bone1", arm.transform, 0, 1.5f) };
 		arm.mBoneJointConnection = new Vector3[] { new Vector3(0, 0, 1), new Vector3(1, 1, 2) };
+	}
+
+	/// <summary>The level start: a beam widening and closing on the start spot while the player is held (LevelStartEffect).</summary>
+	static void BuildLevelStart(Transform start)
+	{
+		LevelStartEffect beam = At<LevelStartEffect>("StartBeam", start, 0, 1.2f);
+		beam.gameObject.AddComponent<MeshRenderer>();
+		beam.mSpeed = 1f;
+	}
+
+	/// <summary>A premade level's own start: the player held hidden until a lazor overhead fires him in (StartLazor).</summary>
+	static void BuildStartLazor(Transform level)
+	{
+		StartLazor lazor = At<StartLazor>("StartLazor", level, 0, 8);
+		WeaponTurret gun = At<WeaponTurret>("LazorGun", lazor.transform, 0, 0);
+		gun.transform.rotation = Quaternion.LookRotation(Vector3.down, Vector3.back); // at the start spot below
+		gun.mMoreIgnores = new Collider[0];
+		lazor.mLazor = lazor.gameObject.AddComponent<TurretGroup>();
+		lazor.mLazor.mTurrets = new WeaponTurret[] { gun };
 	}
 
 	/// <summary>The exit portal: its event horizons cross-fade, and the win bursts a flash at the player.</summary>

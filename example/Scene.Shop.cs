@@ -95,8 +95,8 @@ public static partial class MainScene
 		Wardrobe.mWeapon = WeaponPrefab("Peashooter", ProjectileDispersal.Single, 0, 0, 20);
 		Wardrobe.mArmor = ArmorPrefab("Maqwuian Standard Suit", 0, 0, 20, 0, 0, 0, false);
 		Wardrobe.mStoreList = new EquipList[] {
-			new EquipList { id = "Weapons", mEquipments = new Item[] { Wardrobe.mWeapon, WeaponPrefab("Orbus Railgun", ProjectileDispersal.Single, 0, 40, 60) } },
-			new EquipList { id = "Armors", mEquipments = new Item[] { Wardrobe.mArmor, ArmorPrefab("Orbus Aegis", 0, 30, 60, 40, 10, 10, false) } },
+			new EquipList { id = "Weapons", mEquipments = new Item[] { WeaponPrefab("Orbus Railgun", ProjectileDispersal.Single, 0, 40, 60) } },
+			new EquipList { id = "Armors", mEquipments = new Item[] { ArmorPrefab("Orbus Aegis", 0, 30, 60, 40, 10, 10, false) } },
 			new EquipList { id = "Modules", mEquipments = new Item[] { ArmorPrefab("Drauger Plating Module", 400, 0, 25, 10, 20, 15, true) } },
 		};
 	}
@@ -415,8 +415,8 @@ public static partial class MainScene
 		filler.mRefreshTimer = Text("RefreshTimer", s.mRadioRandParent.transform);
 		filler.RandWep = s.mShopRandWeapon;
 		filler.RandArm = s.mShopRandArmor;
-		filler.FirstWeapon = (Weapon)Wardrobe.mStoreList[0].mEquipments[0];
-		filler.FirstArmor = (Equipment)Wardrobe.mStoreList[1].mEquipments[0];
+		filler.FirstWeapon = Wardrobe.mWeapon; // the starter gear: given, listed in the inventory by the filler, never sold
+		filler.FirstArmor = Wardrobe.mArmor;
 		filler.mListItemTemplate = template;
 		filler.ListOfUpgradeLists = new UpgradeList[] {
 			new UpgradeList { LinearUpgrades = new UpgradeSomething[] { Upgrade("LifePod1", "Life Pod I", 500, 0, "AddedLivesFromUpgrades", 1), Upgrade("LifePod2", "Life Pod II", 0, 20, "AddedLivesFromUpgrades", 2) } },

@@ -214,7 +214,7 @@ public class Progression : MonoBehaviour
             level++;
         }
 
-        Level = level;
+        if (level != Level) Level = level;
         TotalExp = Mathf.Max(0, TotalExp);
 
         if (Level >= LevelCap)

@@ -21,11 +21,18 @@ namespace UnityEngine
 		public static string LastOpenedURLForHost;
 		public static string LastLoadedLevelForHost;
 		public static bool QuitCalledForHost;
-		public static System.Action<string> LoadSceneForHost; // builds a scene the game loads additively
+		public static System.Action<string> LoadSceneForHost; // builds a scene the game loads (by name, or by index as LoadLevel asks)
 
 		public static void OpenURL(string url) { LastOpenedURLForHost = url; Debug.Log("OpenURL " + url); }
 		public static void Quit() { QuitCalledForHost = true; }
-		public static void LoadLevel(int index) { loadedLevel = index; LastLoadedLevelForHost = index.ToString(); }
+		public static void LoadLevel(int index) // as Unity: the loaded scenes' objects end, then the host builds the level
+		{
+			loadedLevel = index;
+			LastLoadedLevelForHost = index.ToString();
+			foreach (GameObject go in Engine.sObjects.ToArray())
+				if (go.transform.parent == null) Engine.DestroyNow(go);
+			if (LoadSceneForHost != null) LoadSceneForHost(LastLoadedLevelForHost);
+		}
 		public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { LastLoadedLevelForHost = levelName; if (LoadSceneForHost != null) LoadSceneForHost(levelName); return new AsyncOperation(); }
 
 		// Host hook (not Unity API).

@@ -25,6 +25,7 @@ public class BossTest : GameTest
 	/// <summary>The player runs a few steps on the arena's floor, as the physics engine would report it.</summary>
 	static void Walk()
 	{
+		RunWhile(() => Player.Locked); // the level start holds the player first
 		Collision floor = new Collision { collider = GenerationTable.Root.Find("Boss Arena(Clone)/Floor").collider, contacts = new ContactPoint[] { new ContactPoint { normal = Vector3.up } } };
 		Input.SetKeyForHost(KeyCode.D, true);
 		for (int i = 0; i < 10; i++) { MainScene.GamePlayer.gameObject.SendMessage("OnCollisionStay", floor); Engine.Step(1f / 30f); }

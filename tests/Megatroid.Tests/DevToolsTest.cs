@@ -85,15 +85,20 @@ public class DevToolsTest : GameTest
 		Click(Screen.width - 200, 150); // the unique ID button goes away when tapped
 		Assert.Null(GameObject.Find("UniqueIDTester"));
 		MenuKey();
-		Click(75, 25); // Restart, beside the lion's cheats
-		Assert.Equal("0", Application.LastLoadedLevelForHost);
+		PlayerPrefs.SetInt("PLevel", 3);
+		GameObject before = MainScene.Managers;
+		Click(75, 25); // Restart, beside the lion's cheats: the main scene loads again, on the same prefs
+		Assert.True(before.transform == null); // every object of the old scene is gone
+		Engine.Run(5);
+		Assert.NotNull(GameObject.Find("UniqueIDTester"));
+		Assert.True(StateManager.InMainMenu);
+		Assert.Equal("LVL:3", GameObject.Find("Level").GetComponent<SpriteText>().Text);
+		Assert.False(MainScene.Controller.eZPOP.OKPanel.gameObject.active); // the welcome was seen
 
-		Transform hali = MainScene.Go("TrailerHali").transform; // the trailer's turntable spins Hali
-		HaliTrailerDisplay trailer = MainScene.Add<HaliTrailerDisplay>("TrailerDisplay");
-		trailer.mHali = hali;
-		trailer.mArmors = new Equipment[0];
+		HaliTrailerDisplay trailer = MainScene.Managers.GetComponentsInChildren<HaliTrailerDisplay>(true)[0]; // the trailer's turntable spins Hali
+		trailer.gameObject.active = true;
 		Engine.Run(15);
-		Assert.InRange(hali.eulerAngles.y, 85f, 95f);
+		Assert.InRange(trailer.mHali.eulerAngles.y, 85f, 95f);
 	}
 
 	[Fact]

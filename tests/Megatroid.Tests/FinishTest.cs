@@ -63,6 +63,9 @@ public class FinishTest : GameTest
 		picked = Finish("Omega");
 		Assert.Equal(before + picked + picked / 2, GUIAccess.SpaceDollars);
 		Assert.Equal(0.5f, Progression.ExpToLevelRatio);	// level 2 needs two stages
+		MainScene.Tap("EndMenuButton");
+		Engine.Run(5);
+		Assert.Equal(1, SwrveComponent.EventsForHost.Count(e => e.StartsWith("event LevelUp ")));	// a level that raised none is no level-up
 		Assert.Equal(1, PluginCalls.Calls.Count(c => c.Contains(":achieve")));	// FirstSteps is posted only when first recorded
 	}
 

@@ -18,7 +18,7 @@ public class GhostTest : GameTest
 		MetaGhost[] list = GUIAccess.GetGhosts();
 		Assert.Single(list);
 		Assert.Equal("zeta | " + GlobalAccess.LevelDifficulty + ":" + GlobalAccess.LevelLength, list[0].Stage);
-		Assert.Equal(clearTime, list[0].ClearTime, 3);
+		Assert.InRange(list[0].ClearTime - clearTime, 1.9f, 2.1f); // the ghost's clock also ran through the level start's two seconds, the player's did not
 		string[] data = GhostManager.GetGhost(0).Split('|');
 		List<Vector3> points = new List<Vector3>();
 		for (int i = 0; i < int.Parse(data[4]); i++) { string[] xy = data[5 + i].Split(','); points.Add(new Vector3(float.Parse(xy[0]), float.Parse(xy[1]), 0)); }
@@ -34,7 +34,7 @@ public class GhostTest : GameTest
 		Assert.Equal(GenerationTable.Root, ghost.transform.parent);
 		Assert.Equal("zeta", GlobalAccess.LevelName);
 		List<Vector3> path = new List<Vector3>();
-		for (int i = 0; i < 120; i++) { Engine.Step(1f / 30f); path.Add(ghost.transform.position); }
+		for (int i = 0; i < 180; i++) { Engine.Step(1f / 30f); path.Add(ghost.transform.position); } // the run and the level start before it
 		// the ghost passes each recorded point (within half a frame's move), ends on the last and plays the last animation
 		foreach (Vector3 p in points) Assert.Contains(path, q => Vector3.Distance(p, q) < 0.3f);
 		Assert.Equal(points[points.Count - 1], path[path.Count - 1]);

@@ -4,12 +4,13 @@ using Xunit;
 
 public class LevelTest : GameTest
 {
-	/// <summary>Types the name in the level field, presses play and runs until the loading screen hands over.</summary>
+	/// <summary>Types the name in the level field, presses play and runs until the loading screen hands over and the level start lets the player go.</summary>
 	internal static void Play(string name)
 	{
 		MainScene.Controller.myText.Text = name;
 		MainScene.Controller.GoToLoadingLevel();
-		for (int i = 0; i < 600 && (EZGUILoadingScreenController.GetIsLoading() || !GenerationTable.StageCreationComplete); i++) Engine.Step(1f / 30f);
+		for (int i = 0; i < 600 && (EZGUILoadingScreenController.GetIsLoading() || !GenerationTable.StageCreationComplete || Player.Locked); i++) Engine.Step(1f / 30f);
+		Engine.Run(1); // the unlocked player is set on the start spot at the next step
 	}
 
 	static List<string> Stage()

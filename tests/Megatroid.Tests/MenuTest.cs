@@ -75,6 +75,32 @@ public class MenuTest : GameTest
 	}
 
 	[Fact]
+	public void TheTutorialLoadsWithItsMusicAndItsWinReturnsToThePlayMenu()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		Go("TutorialButton", C.TransTutorial);
+		MainScene.Command("tap StartTutorialButton");
+		for (int i = 0; i < 300 && (EZGUILoadingScreenController.GetIsLoading() || Player.Locked); i++) Engine.Step(1f / 30f);
+		Assert.Equal(3, StateManager.CurrentState);
+		Assert.Equal("tutorial", GlobalAccess.BossName);
+		Assert.True(C.InGameInterface.active);
+		Assert.True(GameObject.Find("Music").GetComponent<AudioSource>().isPlaying);
+		Assert.Equal("music_level", GameObject.Find("Music").GetComponent<AudioSource>().clip.name);
+
+		WinTrigger gate = GenerationTable.Root.GetComponentInChildren<WinTrigger>();
+		Player.Position = gate.transform.position; // the player walks into the gate, as the physics engine would report it
+		gate.SendMessage("OnTriggerEnter", MainScene.GamePlayer.collider);
+		for (int i = 0; i < 200 && StateManager.CurrentState != 0; i++) Engine.Step(1f / 30f);
+		Assert.True(StateManager.InMainMenu);
+		Assert.True(GenerationTable.Root == null);
+		Engine.Run(50);
+		Assert.True(At(C.TransPlay));
+		Assert.False(C.EndScreen.active);
+		Assert.Equal("menu_music", GameObject.Find("Music").GetComponent<AudioSource>().clip.name);
+	}
+
+	[Fact]
 	public void FlowEventsMatchPositionLevelAndExpRatioAndMayFireOnlyOnce()
 	{
 		FlowEvent e = new FlowEvent { mFlowPosition = FlowPosition.LevelUp, mLevel = 3, mExpRatio = 0.5f };

@@ -20,7 +20,7 @@ public class SmoothFollow2D : MonoBehaviour {
 	
 	public static Vector3 StartRot { get; private set; }
 	
-	private static bool mInitiated;
+	private bool mInitiated;
 	private Camera mCam;
 	
 	public static SmoothFollow2D Local { get; private set; }
