@@ -18,7 +18,8 @@ public static partial class MainScene
 
 	public static T Add<T>(string name, Transform parent = null) where T : Component
 	{
-		return Go(name, parent).AddComponent<T>();
+		GameObject g = Go(name, parent);
+		return g.GetComponent<T>() ?? g.AddComponent<T>(); // a Transform is the new object's own
 	}
 
 	static T Control<T>(string name, Transform parent, MonoBehaviour target = null, string method = null) where T : AutoSpriteControlBase

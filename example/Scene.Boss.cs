@@ -53,7 +53,7 @@ public static partial class MainScene
 	{
 		Piece p = Add<Piece>(name);
 		p.mPositionChange = new Vector3(length, 0, 0);
-		Add<BoxCollider>("Floor", p.transform).transform.localPosition = new Vector3(length / 2, -0.5f, 0);
+		Floor(p.transform, length);
 		return p;
 	}
 

@@ -82,7 +82,7 @@ public static partial class MainScene
 	{
 		Piece p = Add<Piece>(name);
 		p.mPositionChange = change;
-		Add<BoxCollider>("Floor", p.transform).transform.localPosition = new Vector3(change.x / 2, -0.5f, 0);
+		Floor(p.transform, change.x);
 		EnemySlot slot = Add<EnemySlot>("EnemySlot", p.transform);
 		slot.transform.localPosition = new Vector3(change.x / 2, 4, 0);
 		slot.mPath = new Transform[0];
@@ -93,7 +93,7 @@ public static partial class MainScene
 		{
 			DamageZone zone = Add<DamageZone>("DamageZone", p.transform);
 			zone.transform.localPosition = new Vector3(change.x / 2, 0, 0);
-			zone.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+			Box(zone.gameObject, new Vector3(0, 1, 0), new Vector3(2, 2, 2)).isTrigger = true;
 			zone.mEmitters = new ParticleEmitter[0];
 			zone.mDPS = 500f;
 			zone.mInactiveTime = 1f;
@@ -104,24 +104,40 @@ public static partial class MainScene
 		return p;
 	}
 
+	static BoxCollider Box(GameObject go, Vector3 center, Vector3 size)
+	{
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.center = center;
+		box.size = size;
+		return box;
+	}
+
+	/// <summary>A piece's floor, as long as the piece, its top at the piece's height.</summary>
+	static BoxCollider Floor(Transform piece, float length)
+	{
+		return Box(Go("Floor", piece), new Vector3(length / 2, -0.5f, 0), new Vector3(length, 1, 2));
+	}
+
 	static PieceCollection BuildPieces(Transform parent)
 	{
 		PieceCollection pc = Add<PieceCollection>("PieceCollection", parent);
 		pc.mStart = Add<Piece>("Start");
 		pc.mStart.mPositionChange = new Vector3(10, 0, 0);
-		Add<BoxCollider>("Floor", pc.mStart.transform).transform.localPosition = new Vector3(5, -0.5f, 0);
+		Floor(pc.mStart.transform, 10);
 		Engine.MakeAsset(pc.mStart.gameObject);
 
 		pc.mEnd = Add<Piece>("End");
 		XDistVolume exit = Add<XDistVolume>("Exit", pc.mEnd.transform);
 		exit.gameObject.AddComponent<AudioSource>();
 		exit.transform.localPosition = new Vector3(8, 0, 0);
+		Floor(pc.mEnd.transform, 16);
 		Engine.MakeAsset(pc.mEnd.gameObject);
 
 		pc.mCheckPoint = Add<Piece>("CheckPoint");
 		pc.mCheckPoint.mPositionChange = new Vector3(5, 0, 0);
 		Checkpoint cp = Add<Checkpoint>("Checkpoint", pc.mCheckPoint.transform);
-		cp.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+		Box(cp.gameObject, new Vector3(0, 2, 0), new Vector3(1, 4, 2)).isTrigger = true;
+		Floor(pc.mCheckPoint.transform, 5);
 		cp.mAnim = cp.gameObject.AddComponent<Animation>();
 		cp.mAnimClips = new AnimationClip[2];
 		cp.mHologram = Add<CheckpointHologram>("Hologram", cp.transform);
@@ -197,7 +213,7 @@ public static partial class MainScene
 		p.tag = "Player";
 		p.gameObject.layer = LayerMask.NameToLayer("Player");
 		p.gameObject.AddComponent<Rigidbody>();
-		p.gameObject.AddComponent<BoxCollider>();
+		Box(p.gameObject, Vector3.zero, new Vector3(1, 2, 1)); // the feet one below the pivot, where the model stands
 		p.mSpeed = 8f;
 		p.mJumpStrength = 5f;
 
@@ -228,6 +244,7 @@ public static partial class MainScene
 		p.mFlasher = p.gameObject.AddComponent<Blinking>();
 		p.mForceField = Go("ForceField", p.transform);
 		p.mForceField.AddComponent<SphereCollider>();
+		p.mForceField.layer = LayerMask.NameToLayer("ProjectileIgnore"); // the player's own shots pass it
 		p.mForceFieldGFX = Go("ForceFieldGFX", p.transform);
 
 		ModuleManager modules = Wardrobe.GetComponent<ModuleManager>(); // the shop's wardrobe (Scene.Shop.cs) dresses the player

@@ -72,9 +72,9 @@ public static partial class MainScene
 	/// <summary>A lift between two marks that starts when the player stands on it and comes back down when he leaves; a vent's updraft.</summary>
 	static void BuildElevator(Transform piece)
 	{
-		Elevator e = At<Elevator>("Elevator", piece, 6, 0);
-		e.gameObject.AddComponent<BoxCollider>().size = new Vector3(2, 0.5f, 2);
-		e.mPathPoints = new Transform[] { Mark("LiftBottom", piece, 6, 0), Mark("LiftTop", piece, 6, 6) };
+		Elevator e = At<Elevator>("Elevator", piece, 9, 0);
+		Box(e.gameObject, new Vector3(0, -0.25f, 0), new Vector3(2, 0.5f, 2)); // its top flush with the floor
+		e.mPathPoints = new Transform[] { Mark("LiftBottom", piece, 9, 0), Mark("LiftTop", piece, 9, 6) };
 		e.mTravelUpTime = 2f;
 		e.mTravelDownTime = 1f;
 		e.mStartDelay = 0.2f;
@@ -86,7 +86,7 @@ public static partial class MainScene
 		vent.gameObject.AddComponent<Particler>();
 		BoosterConstant draft = At<BoosterConstant>("Updraft", piece, 2, 2);
 		draft.gameObject.AddComponent<BoxCollider>().isTrigger = true;
-		draft.mForce = Vector3.up * 400f;
+		draft.mForce = Vector3.up * 20f; // twice gravity: lifts whoever stands in it
 	}
 
 	/// <summary>Decorations: a streamed texture on the wall, sparks, a flickering and pulsing lamp, a swaying vine, a spinning fan.</summary>
@@ -116,17 +116,23 @@ public static partial class MainScene
 	static void BuildDarkZone(Transform piece)
 	{
 		DarkZone dz = At<DarkZone>("DarkZone", piece, 4, 1);
-		dz.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+		SphereCollider reach = dz.gameObject.AddComponent<SphereCollider>();
+		reach.isTrigger = true;
+		reach.radius = 4f; // as far as it dims
 		dz.mFullForce = 1f;
 		dz.mLeastForce = 4f;
 		DZLight lamp = At<DZLight>("DarkLamp", piece, 4, 3);
 		lamp.gameObject.AddComponent<Light>().intensity = 2f;
 	}
 
-	/// <summary>Lethal goo at the cave's bottom, its texture and normals crawling.</summary>
+	/// <summary>Lethal goo in a pit of the cave's floor, its texture and normals crawling.</summary>
 	static void BuildGoo(Transform piece)
 	{
-		GameObject goo = At<BoxCollider>("Goo", piece, 5, -1.5f).gameObject;
+		BoxCollider floor = piece.Find("Floor").GetComponent<BoxCollider>(); // a pit in the floor from 1 to 3
+		floor.center = new Vector3(6, -0.5f, 0);
+		floor.size = new Vector3(10, 1, 2);
+		Box(Go("FloorEdge", piece), new Vector3(0.5f, -0.5f, 0), new Vector3(1, 1, 2));
+		GameObject goo = Box(Mark("Goo", piece, 2, -1.5f).gameObject, Vector3.zero, new Vector3(2, 1, 2)).gameObject;
 		goo.tag = "Lethal";
 		goo.layer = LayerMask.NameToLayer("Lethal Bits");
 		goo.AddComponent<MeshRenderer>();

@@ -52,6 +52,7 @@ public static partial class MainScene
 		w.mFesk = Go(name + " Fesk");
 		w.mFesk.AddComponent<MeshRenderer>();
 		w.mFesk.AddComponent<SphereCollider>();
+		w.mFesk.AddComponent<Rigidbody>().isKinematic = true; // moved by its own code, meets what it flies into
 		w.mShootEffect = Go(name + " Flash");
 		w.mShootEffect.AddComponent<ParticleEmitter>();
 		w.mHitGFXs = new GameObject[] { Go(name + " Hit") };

@@ -30,7 +30,8 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			sObjects.Clear(); sBehaviours.Clear(); sPending.Clear(); sInvokes.Clear(); sCoroutines.Clear();
-			sDestroyQueue.Clear(); sDelayed.Clear();
+			sDestroyQueue.Clear(); sDelayed.Clear(); sTouching.Clear();
+			Physics.ResetForHost();
 			sLoading = false;
 			Frame = 0;
 			sFixedTime = 0f;

@@ -1,16 +1,27 @@
-// Stand-in for Unity's physics types: Physics, LayerMask, Ray, RaycastHit, Bounds, Plane, Rigidbody, the colliders, Collision and ContactPoint (Unity is not rebuilt here; there is no physics engine).
+// Stand-in for Unity's physics types: Physics, LayerMask, Ray, RaycastHit, Bounds, Plane, Rigidbody, the colliders, Collision and ContactPoint (Unity is not rebuilt here; the plain physics step is in Engine.level.cs).
 using System;
 
 namespace UnityEngine
 {
 	public static partial class Physics
 	{
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit hit; return Cast(new Ray(origin, direction), out hit, distance, layerMask); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Cast(ray, out hitInfo, distance, ~(1 << 2)); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Cast(ray, out hitInfo, distance, layerMask); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return new RaycastHit[0]; }
-		public static bool CheckSphere(Vector3 position, float radius, int layerMask) { return false; }
-		public static void IgnoreCollision(Collider collider1, Collider collider2) { }
+		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return Hits(ray, distance, ~(1 << 2)).ToArray(); }
+
+		// True when a solid collider's box comes within radius of the position.
+		public static bool CheckSphere(Vector3 position, float radius, int layerMask)
+		{
+			foreach (Collider c in Solids(layerMask))
+			{
+				Bounds b = c.bounds;
+				Vector3 a = b.min, z = b.max;
+				Vector3 nearest = new Vector3(Mathf.Clamp(position.x, a.x, z.x), Mathf.Clamp(position.y, a.y, z.y), Mathf.Clamp(position.z, a.z, z.z));
+				if ((nearest - position).sqrMagnitude <= radius * radius) return true;
+			}
+			return false;
+		}
 	}
 
 	public partial struct LayerMask
@@ -88,7 +99,7 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 
-		// No physics step runs here: the force changes the velocity as one fixed step of Unity's would.
+		// The force changes the velocity as one fixed step of Unity's would.
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (isKinematic) return;
@@ -111,7 +122,7 @@ namespace UnityEngine
 
 		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 		public void WakeUp() { }
-		public RaycastHit[] SweepTestAll(Vector3 direction, float distance) { return new RaycastHit[0]; }
+		public RaycastHit[] SweepTestAll(Vector3 direction, float distance) { return Physics.Sweep(this, direction, distance); }
 	}
 
 	public partial class Collider : Component
@@ -154,7 +165,7 @@ namespace UnityEngine
 		public Vector3 normal { get; set; }
 	}
 
-	// Delivered by whoever plays the engine, e.g. SendMessage("OnCollisionEnter", new Collision { collider = c, contacts = ... }).
+	// Delivered by the physics step (Engine.level.cs).
 	public partial class Collision
 	{
 		public Collider collider { get; set; }

@@ -22,19 +22,19 @@ public class BossTest : GameTest
 		for (int i = 0; i < max && cond(); i++) Engine.Step(1f / 30f);
 	}
 
-	/// <summary>The player runs a few steps on the arena's floor, as the physics engine would report it.</summary>
+	/// <summary>The player runs a few steps on the arena's floor.</summary>
 	static void Walk()
 	{
-		Collision floor = new Collision { collider = GenerationTable.Root.Find("Boss Arena(Clone)/Floor").collider, contacts = new ContactPoint[] { new ContactPoint { normal = Vector3.up } } };
 		Input.SetKeyForHost(KeyCode.D, true);
-		for (int i = 0; i < 10; i++) { MainScene.GamePlayer.gameObject.SendMessage("OnCollisionStay", floor); Engine.Step(1f / 30f); }
+		Engine.Run(10);
 		Input.SetKeyForHost(KeyCode.D, false);
 		Engine.Run(1);
 	}
 
+	/// <summary>The player steps into the trigger.</summary>
 	static void Enter(string name)
 	{
-		GameObject.Find(name).SendMessage("OnTriggerEnter", MainScene.GamePlayer.collider);
+		Player.Position = GameObject.Find(name).transform.position;
 		Engine.Run(2);
 	}
 

@@ -39,6 +39,13 @@ public class CombatTest : GameTest
 		return all;
 	}
 
+	/// <summary>Puts the shot into the target's box for a step.</summary>
+	static void Into(Component shot, Component target)
+	{
+		shot.transform.position = target.transform.position;
+		Engine.Run(1);
+	}
+
 	static void Shoot()
 	{
 		Input.SetKeyForHost(KeyCode.J, true);
@@ -65,7 +72,7 @@ public class CombatTest : GameTest
 		foreach (Enemy e in GenerationTable.Root.GetComponentsInChildren<Enemy>()) if (!e.IsTurret) { drone = e; break; }
 		Assert.NotNull(drone.mLoot);
 		Assert.False(drone.mLoot.gameObject.active);
-		shot.SendMessage("OnTriggerEnter", drone.collider);
+		Into(shot, drone);
 		Assert.False(shot.gameObject.active);
 		Assert.Equal(3, drone.mHP);
 		Assert.Equal(2, drone.mCurHP);
@@ -74,16 +81,15 @@ public class CombatTest : GameTest
 			Assert.True(drone.gameObject.active);
 			Engine.Run(30);
 			Shoot();
-			Flying().SendMessage("OnTriggerEnter", drone.collider);
+			Into(Flying(), drone);
 		}
-		Engine.Run(1);
 		Assert.True(drone.mCurHP <= 0);
 		Assert.False(drone.gameObject.active);
 		Assert.Contains(Object.FindObjectsOfType(typeof(EnemyDeathEffect)), f => ((EnemyDeathEffect)f).transform.position == drone.transform.position + Vector3.back);
 		Loot loot = drone.mLoot;
 		Assert.True(loot.gameObject.active);
 		Assert.Equal(drone.transform.position, loot.transform.position);
-		loot.SendMessage("OnTriggerEnter", MainScene.GamePlayer.collider);
+		Into(MainScene.GamePlayer, loot);
 		Assert.False(loot.gameObject.active);
 		Assert.Equal(loot.mLootValue, LootList.ReportWin().Collected);
 
@@ -103,7 +109,7 @@ public class CombatTest : GameTest
 		Engine.Run(3);
 		Assert.True(Vector3.Distance(bullet.transform.position, Player.Position) < Vector3.Distance(start, Player.Position));
 		float hp = Player.HPRatio;
-		bullet.SendMessage("OnTriggerEnter", MainScene.GamePlayer.collider);
+		for (int i = 0; i < 60 && bullet.gameObject.active; i++) Engine.Step(1f / 30f); // flies into the player
 		Assert.False(bullet.gameObject.active);
 		Assert.True(Player.HPRatio < hp);
 	}
@@ -184,6 +190,7 @@ public class CombatTest : GameTest
 
 		Weapon burst = Arm(ProjectileHitType.Damage, ProjectileDispersal.Burst, 1);
 		burst.mBurstDelay = 0.1f;
+		burst.mSpread = 0f; // straight ahead: no shot meets the floor
 		burst.Shoot();
 		Engine.Step(0.01f);
 		Assert.Single(Flights());
@@ -266,7 +273,7 @@ public class CombatTest : GameTest
 		}
 		Assert.NotNull(shot);
 		Assert.True(Vector3.Dot(shot.transform.forward, (target.transform.position - shot.transform.position).normalized) > 0.9f);
-		shot.SendMessage("OnTriggerEnter", target.collider);
+		for (int i = 0; i < 30 && target.mCurHP == target.mHP; i++) Engine.Step(1f / 30f); // flies into it
 		Assert.True(target.mCurHP < target.mHP);
 	}
 

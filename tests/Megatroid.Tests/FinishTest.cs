@@ -6,23 +6,23 @@ public class FinishTest : GameTest
 {
 	static EZGUIEndScreenController End { get { return MainScene.Controller.EndScreenController; } }
 
-	/// <summary>Picks up the level's visible loot, walks into the end piece's win trigger and runs until the end screen has counted; returns the credits picked up.</summary>
+	/// <summary>Picks up the level's visible loot, steps into the end piece's win trigger and runs until the end screen has counted; returns the credits picked up.</summary>
 	static int Finish(string level)
 	{
 		LevelTest.Play(level);
-		Collider player = MainScene.GamePlayer.collider;
 		int picked = 0;
 		foreach (Loot l in GenerationTable.Root.GetComponentsInChildren<Loot>())
 		{
 			if (!l.gameObject.activeInHierarchy) continue;
 			picked += l.mLootValue;
-			l.SendMessage("OnTriggerEnter", player);
+			Player.Position = l.transform.position;
+			Engine.Run(1);
 		}
 		WinTrigger win = GenerationTable.Root.GetComponentsInChildren<WinTrigger>(true)[0];
-		MainScene.GamePlayer.transform.position = win.transform.position;
+		Player.Position = win.transform.position;
+		InterestSystem.Force(); // the end piece wakes around the player, as on a respawn
 		Engine.Run(40);
 		Assert.True(win.gameObject.activeInHierarchy);
-		win.SendMessage("OnTriggerEnter", player);
 		for (int i = 0; i < 300 && StateManager.CurrentState != 2; i++) Engine.Step(1f / 30f);
 		Engine.Run(15);
 		for (int i = 0; i < 600 && !End.onwardsButtons[0].color.Equals(Color.white); i++) Engine.Step(1f / 30f);

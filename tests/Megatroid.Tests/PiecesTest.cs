@@ -3,21 +3,20 @@ using Xunit;
 
 public class PiecesTest : GameTest
 {
-	static Collider Body { get { return MainScene.GamePlayer.collider; } }
-
-	static Collision Touch(Collider c) { return new Collision { collider = c, contacts = new ContactPoint[] { new ContactPoint { point = c.transform.position, normal = Vector3.up } } }; }
-
-	/// <summary>Holds D on the floor, as the physics engine would report it, until the player passes x.</summary>
+	/// <summary>Holds D, jumping where a step blocks the way, until the player passes x.</summary>
 	static void WalkTo(float x)
 	{
-		Collider floor = GenerationTable.Root.Find("Start(Clone)/Floor").collider;
 		Input.SetKeyForHost(KeyCode.D, true);
+		int stuck = 0;
 		for (int i = 0; i < 900 && Player.Position.x < x && !Player.Local.mWinGUI; i++)
 		{
-			if (MainScene.GamePlayer.gameObject.active) MainScene.GamePlayer.gameObject.SendMessage("OnCollisionStay", Touch(floor));
+			float from = Player.Position.x;
 			Engine.Step(1f / 30f);
+			stuck = Player.Position.x < from + 0.01f ? stuck + 1 : 0;
+			Input.SetKeyForHost(KeyCode.Space, stuck % 4 == 3);
 		}
 		Input.SetKeyForHost(KeyCode.D, false);
+		Input.SetKeyForHost(KeyCode.Space, false);
 		Engine.Run(1);
 		Assert.True(Player.Position.x >= x || Player.Local.mWinGUI);
 	}
@@ -41,26 +40,20 @@ public class PiecesTest : GameTest
 
 		DarkZone dz = In<DarkZone>("Drop");
 		Light lamp = dz.transform.parent.Find("DarkLamp").light;
-		WalkTo(dz.transform.position.x - 3f);
+		WalkTo(dz.transform.position.x - 5f);
+		Engine.Run(10); // comes to rest
 		Assert.Equal(2f, lamp.intensity, 3);
 		Player.Position = dz.transform.position + Vector3.left * 3f; // between its heart (1) and its edge (4): (9 - 1) / (16 - 1) of the light
-		dz.gameObject.SendMessage("OnTriggerStay", Body);
-		Engine.Run(1);
+		Engine.Run(2); // enters, then stays
 		Assert.Equal(2f * 8f / 15f, lamp.intensity, 2);
 		WalkTo(dz.transform.position.x);
-		dz.gameObject.SendMessage("OnTriggerStay", Body);
-		Engine.Run(1);
 		Assert.Equal(0.4f, lamp.intensity, 3);
-		dz.gameObject.SendMessage("OnTriggerExit", Body);
-		Engine.Run(1);
-		Assert.Equal(2f, lamp.intensity, 3);
-
 		Checkpoint cp = In<Checkpoint>("CheckPoint");
-		WalkTo(cp.transform.position.x);
 		Transform holo = cp.mHologram.mModel;
 		Assert.False(holo.renderer.enabled);
-		cp.gameObject.SendMessage("OnTriggerEnter", Body);
-		Engine.Run(1);
+		WalkTo(dz.transform.position.x + 5f); // out of its reach, by the checkpoint
+		Assert.Equal(2f, lamp.intensity, 3);
+		WalkTo(cp.transform.position.x);
 		Assert.True(holo.renderer.enabled);
 		Assert.NotEqual(Quaternion.identity, holo.localRotation);
 		Assert.NotEqual(Vector2.zero, sky.mainTextureOffset);
@@ -87,45 +80,36 @@ public class PiecesTest : GameTest
 		MainScene.Tap("OKButton");
 		LevelTest.Play("Beta");
 		Booster booster = In<Booster>("Flat A");
-		WalkTo(booster.transform.position.x);
+		WalkTo(booster.transform.position.x - 2f);
 		float y = Player.Position.y;
-		booster.gameObject.SendMessage("OnTriggerEnter", Body);
+		WalkTo(booster.transform.position.x); // onto the pad
 		Engine.Run(10);
 		Assert.True(Player.Position.y > y + 2f);
 		Lifearea crate = In<Lifearea>("Flat A");
-		booster.gameObject.SendMessage("OnTriggerEnter", crate.collider); // thrown out of its area, it is gone
-		Assert.True(crate.rigidbody.velocity.y > 0f);
-		Engine.Run(2);
+		crate.transform.position = booster.transform.position; // pushed onto the pad, thrown up out of its area in that step, it is gone
+		Engine.Run(1);
 		Assert.True(crate == null);
 
 		BoosterConstant draft = In<BoosterConstant>("Flat B");
 		WalkTo(draft.transform.position.x);
-		float vy = MainScene.GamePlayer.rigidbody.velocity.y;
-		draft.gameObject.SendMessage("OnTriggerStay", Body);
-		Assert.Equal(vy + 400f * Time.fixedDeltaTime, MainScene.GamePlayer.rigidbody.velocity.y, 3);
+		Assert.True(MainScene.GamePlayer.rigidbody.velocity.y > 0f); // the updraft lifts
 		Elevator lift = In<Elevator>("Flat B");
-		WalkTo(lift.transform.position.x);
 		Vector3 bottom = lift.transform.position;
-		Player.Position = bottom + Vector3.up;
-		for (int i = 0; i < 150; i++) // stood on, as the physics engine reports it
-		{
-			lift.gameObject.SendMessage("OnCollisionStay", Touch(Body));
-			Engine.Step(Time.fixedDeltaTime);
-		}
+		WalkTo(bottom.x);
+		Engine.Run(30); // lands from the updraft
+		Player.Position = bottom + Vector3.up; // steps onto it
+		Engine.Run(150);
 		Assert.Equal(bottom + Vector3.up * 6f, lift.transform.position);
 		Assert.True(Player.Position.y > bottom.y + 5f);
-		Engine.Run(60); // left alone, it comes back down
+		WalkTo(bottom.x + 2f); // steps off: left alone, it comes back down
+		Engine.Run(60);
 		Assert.Equal(bottom, lift.transform.position);
 
 		Collider goo = In<BaconAnimation>("Cave B").collider;
-		WalkTo(goo.transform.position.x);
+		WalkTo(goo.transform.position.x - 2f);
 		int lives = LivesController.LivesLeft();
-		MainScene.GamePlayer.gameObject.SendMessage("OnCollisionEnter", Touch(goo));
-		for (int i = 0; i < 5 && !Player.Dead; i++)
-		{
-			MainScene.GamePlayer.gameObject.SendMessage("OnCollisionStay", Touch(goo));
-			Engine.Step(Time.fixedDeltaTime);
-		}
+		Player.Position = goo.transform.position + Vector3.up * 1.5f; // down in its pit
+		for (int i = 0; i < 5 && !Player.Dead; i++) Engine.Step(Time.fixedDeltaTime);
 		Assert.True(Player.Dead);
 		Assert.Equal(lives - 1, LivesController.LivesLeft());
 		Rigidbody[] bones = MainScene.GamePlayer.mRagdoll.mRSH.mBodies;

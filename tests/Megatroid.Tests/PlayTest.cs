@@ -3,8 +3,6 @@ using Xunit;
 
 public class PlayTest : GameTest
 {
-	static Collider Body { get { return MainScene.GamePlayer.collider; } }
-
 	static void StartLevel()
 	{
 		Boot();
@@ -13,35 +11,22 @@ public class PlayTest : GameTest
 		Engine.Run(2);
 	}
 
-	/// <summary>Holds the key for some frames while the player stands on the floor, as the physics engine would report it.</summary>
-	static void Hold(KeyCode key, int frames, bool grounded = true)
+	static void Hold(KeyCode key, int frames)
 	{
 		Input.SetKeyForHost(key, true);
-		for (int i = 0; i < frames; i++)
-		{
-			if (grounded && MainScene.GamePlayer.gameObject.active)
-				MainScene.GamePlayer.gameObject.SendMessage("OnCollisionStay", new Collision { collider = Floor, contacts = new ContactPoint[] { new ContactPoint { normal = Vector3.up } } });
-			Engine.Step(1f / 30f);
-		}
+		Engine.Run(frames);
 		Input.SetKeyForHost(key, false);
 		Engine.Run(1);
 	}
 
-	static Collider Floor { get { return GenerationTable.Root.Find("Start(Clone)/Floor").collider; } }
-
-	/// <summary>Walks into the next damage zone and stays in it, as the physics engine would report it, until the player dies.</summary>
+	/// <summary>Walks into the next damage zone until the player dies in it.</summary>
 	static void Burn()
 	{
 		DamageZone zone = null;
 		foreach (DamageZone z in GenerationTable.Root.GetComponentsInChildren<DamageZone>(true))
 			if (z.transform.position.x > Player.Position.x && (zone == null || z.transform.position.x < zone.transform.position.x)) zone = z;
-		for (int i = 0; i < 600 && Player.Position.x < zone.transform.position.x; i++) Hold(KeyCode.D, 1);
+		for (int i = 0; i < 600 && !Player.Dead && Player.Position.x < zone.transform.position.x + 2f; i++) Hold(KeyCode.D, 1);
 		Assert.True(zone.gameObject.activeInHierarchy);
-		for (int i = 0; i < 200 && !Player.Dead; i++)
-		{
-			zone.gameObject.SendMessage("OnTriggerStay", Body);
-			Engine.Step(1f / 30f);
-		}
 	}
 
 	[Fact]
@@ -49,7 +34,7 @@ public class PlayTest : GameTest
 	{
 		StartLevel();
 		Vector3 start = Player.Position;
-		Assert.Equal(1.2f, start.y, 3);
+		Assert.Equal(1f, start.y, 3); // on the start's floor
 		Hold(KeyCode.D, 20);
 		Assert.True(Player.Position.x > start.x + 1f);
 		float x = Player.Position.x;
@@ -57,13 +42,13 @@ public class PlayTest : GameTest
 		Assert.True(Player.Position.x < x - 0.5f);
 		float y = Player.Position.y;
 		Hold(KeyCode.None, 1); // stands still, then jumps off the floor
-		Hold(KeyCode.Space, 5, false);
+		Hold(KeyCode.Space, 5);
 		Assert.True(Player.Position.y > y + 0.5f);
 
 		Checkpoint cp = GenerationTable.Root.GetComponentsInChildren<Checkpoint>(true)[0];
 		for (int i = 0; i < 600 && Player.Position.x < cp.transform.position.x; i++) Hold(KeyCode.D, 1);
 		Assert.True(cp.gameObject.activeInHierarchy);
-		cp.gameObject.SendMessage("OnTriggerEnter", Body);
+		Engine.Run(10); // the camera catches up with the running player
 		Assert.InRange(GameObject.Find("GameCamera").transform.position.x - Player.Position.x, 0f, 4f); // the camera follows
 		int lives = LivesController.LivesLeft();
 		Burn();
@@ -73,7 +58,7 @@ public class PlayTest : GameTest
 		Assert.False(MainScene.GamePlayer.gameObject.active);
 
 		Engine.Run(60); // the death's slow motion, then any key jumps back on board
-		Hold(KeyCode.Space, 1, false);
+		Hold(KeyCode.Space, 1);
 		Assert.False(Player.Dead);
 		Assert.Equal(1f, Player.HPRatio);
 		Assert.Equal(cp.transform.position + Vector3.up * 1.5f, Player.StartPosition);
@@ -118,10 +103,10 @@ public class PlayTest : GameTest
 
 	static void DieAndTryToRespawn()
 	{
-		Hold(KeyCode.ScrollLock, 1, false);
+		Hold(KeyCode.ScrollLock, 1);
 		Assert.True(Player.Dead);
 		Engine.Run(60);
-		Hold(KeyCode.Space, 1, false);
+		Hold(KeyCode.Space, 1);
 	}
 
 	[Fact]
