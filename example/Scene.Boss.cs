@@ -44,7 +44,7 @@ public static partial class MainScene
 	static T Trigger<T>(string name, Transform parent, float x) where T : Component
 	{
 		T t = Add<T>(name, parent);
-		t.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+		Box(t.gameObject, Vector3.zero, new Vector3(1, 6, 2)).isTrigger = true;
 		t.transform.localPosition = new Vector3(x, 2, 0);
 		return t;
 	}
@@ -53,7 +53,7 @@ public static partial class MainScene
 	{
 		Piece p = Add<Piece>(name);
 		p.mPositionChange = new Vector3(length, 0, 0);
-		Add<BoxCollider>("Floor", p.transform).transform.localPosition = new Vector3(length / 2, -0.5f, 0);
+		Floor(p.transform, length);
 		return p;
 	}
 
@@ -94,8 +94,8 @@ public static partial class MainScene
 		level.mPieceNames = new string[] { "Flat A", "Climb" };
 		BuildStartLazor(level.transform);
 		WinTrigger gate = Trigger<WinTrigger>("TutorialGate", level.transform, 17);
-		gate.transform.localPosition = new Vector3(17, 4, 0); // on the climb's top (y 2), from the floor up
-		gate.GetComponent<BoxCollider>().size = new Vector3(1, 4, 4);
+		gate.transform.localPosition = new Vector3(17, 10, 0); // from the floor up as high as a jump goes
+		gate.GetComponent<BoxCollider>().size = new Vector3(1, 20, 4);
 		Go("WinTutorial", level.transform).AddComponent<WinTutorial>();
 		Engine.MakeAsset(level.gameObject);
 		return level;
@@ -236,7 +236,7 @@ public static partial class MainScene
 		EnemyFollower drone = EnemyPrefab<EnemyFollower>("Boss Drone");
 		drone.mUseOrbit = false;
 		drone.mDistanceDisable = false;
-		drone.gameObject.AddComponent<Rigidbody>();
+		drone.gameObject.AddComponent<Rigidbody>().useGravity = false;
 		EnemyPool pool = b.mEnemyPool = Part<EnemyPool>("Spawner", bt, -2, 2);
 		pool.mEnemyPrefab = drone;
 		pool.mMaxNumOfEnemies = 3;

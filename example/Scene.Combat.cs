@@ -22,7 +22,9 @@ public static partial class MainScene
 		big.mLootValue = 5;
 		foreach (Loot l in new Loot[] { small, big })
 		{
-			l.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+			SphereCollider pickup = l.gameObject.AddComponent<SphereCollider>();
+			pickup.isTrigger = true;
+			pickup.radius = 1f; // a jump at the spot where the enemy fell takes it
 			l.mDeathEffects = new EnemyDeathEffect[0];
 			Engine.MakeAsset(l.gameObject);
 		}

@@ -9,7 +9,7 @@ public static partial class MainScene
 	{
 		PieceCollection pc = Game.GetComponentInChildren<GenerationTable>().mPieceCollection;
 		WinTrigger win = Add<WinTrigger>("WinTrigger", pc.mEnd.transform);
-		win.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+		Box(win.gameObject, Vector3.zero, new Vector3(1, 6, 2)).isTrigger = true;
 		win.transform.localPosition = new Vector3(8, 1, 0);
 		Engine.MakeAsset(pc.mEnd.gameObject);
 

@@ -89,8 +89,8 @@ public class MenuTest : GameTest
 		Assert.Equal("music_level", GameObject.Find("Music").GetComponent<AudioSource>().clip.name);
 
 		WinTrigger gate = GenerationTable.Root.GetComponentInChildren<WinTrigger>();
-		Player.Position = gate.transform.position; // the player walks into the gate, as the physics engine would report it
-		gate.SendMessage("OnTriggerEnter", MainScene.GamePlayer.collider);
+		Engine.Run(1); // the release puts the player at the start
+		Player.Position = gate.transform.position; // the player steps into the gate
 		for (int i = 0; i < 200 && StateManager.CurrentState != 0; i++) Engine.Step(1f / 30f);
 		Assert.True(StateManager.InMainMenu);
 		Assert.True(GenerationTable.Root == null);
