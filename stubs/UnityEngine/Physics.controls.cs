@@ -46,16 +46,18 @@ namespace UnityEngine
 		internal static RaycastHit[] Sweep(Rigidbody body, Vector3 direction, float distance)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
+			List<Collider> others = Solids(~0).FindAll(c => Engine.Body(c) != body);
 			foreach (Collider own in body.GetComponentsInChildren<Collider>())
 			{
 				if (!own.enabled || own.isTrigger || Engine.Body(own) != body) continue;
 				Bounds b = new Bounds(own.bounds.center, own.bounds.size - Vector3.one * 2f * Engine.Skin); // a touching box is met only when moved towards
-				foreach (Collider c in Solids(~0))
+				foreach (Collider c in others)
 				{
 					float d;
-					Vector3 o = Engine.Overlap(b, c.bounds);
-					if (Engine.Body(c) == body || Ignored(own, c) || (o.x > 0f && o.y > 0f && o.z > 0f)) continue;
-					if (Enter(new Ray(b.center, direction), new Bounds(c.bounds.center, c.bounds.size + b.size), out d) && d <= distance) hits.Add(new RaycastHit { collider = c, distance = d });
+					Bounds cb = c.bounds;
+					Vector3 o = Engine.Overlap(b, cb);
+					if (Ignored(own, c) || (o.x > 0f && o.y > 0f && o.z > 0f)) continue;
+					if (Enter(new Ray(b.center, direction), new Bounds(cb.center, cb.size + b.size), out d) && d <= distance) hits.Add(new RaycastHit { collider = c, distance = d });
 				}
 			}
 			return hits.ToArray();
