@@ -83,6 +83,7 @@ public static partial class MainScene
 		Piece p = Add<Piece>(name);
 		p.mPositionChange = change;
 		Floor(p.transform, change.x);
+		if (change.y > 0) Box(Go("Wall", p.transform), new Vector3(change.x - 0.5f, (change.y - 1) / 2, 0), new Vector3(1, change.y + 1, 2)); // up to the next piece's floor
 		EnemySlot slot = Add<EnemySlot>("EnemySlot", p.transform);
 		slot.transform.localPosition = new Vector3(change.x / 2, 4, 0);
 		slot.mPath = new Transform[0];
@@ -112,7 +113,7 @@ public static partial class MainScene
 		return box;
 	}
 
-	/// <summary>A piece's floor, as long as the piece, its top at the piece's height (the next piece's floor stands as a wall where a piece climbs).</summary>
+	/// <summary>A piece's floor, as long as the piece, its top at the piece's height.</summary>
 	static BoxCollider Floor(Transform piece, float length)
 	{
 		return Box(Go("Floor", piece), new Vector3(length / 2, -0.5f, 0), new Vector3(length, 1, 2));

@@ -18,7 +18,7 @@ namespace UnityEngine
 			{
 				if (go.mDestroyed || !go.activeInHierarchy) continue;
 				foreach (Component c in go.mComponents)
-					if (c is Collider && !c.mDestroyed && ((Collider)c).enabled) colliders.Add((Collider)c);
+					if (c is Collider && !c.mDestroyed && ((Collider)c).enabled && HasVolume((Collider)c)) colliders.Add((Collider)c);
 				Rigidbody body = go.GetComponent<Rigidbody>();
 				if (body == null || body.isKinematic) continue;
 				Vector3 v = body.velocity;
@@ -43,6 +43,9 @@ namespace UnityEngine
 			}
 			return null;
 		}
+
+		// A collider scaled to nothing (or a flat mesh) meets nothing.
+		internal static bool HasVolume(Collider c) { Vector3 s = c.bounds.size; return s.x > 0f && s.y > 0f && s.z > 0f; }
 
 		static bool Dynamic(Rigidbody b) { return b != null && !b.isKinematic; }
 

@@ -18,7 +18,7 @@ namespace UnityEngine
 			foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
 			{
 				Collider c = (Collider)o;
-				if (c.enabled && !c.isTrigger && (layerMask & (1 << c.gameObject.layer)) != 0) found.Add(c);
+				if (c.enabled && !c.isTrigger && (layerMask & (1 << c.gameObject.layer)) != 0 && Engine.HasVolume(c)) found.Add(c);
 			}
 			return found;
 		}
