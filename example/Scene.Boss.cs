@@ -44,7 +44,7 @@ public static partial class MainScene
 	static T Trigger<T>(string name, Transform parent, float x) where T : Component
 	{
 		T t = Add<T>(name, parent);
-		Box(t.gameObject, Vector3.zero, new Vector3(1, 6, 2)).isTrigger = true;
+		Box(t.gameObject, new Vector3(0, 8, 0), new Vector3(1, 20, 2)).isTrigger = true; // from the floor up as high as jumps go
 		t.transform.localPosition = new Vector3(x, 2, 0);
 		return t;
 	}
@@ -93,9 +93,7 @@ public static partial class MainScene
 		level.mUseEndPiece = false;
 		level.mPieceNames = new string[] { "Flat A", "Climb" };
 		BuildStartLazor(level.transform);
-		WinTrigger gate = Trigger<WinTrigger>("TutorialGate", level.transform, 17);
-		gate.transform.localPosition = new Vector3(17, 10, 0); // from the floor up as high as a jump goes
-		gate.GetComponent<BoxCollider>().size = new Vector3(1, 20, 4);
+		Trigger<WinTrigger>("TutorialGate", level.transform, 17);
 		Go("WinTutorial", level.transform).AddComponent<WinTutorial>();
 		Engine.MakeAsset(level.gameObject);
 		return level;
