@@ -13,6 +13,7 @@ public static partial class MainScene
 	{
 		GameObject g = new GameObject(name);
 		if (parent != null) g.transform.parent = parent;
+		g.transform.localPosition = Vector3.zero; // a new child sits on its parent, as one made in the editor
 		return g;
 	}
 

@@ -16,6 +16,7 @@ public static partial class MainScene
 		rewards.mRewards = new AtomicBossReward[] { new AtomicBossReward { CreditReward = 500, TroidReward = 5 }, new AtomicBossReward { CreditReward = 1000, TroidReward = 10 } };
 
 		LevelUpDialogs levelUp = Add<LevelUpDialogs>("LevelUpDialogs", g);
+		levelUp.mEndSound = 0; // a dialogue sound of the scene's list
 		levelUp.IngameDialogs = new LevelUpDialogs.LevelUpDialog[] {
 			new LevelUpDialogs.LevelUpDialog { Level = 5, Dialog = Lines("Spakk", "The first core is ours. They will send something bigger.") },
 			new LevelUpDialogs.LevelUpDialog { Level = 10, Dialog = Lines("Spakk", "Two down. The Lost Technology awaits.") } };
@@ -118,7 +119,7 @@ public static partial class MainScene
 		Boss boss = Trigger<Boss>("Megatroid", t, 18);
 		boss.mRewardID = 0;
 		Transform body = Go("Body", t).transform;
-		body.localPosition = new Vector3(32, 4, 0);
+		body.localPosition = new Vector3(28, 4, 0);
 
 		BossWeakpoint core = Add<BossWeakpoint>("Core", body);
 		core.gameObject.AddComponent<BoxCollider>();
@@ -130,8 +131,8 @@ public static partial class MainScene
 		mover.mTransform = body;
 		mover.mMoveSpeed = 1;
 		mover.mDestinations = new Transform[] { Go("Top", t).transform, Go("Bottom", t).transform };
-		mover.mDestinations[0].localPosition = new Vector3(32, 8, 0);
-		mover.mDestinations[1].localPosition = new Vector3(32, 2, 0);
+		mover.mDestinations[0].localPosition = new Vector3(28, 7, 0);
+		mover.mDestinations[1].localPosition = new Vector3(28, 1, 0); // in a standing player's line of fire
 
 		BossSound music = Add<BossSound>("Music", t);
 		music.mType = BossSound.bossSoundType.Music;
@@ -143,9 +144,10 @@ public static partial class MainScene
 
 		BossScreenDamage wipe = Add<BossScreenDamage>("ScreenWipe", t);
 		wipe.mDamage = 10;
-		BoxCollider safe = Add<BoxCollider>("SafeSpot", t);
+		GameObject safe = Go("SafeSpot", t);
 		safe.transform.localPosition = new Vector3(20, 1, 0);
-		wipe.mSafeSpots = new Collider[] { safe };
+		Box(safe, Vector3.zero, new Vector3(3, 3, 2)).isTrigger = true; // holds a player standing on it
+		wipe.mSafeSpots = new Collider[] { safe.collider };
 
 		BossDialogResource intro = Add<BossDialogResource>("IntroDialog", t);
 		intro.mDialog = DialogPrefab("BossIntro", "Megatroid", "YOU DO NOT BELONG HERE.", "Spakk", "Shoot the core!");
@@ -230,11 +232,13 @@ public static partial class MainScene
 		turrets.mTurrets = new WeaponTurret[] { Part<WeaponTurret>("Turret A", turrets.transform, 0, 6), Part<WeaponTurret>("Turret B", turrets.transform, 0, 6) };
 		turrets.mTransforms = new Transform[] { turrets.mTurrets[0].transform, turrets.mTurrets[1].transform };
 		b.mTurretWeakpoint = Weakpoint("TurretWeakpoint", turrets.transform, 40);
+		b.mTurretWeakpoint.transform.localPosition = new Vector3(0, 6, 0); // where the turrets show
 
 		EnemyFollower drone = EnemyPrefab<EnemyFollower>("Boss Drone");
 		drone.mUseOrbit = false;
 		drone.mDistanceDisable = false;
 		drone.gameObject.AddComponent<Rigidbody>().useGravity = false;
+		Add<MeshRenderer>("Body", drone.transform).material = new Material(); // what its hit flash tints
 		EnemyPool pool = b.mEnemyPool = Part<EnemyPool>("Spawner", bt, -2, 2);
 		pool.mEnemyPrefab = drone;
 		pool.mMaxNumOfEnemies = 3;

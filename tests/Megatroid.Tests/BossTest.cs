@@ -3,6 +3,8 @@ using Xunit;
 
 public class BossTest : GameTest
 {
+	static EZGUIEndScreenController End { get { return MainScene.Controller.EndScreenController; } }
+
 	/// <summary>A player one level short of the boss, with the experience to face it.</summary>
 	static void ReadyForBoss1()
 	{
@@ -28,6 +30,15 @@ public class BossTest : GameTest
 		RunWhile(() => Player.Locked); // the level start holds the player first
 		Input.SetKeyForHost(KeyCode.D, true);
 		Engine.Run(10);
+		Input.SetKeyForHost(KeyCode.D, false);
+		Engine.Run(1);
+	}
+
+	/// <summary>The player runs right until the condition holds.</summary>
+	static void RunRight(System.Func<bool> until)
+	{
+		Input.SetKeyForHost(KeyCode.D, true);
+		RunWhile(() => !until(), 900);
 		Input.SetKeyForHost(KeyCode.D, false);
 		Engine.Run(1);
 	}
@@ -58,24 +69,23 @@ public class BossTest : GameTest
 		Engine.Run(2);
 	}
 
-	/// <summary>Meets the boss, talks, hits its core until it falls, talks, and runs to the end screen's tally.</summary>
+	/// <summary>Runs into the boss, talks, stands on the safe spot firing at its core until it falls, talks, and runs to the end screen's tally.</summary>
 	static void Fight()
 	{
-		Walk();
-		Enter("BossCamTrigger");
-		Enter("Megatroid");
-		Assert.True(Boss.BossInProgress);
+		RunWhile(() => Player.Locked); // the level start holds the player first
+		RunRight(() => Boss.BossInProgress);
 		TalkThrough();
-		Engine.Run(10);
 		Assert.True(MainScene.Controller.BossBars.active);
-		GameObject core = GameObject.Find("Core");
-		Shoot(core, 30);
-		Assert.Equal(0.7f, MainScene.Controller.BossHPMain.Value, 3);
-		Shoot(core, 30);
-		Shoot(core, 30);
-		Shoot(core, 30);
+		Collider safe = GameObject.Find("SafeSpot").collider;
+		for (int i = 0; i < 10 && !safe.bounds.Contains(Player.Position); i++) { Input.SetKeyForHost(KeyCode.D, true); Engine.Run(1); Input.SetKeyForHost(KeyCode.D, false); Engine.Run(30); } // a step at a time onto it
+		Assert.True(safe.bounds.Contains(Player.Position));
+		GameObject core = ((Boss)Object.FindObjectOfType(typeof(Boss))).mResources[0].gameObject;
+		Input.SetKeyForHost(KeyCode.J, true);
+		RunWhile(() => Boss.BossInProgress, 15000); // a hit while the core is low, in about every second of four
+		Input.SetKeyForHost(KeyCode.J, false);
 		Assert.False(Boss.BossInProgress);
 		Assert.False(core.active);
+		Assert.Equal(1f, Player.HPRatio); // the wipes spared him on the safe spot
 		TalkThrough();
 		RunWhile(() => StateManager.CurrentState != 2);
 		Engine.Run(20);
@@ -99,27 +109,47 @@ public class BossTest : GameTest
 		RunWhile(() => EZGUILoadingScreenController.GetIsLoading());
 		Assert.Equal(3, StateManager.CurrentState);
 		Assert.True(StateManager.IsPreBossStage);
-		Enter("Warning");
-		Assert.True(EZGUIPopups.GetTalking());
+		RunWhile(() => Player.Locked);
+		RunRight(EZGUIPopups.GetTalking); // the warning
 		TalkThrough();
-		Enter("BossGate");
-		Assert.True(StateManager.IsBoss);
+		RunRight(() => StateManager.IsBoss); // the boss gate
+		RunWhile(() => EZGUILoadingScreenController.GetIsLoading());
 		Assert.Equal("boss1main", GlobalAccess.BossName);
 		Fight();
 		Assert.Equal(5, GUIAccess.PlayerLevel);
 		Assert.Equal(1, PlayerPrefs.GetInt("StoryLevelClearedboss1main"));
-		Assert.Equal("+500", MainScene.Controller.EndScreenController.CreditsBossAmount.Text);
-		Assert.Equal(credits + 500, GUIAccess.SpaceDollars);
+		Assert.Equal("+500", End.CreditsBossAmount.Text);
+		Assert.Equal(credits + int.Parse(End.CreditsTotalBossAmount.Text), GUIAccess.SpaceDollars); // the reward with the level's own credits
 		Assert.Equal(troids + 5, GUIAccess.PremiumCash);
 
 		Engine.Run(300);
-		MainScene.Controller.EndScreenController.PlayLevelAgain();
+		credits = GUIAccess.SpaceDollars;
+		End.PlayLevelAgain();
 		RunWhile(() => EZGUILoadingScreenController.GetIsLoading());
 		Assert.True(StateManager.IsBoss);
 		Fight();
-		Assert.Equal("Boss Already Defeated", MainScene.Controller.EndScreenController.CreditsBossText.Text);
-		Assert.Equal(credits + 500, GUIAccess.SpaceDollars);
+		Assert.Equal("Boss Already Defeated", End.CreditsBossText.Text);
+		Assert.Equal("+0", End.CreditsBossAmount.Text);
+		Assert.Equal(credits + int.Parse(End.CreditsTotalBossAmount.Text), GUIAccess.SpaceDollars);
+		Assert.Equal(troids + 5, GUIAccess.PremiumCash);
 		Assert.Equal(5, GUIAccess.PlayerLevel);
+	}
+
+	[Fact]
+	public void TheLevelUpDialogAtTheNextLevelsStartEndsAndLetsThePlayerRunOn()
+	{
+		PlayerPrefs.SetInt("PLevel", 5);
+		PlayerPrefs.SetInt("LevelUpDialogShouldHappen", 666);
+		Boot();
+		MainScene.Tap("OKButton");
+		LevelTest.Play("Zeta");
+		RunRight(EZGUIPopups.GetTalking);
+		Assert.Equal("The first core is ours. They will send something bigger.", MainScene.Controller.eZPOP.DialogText.Text);
+		TalkThrough();
+		Assert.Equal(0, PlayerPrefs.GetInt("LevelUpDialogShouldHappen"));
+		float x = Player.Position.x;
+		RunRight(() => Player.Position.x > x + 3f);
+		Assert.True(Player.Position.x > x + 3f);
 	}
 
 	[Fact]
