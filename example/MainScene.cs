@@ -58,6 +58,7 @@ public static partial class MainScene
 		Managers = Go("Managers");
 		Menu = Go("Menu");
 		GUI = Go("GUI");
+		GUI.transform.position = new Vector3(0, 0, -50); // the GUI's own place, its touch colliders out of the level's physics
 
 		BuildManagers();
 		BuildGUI();

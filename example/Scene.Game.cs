@@ -226,6 +226,8 @@ public static partial class MainScene
 
 		AnimationHandler gfx = Add<AnimationHandler>("GFX", p.transform);
 		p.mGFX = gfx.transform;
+		Go("Spine", gfx.transform); // the rig's joints that armour and weapons hang on, as on the shop's figure
+		Go("RightHand", gfx.transform);
 		gfx.gameObject.AddComponent<Animation>();
 		gfx.mRenderer = gfx.gameObject.AddComponent<SkinnedMeshRenderer>();
 		gfx.mRenderer.materials = new Material[] { new Material(), new Material() };

@@ -140,8 +140,8 @@ public static partial class MainScene
 	static void BuildGoo(Transform piece)
 	{
 		BoxCollider floor = piece.Find("Floor").GetComponent<BoxCollider>(); // a pit in the floor from 1 to 3
-		floor.center = new Vector3(6, -0.5f, 0);
-		floor.size = new Vector3(10, 1, 2);
+		floor.center = new Vector3(7, -0.5f, 0);
+		floor.size = new Vector3(8, 1, 2);
 		Box(Go("FloorEdge", piece), new Vector3(0.5f, -0.5f, 0), new Vector3(1, 1, 2));
 		GameObject goo = Box(Mark("Goo", piece, 2, -1.5f).gameObject, Vector3.zero, new Vector3(2, 1, 2)).gameObject;
 		goo.tag = "Lethal";

@@ -19,7 +19,6 @@ namespace UnityEngine
 
 		// What the game asked for, for the host (not Unity API).
 		public static string LastOpenedURLForHost;
-		public static string LastLoadedLevelForHost;
 		public static bool QuitCalledForHost;
 		public static System.Action<string> LoadSceneForHost; // builds a scene the game loads (by name, or by index as LoadLevel asks)
 
@@ -28,11 +27,10 @@ namespace UnityEngine
 		public static void LoadLevel(int index) // as Unity: the loaded scenes' objects end, then the host builds the level
 		{
 			loadedLevel = index;
-			LastLoadedLevelForHost = index.ToString();
 			foreach (GameObject go in Engine.sObjects.ToArray())
 				if (go.transform.parent == null) Engine.DestroyNow(go);
-			if (LoadSceneForHost != null) LoadSceneForHost(LastLoadedLevelForHost);
+			if (LoadSceneForHost != null) LoadSceneForHost(index.ToString());
 		}
-		public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { LastLoadedLevelForHost = levelName; if (LoadSceneForHost != null) LoadSceneForHost(levelName); return new AsyncOperation(); }
+		public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { if (LoadSceneForHost != null) LoadSceneForHost(levelName); return new AsyncOperation(); }
 	}
 }

@@ -59,13 +59,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public T[] GetComponents<T>() where T : Component
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in mComponents)
-				if (!c.mDestroyed && c is T) list.Add((T)c);
-			return list.ToArray();
-		}
 		public T GetComponentInChildren<T>() where T : Component
 		{
 			T[] all = GetComponentsInChildren<T>();
@@ -100,16 +93,6 @@ namespace UnityEngine
 		{
 			if (!Engine.Message(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			bool any = false;
-			foreach (Transform t in mTransform.Subtree())
-				if (t.mGameObject.activeInHierarchy) any |= Engine.Message(t.mGameObject, methodName, parameter);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 
 		public static GameObject Find(string name)

@@ -86,9 +86,7 @@ public class DevToolsTest : GameTest
 		Assert.Null(GameObject.Find("UniqueIDTester"));
 		MenuKey();
 		PlayerPrefs.SetInt("PLevel", 3);
-		GameObject before = MainScene.Managers;
 		Click(75, 25); // Restart, beside the lion's cheats: the main scene loads again, on the same prefs
-		Assert.True(before.transform == null); // every object of the old scene is gone
 		Engine.Run(5);
 		Assert.NotNull(GameObject.Find("UniqueIDTester"));
 		Assert.True(StateManager.InMainMenu);

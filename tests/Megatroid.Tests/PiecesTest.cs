@@ -59,6 +59,8 @@ public class PiecesTest : GameTest
 		Assert.NotEqual(Vector2.zero, sky.mainTextureOffset);
 
 		float exit = GlobalAccess.WinX;
+		WalkTo(In<BaconAnimation>("Cave B").collider.bounds.min.x - 2f);
+		Input.SetKeyForHost(KeyCode.Space, true); // a jump at the first step, over the goo's pit
 		WalkTo(exit - 6f);
 		Assert.InRange(sun.intensity, 0.2f, 0.6f); // the exit's glow outshines the sun
 		Light gun = GameObject.Find("GunLight").light;
@@ -108,8 +110,8 @@ public class PiecesTest : GameTest
 		Collider goo = In<BaconAnimation>("Cave B").collider;
 		WalkTo(goo.transform.position.x - 2f);
 		int lives = LivesController.LivesLeft();
-		Player.Position = goo.transform.position + Vector3.up * 1.5f; // down in its pit
-		for (int i = 0; i < 5 && !Player.Dead; i++) Engine.Step(Time.fixedDeltaTime);
+		WalkTo(goo.transform.position.x); // down into its pit
+		for (int i = 0; i < 30 && !Player.Dead; i++) Engine.Step(Time.fixedDeltaTime);
 		Assert.True(Player.Dead);
 		Assert.Equal(lives - 1, LivesController.LivesLeft());
 		Rigidbody[] bones = MainScene.GamePlayer.mRagdoll.mRSH.mBodies;

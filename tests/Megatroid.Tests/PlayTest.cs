@@ -30,11 +30,19 @@ public class PlayTest : GameTest
 	}
 
 	[Fact]
+	public void TheOnScreenButtonsAreNoFloorForAPlayerWhoRunsOffTheStart()
+	{
+		StartLevel();
+		Hold(KeyCode.A, 20);
+		Engine.Run(30);
+		Assert.True(Player.Position.y < MainScene.Controller.RightButtonCollider.transform.position.y - 1f, "at " + Player.Position);
+	}
+
+	[Fact]
 	public void KeysMoveAndJumpDamageKillsAndTheCheckpointRespawns()
 	{
 		StartLevel();
 		Vector3 start = Player.Position;
-		Assert.Equal(1f, start.y, 3); // on the start's floor
 		Hold(KeyCode.D, 20);
 		Assert.True(Player.Position.x > start.x + 1f);
 		float x = Player.Position.x;

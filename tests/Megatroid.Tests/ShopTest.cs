@@ -87,6 +87,8 @@ public class ShopTest : GameTest
 		Assert.Equal(weapon.mShopName, EquipPlayer.GetWeapon().mShopName);
 		Assert.Equal(armor.mShopName, EquipPlayer.GetArmor().mShopName);
 		Assert.Equal(1000000 - weapon.mCost - armor.mCost, GUIAccess.SpaceDollars);
+		LevelTest.Play("Zeta");
+		Assert.Equal(armor.mBoes[0].name + "(Clone)", Player.Local.mGFX.Find("Spine").GetChild(0).name); // the suit's parts on the level's player
 	}
 
 	static void OpenShopWith(int credits, int spacebucks)
