@@ -103,7 +103,9 @@ public static partial class MainScene
 	/// <summary>The first boss: a core to shoot, a body that moves between two places, guns, a screen wipe with a safe spot, music and dialogs.</summary>
 	static PremadeLevel Boss1Main()
 	{
-		MakePiece(BossPiece("Boss Arena", 30));
+		Piece arena = BossPiece("Boss Arena", 30);
+		Box(Go("End Wall", arena.transform), new Vector3(30.5f, 8, 0), new Vector3(1, 20, 2)); // the arena's right end, as high as jumps go
+		MakePiece(arena);
 		PremadeLevel level = Add<PremadeLevel>("boss1main");
 		level.mString = "boss1main";
 		level.mIsBoss = true;
@@ -227,19 +229,19 @@ public static partial class MainScene
 		b.mPhaseTwoStartupEffect = Go("PhaseTwoEffect", bt);
 
 		TurretManager turrets = b.mTurretManager = Part<TurretManager>("Turrets", bt, -2, 0);
-		turrets.mActivePosition = Part<Transform>("TurretsOut", turrets.transform, -2, 6);
-		turrets.mInactivePosition = Part<Transform>("TurretsIn", turrets.transform, 0, 6);
-		turrets.mTurrets = new WeaponTurret[] { Part<WeaponTurret>("Turret A", turrets.transform, 0, 6), Part<WeaponTurret>("Turret B", turrets.transform, 0, 6) };
+		turrets.mActivePosition = Part<Transform>("TurretsOut", turrets.transform, -2, 4);
+		turrets.mInactivePosition = Part<Transform>("TurretsIn", turrets.transform, 0, 4);
+		turrets.mTurrets = new WeaponTurret[] { Part<WeaponTurret>("Turret A", turrets.transform, 0, 4), Part<WeaponTurret>("Turret B", turrets.transform, 0, 4) };
 		turrets.mTransforms = new Transform[] { turrets.mTurrets[0].transform, turrets.mTurrets[1].transform };
 		b.mTurretWeakpoint = Weakpoint("TurretWeakpoint", turrets.transform, 40);
-		b.mTurretWeakpoint.transform.localPosition = new Vector3(0, 6, 0); // where the turrets show
+		b.mTurretWeakpoint.transform.localPosition = new Vector3(0, 4, 0); // where the turrets show, in a jumping player's line of fire
 
 		EnemyFollower drone = EnemyPrefab<EnemyFollower>("Boss Drone");
 		drone.mUseOrbit = false;
 		drone.mDistanceDisable = false;
 		drone.gameObject.AddComponent<Rigidbody>().useGravity = false;
 		Add<MeshRenderer>("Body", drone.transform).material = new Material(); // what its hit flash tints
-		EnemyPool pool = b.mEnemyPool = Part<EnemyPool>("Spawner", bt, -2, 2);
+		EnemyPool pool = b.mEnemyPool = Part<EnemyPool>("Spawner", bt, -2, 1); // its weak point in a standing player's line of fire
 		pool.mEnemyPrefab = drone;
 		pool.mMaxNumOfEnemies = 3;
 		pool.mSpawnPos = Part<Transform>("SpawnPos", pool.transform, -1, 0);
@@ -247,11 +249,24 @@ public static partial class MainScene
 		b.mInactiveSpawner = Go("InactiveSpawner", pool.transform);
 		b.mSpawnerJaws = new Transform[] { Go("SpawnerJaw Top", pool.transform).transform, Go("SpawnerJaw Bottom", pool.transform).transform };
 
+		Weapon gun = Add<Weapon>("Boss Gun"); // the guns' one weapon, an enemy's plainest: a shot that hurts the player it meets
+		gun.mShape = ProjectileShape.Cube;
+		gun.mHitGFXs = new GameObject[0];
+		gun.mCooldown = 2; // a shot every two seconds a gun, so that a player who fights on keeps his life
+		Engine.MakeAsset(gun.gameObject);
+		foreach (WeaponTurret w in new WeaponTurret[] { b.mEyeLasors[0], b.mEyeLasors[1], b.mMouthLasor, turrets.mTurrets[0], turrets.mTurrets[1] })
+		{
+			w.mWeapon = gun;
+			w.mMoreIgnores = new Collider[] { b.mMouthWeakpoint.collider, b.mBossFaceCollider.collider };
+			w.transform.rotation = Quaternion.LookRotation(Vector3.left, Vector3.back); // at the arena
+		}
+
 		b.mBossExplosion = Add<BossExplosion>("Explosion", bt);
 		b.mBossExplosionSeries = Add<BossExplosion>("ExplosionSeries", bt);
 		b.mBossFinalExplosion = Add<BossExplosion>("FinalExplosion", bt);
 		b.mExitDoor = Part<ActivatedMover>("ExitDoor", t, 37, 2);
 		b.mExitDoor.mTargetOffset = new Vector3(0, 6, 0);
+		Box(b.mExitDoor.gameObject, new Vector3(0, 8, 0), new Vector3(1, 20, 2)); // shut from the floor up as high as jumps go, until it moves up
 		b.mExitDoor.mChainTriggered = new ActivatedPiece[0];
 		b.mStartDialog = Add<BossDialogResource>("StartDialog", bt);
 		b.mStartDialog.mDialog = DialogPrefab("Boss19Intro", "Boss19", "INTRUDER. PREPARE FOR DELETION.");

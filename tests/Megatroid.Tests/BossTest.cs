@@ -153,48 +153,78 @@ public class BossTest : GameTest
 	}
 
 	[Fact]
-	public void Boss19FallsWhenItsOpenedWeakPointsAreShotAndItsDataCorePaysTheReward()
+	public void Boss19HoldsItsDoorFallsToThePlayersFireAtItsOpenedWeakPointsAndItsDataCorePaysTheReward()
 	{
 		PlayerPrefs.SetInt("PLevel", 9);
 		PlayerPrefs.SetInt("ReadyForBoss", 1);
 		Boot();
-		int credits = GUIAccess.SpaceDollars;
+		int credits = GUIAccess.SpaceDollars, troids = GUIAccess.PremiumCash;
 		ToStoryMap();
 		MainScene.Tap("Play boss2");
 		MainScene.Tap("YesButton");
 		RunWhile(() => EZGUILoadingScreenController.GetIsLoading());
-		Enter("BossGate");
+		RunWhile(() => Player.Locked);
+		RunRight(EZGUIPopups.GetTalking); // the warning
+		TalkThrough();
+		RunRight(() => StateManager.IsBoss); // the boss gate
+		RunWhile(() => EZGUILoadingScreenController.GetIsLoading());
 		Assert.Equal("boss2main", GlobalAccess.BossName);
-		Walk();
-		Enter("BossCamTrigger");
-		Enter("Boss19Activater");
-		Assert.True(Boss.BossInProgress);
+		RunWhile(() => Player.Locked);
+		RunRight(() => Boss.BossInProgress);
+		RunWhile(() => !EZGUIPopups.GetTalking(), 30);
+		TalkThrough();
 		Boss19 boss = (Boss19)Object.FindObjectOfType(typeof(Boss19));
+		Input.SetKeyForHost(KeyCode.D, true);
+		Engine.Run(150); // past the boss, up to its shut door
+		Input.SetKeyForHost(KeyCode.D, false);
+		Assert.True(Player.Position.x < boss.mExitDoor.transform.position.x - 0.5f);
+		Input.SetKeyForHost(KeyCode.A, true);
+		RunWhile(() => Player.Position.x > 21); // back into the arena
+		Input.SetKeyForHost(KeyCode.A, false);
+		Input.SetKeyForHost(KeyCode.D, true); // to face the boss
+		Engine.Run(1);
+		Input.SetKeyForHost(KeyCode.D, false);
+
 		ObjectWeakpoint mouth = boss.mMouthWeakpoint;
-		ObjectWeakpoint[] points = { boss.mSpawnerWeakpoint, boss.mTurretWeakpoint, mouth };
-		int opened = 0;
-		for (int i = 0; i < 60 && !mouth.IsDestroyed; i++)
+		Input.SetKeyForHost(KeyCode.J, true);
+		for (int i = 0; i < 20000 && !mouth.IsDestroyed; i++)
 		{
-			Engine.Run(10);
-			TalkThrough();
-			foreach (ObjectWeakpoint w in points)
-				if (w.mActive && !w.IsDestroyed) { opened++; Shoot(w.gameObject, 100); }
+			Input.SetKeyForHost(KeyCode.Space, boss.mTurretWeakpoint.mActive && i % 65 == 0); // jumps at the turrets, stands at the spawner and the mouth
+			Engine.Step(1f / 30f);
+			Assert.False(Player.Dead);
 		}
-		Assert.Equal(3, opened);
-		Assert.True(GUIAccess.BossMainHP <= 0);
+		Input.SetKeyForHost(KeyCode.J, false);
+		Assert.True(boss.mSpawnerWeakpoint.IsDestroyed && boss.mTurretWeakpoint.IsDestroyed && mouth.IsDestroyed);
+		Assert.True(Player.HPRatio < 1f); // the guns hit him on the way
 		RunWhile(() => !EZGUIPopups.GetTalking(), 200);
 		TalkThrough();
 		RunWhile(() => Boss.BossInProgress, 200);
 		Assert.Equal(0, PlayerPrefs.GetInt("BossDefeated1"));
-		Enter("DataCore");
+		RunRight(EZGUIPopups.GetTalking); // through the opened door to the data core
 		Assert.Equal(1, PlayerPrefs.GetInt("BossDefeated1"));
-		RunWhile(() => !EZGUIPopups.GetTalking(), 100);
 		TalkThrough();
-		Enter("ExitPortal");
-		RunWhile(() => StateManager.CurrentState != 2);
+		RunRight(() => StateManager.CurrentState == 2); // the exit portal
 		Engine.Run(20);
 		Assert.Equal(10, GUIAccess.PlayerLevel);
-		Assert.Equal(credits + 1000, GUIAccess.SpaceDollars);
+		Assert.Equal("+1000", End.CreditsBossAmount.Text);
+		Assert.Equal(credits + int.Parse(End.CreditsTotalBossAmount.Text), GUIAccess.SpaceDollars);
+		Assert.Equal(troids + 10, GUIAccess.PremiumCash);
+	}
+
+	[Fact]
+	public void TheBossArenaKeepsAPlayerWhoRunsPastTheBoss()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		GUIAccess.CreateBossLevel("boss1main");
+		RunWhile(() => Player.Locked);
+		RunRight(() => Boss.BossInProgress);
+		TalkThrough();
+		Input.SetKeyForHost(KeyCode.D, true);
+		Engine.Run(150);
+		Input.SetKeyForHost(KeyCode.D, false);
+		Assert.True(Player.Position.y > 0f);
+		Assert.False(Player.Dead);
 	}
 
 	[Fact]
