@@ -45,9 +45,15 @@ public static partial class MainScene
 	static T Trigger<T>(string name, Transform parent, float x) where T : Component
 	{
 		T t = Add<T>(name, parent);
-		Box(t.gameObject, new Vector3(0, 8, 0), new Vector3(1, 20, 2)).isTrigger = true; // from the floor up as high as jumps go
+		HighBox(t.gameObject, 0).isTrigger = true;
 		t.transform.localPosition = new Vector3(x, 2, 0);
 		return t;
+	}
+
+	/// <summary>A box one wide at x on the object, from the floor up as high as jumps go.</summary>
+	static BoxCollider HighBox(GameObject go, float x)
+	{
+		return Box(go, new Vector3(x, 8, 0), new Vector3(1, 20, 2));
 	}
 
 	static Piece BossPiece(string name, float length)
@@ -104,7 +110,7 @@ public static partial class MainScene
 	static PremadeLevel Boss1Main()
 	{
 		Piece arena = BossPiece("Boss Arena", 30);
-		Box(Go("End Wall", arena.transform), new Vector3(30.5f, 8, 0), new Vector3(1, 20, 2)); // the arena's right end, as high as jumps go
+		HighBox(Go("End Wall", arena.transform), 30.5f); // the arena's right end
 		MakePiece(arena);
 		PremadeLevel level = Add<PremadeLevel>("boss1main");
 		level.mString = "boss1main";
@@ -266,7 +272,7 @@ public static partial class MainScene
 		b.mBossFinalExplosion = Add<BossExplosion>("FinalExplosion", bt);
 		b.mExitDoor = Part<ActivatedMover>("ExitDoor", t, 37, 2);
 		b.mExitDoor.mTargetOffset = new Vector3(0, 6, 0);
-		Box(b.mExitDoor.gameObject, new Vector3(0, 8, 0), new Vector3(1, 20, 2)); // shut from the floor up as high as jumps go, until it moves up
+		HighBox(b.mExitDoor.gameObject, 0); // shut until it moves up
 		b.mExitDoor.mChainTriggered = new ActivatedPiece[0];
 		b.mStartDialog = Add<BossDialogResource>("StartDialog", bt);
 		b.mStartDialog.mDialog = DialogPrefab("Boss19Intro", "Boss19", "INTRUDER. PREPARE FOR DELETION.");
