@@ -54,7 +54,7 @@ public class TurretManager : MonoBehaviour
 
     public void ActivateNext()
     {
-        if (mCurrent == -1)
+        if (mCurrent == -1 && mNext == -1)
         {
             if (mPrevious != -1)
             {                
@@ -69,7 +69,7 @@ public class TurretManager : MonoBehaviour
         }
         else
         {
-            int next = mCurrent + 1;
+            int next = (mNext != -1 ? mNext : mCurrent) + 1;
             next %= mTurrets.Length;            
             Activate(next);
         }

@@ -212,6 +212,48 @@ public class BossTest : GameTest
 	}
 
 	[Fact]
+	public void Boss19sNextTurretComesOutInPlaceOfTheOneOut()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		GUIAccess.CreateBossLevel("boss2main");
+		Engine.Run(5);
+		TurretManager turrets = (TurretManager)Object.FindObjectOfType(typeof(TurretManager));
+		turrets.ActivateNext();
+		Engine.Run(40);
+		turrets.ActivateNext();
+		Engine.Run(80);
+		Assert.Equal(turrets.mInactivePosition.position, turrets.mTransforms[0].position);
+		Assert.Equal(turrets.mActivePosition.position, turrets.mTransforms[1].position);
+		Assert.True(turrets.mTurrets[1].IsShooting);
+	}
+
+	[Fact]
+	public void ABossMovesFromWhereItStandsAlongTheListItIsGivenAndAnywhereInItsArea()
+	{
+		Boot();
+		BossMovement mover = MainScene.Add<BossMovement>("Mover");
+		Transform[] points = new Transform[3];
+		for (int i = 0; i < 3; i++) { points[i] = MainScene.Go("Point " + i).transform; points[i].position = new Vector3(10 * (i + 1), 0, 0); }
+		mover.mLists = new WaypointList[] { new WaypointList { mPoints = points }, new WaypointList { mPoints = new Transform[] { points[0] } } };
+		mover.ActivateI(0);
+		Engine.Run(1);
+		Assert.True(mover.transform.position.x < 1f); // a step of its speed towards the first point
+		Engine.Run(130); // past the second point
+		mover.ActivateI(1); // a shorter list
+		Engine.Run(10);
+		Assert.True(mover.transform.position.x < 20f);
+
+		BossRandomAreaMove area = MainScene.Add<BossRandomAreaMove>("AreaMove");
+		area.mObject = mover.transform;
+		area.mTargets = new Transform[] { MainScene.Go("Area").transform };
+		area.mTargets[0].localScale = new Vector3(4, 4, 1);
+		bool offDiagonal = false;
+		for (int i = 0; i < 5; i++) { area.ActivateF(0); Vector3 p = mover.transform.position; offDiagonal |= Mathf.Abs(p.x - p.y) > 0.1f; }
+		Assert.True(offDiagonal);
+	}
+
+	[Fact]
 	public void TheBossArenaKeepsAPlayerWhoRunsPastTheBoss()
 	{
 		Boot();

@@ -278,6 +278,37 @@ public class CombatTest : GameTest
 	}
 
 	[Fact]
+	public void ASpawnerWithNoIntensityForTheStageSpawnsAsAPlainOne()
+	{
+		Boot();
+		LevelTest.Play("Zeta");
+		EnemyFollower drone = ((PremadeLevels)Object.FindObjectOfType(typeof(PremadeLevels))).mBosses[3].GetComponentsInChildren<EnemyPool>(true)[0].mEnemyPrefab;
+		SpawnerVaryingIntensity spawner = MainScene.Add<SpawnerVaryingIntensity>("Spawner");
+		spawner.mEnemyPrefabs = new EnemyFollower[] { drone };
+		spawner.mEnemyRatios = new float[] { 1 };
+		spawner.mIntensities = new SpawnIntensity[] { new SpawnIntensity { mStartLevel = 50 } };
+		spawner.mIntensity = new AnimationCurve();
+		spawner.mSpawnCurve = new AnimationCurve(); // a curve field the editor left unset
+		spawner.mSpawnSpeed = 1;
+		Engine.Run(40);
+		Assert.NotEmpty(spawner.GetComponentsInChildren<EnemyFollower>());
+	}
+
+	[Fact]
+	public void AChaserSwitchedOffAndOnSteersOnceAQuarterSecond()
+	{
+		Boot();
+		LevelTest.Play("Zeta");
+		GameObject go = MainScene.Go("Chaser");
+		go.AddComponent<Rigidbody>().useGravity = false;
+		VelocityTowardsPlayer chaser = go.AddComponent<VelocityTowardsPlayer>();
+		chaser.enabled = false;
+		chaser.enabled = true;
+		Engine.Run(8);
+		Assert.Equal(0.25f, go.rigidbody.velocity.magnitude, 3);
+	}
+
+	[Fact]
 	public void EveryProjectileTypeBuildsItsPoolAndFires()
 	{
 		Boot();

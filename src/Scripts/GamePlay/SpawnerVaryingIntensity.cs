@@ -41,6 +41,7 @@ public class SpawnerVaryingIntensity : EnemySpawner
 
 		if(chose == -1)
 		{
+			mSpawnCurve = null;
 			base.Start();
 			return;
 		}

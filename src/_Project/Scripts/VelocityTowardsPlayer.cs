@@ -19,6 +19,10 @@ public class VelocityTowardsPlayer : MonoBehaviour {
 		InvokeRepeating( "UpdateVelocity", mUpdateFrequency, mUpdateFrequency );
 	}
 	
+	private void OnDisable() {
+		CancelInvoke( "UpdateVelocity" );
+	}
+	
 	private void UpdateVelocity() {
 		Vector3 direction = ( Player.Position - mBody.position ).normalized;
 		if( ( mBody.velocity.x > 0 && direction.x < 0 ) || ( mBody.velocity.x < 0 && direction.x > 0 ) ) {

@@ -63,6 +63,8 @@ public class BossMovement : BossResource
 		else
 		{
 			this.mCurrentList = number;
+			this.mCurPathTarget %= this.mLists[number].mPoints.Length;
+			this.mPrevDist = float.MaxValue;
 			this.mMove = true;
 		}
 	}

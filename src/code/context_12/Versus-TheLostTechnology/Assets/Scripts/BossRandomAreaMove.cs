@@ -78,7 +78,7 @@ public class BossRandomAreaMove : BossResource
 			return this.mObject.position;
 		}
 		int num = UnityEngine.Random.Range(0, this.mTargets.Length);
-		Vector3 vector = this.mTargets[num].position + this.mTargets[num].lossyScale * UnityEngine.Random.Range(-1f, 1f);
+		Vector3 vector = this.mTargets[num].position + Vector3.Scale(this.mTargets[num].lossyScale, new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)));
 		if (this.mCheckCollision)
 		{
 			int num2 = 2048;
@@ -86,7 +86,7 @@ public class BossRandomAreaMove : BossResource
 			while (Physics.CheckSphere(vector, this.mCollisionCheckSize, num2) && num3 < 20)
 			{
 				num = UnityEngine.Random.Range(0, this.mTargets.Length);
-				vector = this.mTargets[num].position + this.mTargets[num].lossyScale * UnityEngine.Random.Range(-1f, 1f);
+				vector = this.mTargets[num].position + Vector3.Scale(this.mTargets[num].lossyScale, new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)));
 				num3++;
 			}
 			if (num3 >= 20)
