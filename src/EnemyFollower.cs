@@ -80,7 +80,7 @@ public class EnemyFollower : Enemy {
 		
 		if (mDistanceDisable)
 		{
-			if (Mathf.Abs(Mathf.Abs(mTrans.position.x) - Mathf.Abs(mTarget.position.x)) > mMaxXRange)
+			if (Mathf.Abs(mTrans.position.x - mTarget.position.x) > mMaxXRange)
 			{
 				Debug.Log(Time.frameCount+": Deactivated due to distance.");
 				Deactivate();

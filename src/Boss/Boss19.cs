@@ -206,7 +206,7 @@ public class Boss19 : MonoBehaviour
 		if (mPhase != 1 && mSpawnerJawTimer > 0) {
             if (mSpawnerOpen)
             {
-                SoundManager.Play(mOpenSpawnerSFX);
+                SoundManager.Play(mCloseSpawnerSFX);
                 mSpawnerOpen = false;
             }
 			mSpawnerJawTimer -= Time.deltaTime * mSpawnerJawSpeed;
@@ -221,7 +221,7 @@ public class Boss19 : MonoBehaviour
 		if (mPhase == 1 && mSpawnerJawTimer < 1) {
             if (!mSpawnerOpen)
             {
-                SoundManager.Play(mCloseSpawnerSFX);
+                SoundManager.Play(mOpenSpawnerSFX);
                 mSpawnerOpen = true;
             }
 			mSpawnerJawTimer += Time.deltaTime * mSpawnerJawSpeed;

@@ -6,7 +6,7 @@ public class MoverImproved : MonoBehaviour {
 	public Transform[] mPath;
 	
 	int mCurPathTarget;
-	float mPrevDist;
+	float mPrevDist = float.MaxValue;
 	Transform mTrans;
 	
 	private void Awake()

@@ -158,7 +158,7 @@ public class Turret : Enemy
 			mGunGFXGO.active = true;
 		if (mMoveBack)
 		{
-			mMTimer += Time.fixedDeltaTime * 8;
+			mMTimer += Time.deltaTime * 8;
 			if (mMTimer >= 1)
 			{
 				mMTimer = 1;

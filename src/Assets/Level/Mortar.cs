@@ -40,6 +40,7 @@ public class ZMortar : MonoBehaviour {
 
 		if (LevelRestorer.ClearProjectiles) {			
 			Destroy(gameObject);
+			return;
 		}
 
 		mMoveTimer += Time.deltaTime * mFlightTime;
