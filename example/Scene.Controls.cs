@@ -80,7 +80,7 @@ public static partial class MainScene
 		Engine.MakeAsset(text);
 		ks.mTextMesh = text;
 
-		Add<ControlChange>("ControlChange", ks.transform);
+		Add<ControlChangeReturn>("ControlChange", ks.transform);
 		Add<FPSDisplay>("FPSDisplay", ks.transform);
 		KSTest test = Add<KSTest>("TestUI", ks.transform);
 		test.mZ = 40;

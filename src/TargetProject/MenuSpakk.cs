@@ -172,6 +172,7 @@ public class MenuSpakk : MonoBehaviour
 	void PickInterest()
 	{
 		mBody.velocity = Vector3.zero;
+		mRealRot = mTransform.rotation;
 		if(mTransform.position.y > -7.5f &&
 		  mInterestMain.Length > 0)
 			mCurrentInterest = mInterestMain[mDoFirstPick?0:Random.Range(0, mInterestMain.Length)];

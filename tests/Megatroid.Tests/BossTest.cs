@@ -153,6 +153,18 @@ public class BossTest : GameTest
 	}
 
 	[Fact]
+	public void ADialogTriggerSetToTriggerOnStartTalksAtItsStart()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		DialogTrigger d = MainScene.Add<DialogTrigger>("Intro");
+		d.AutoTrigger = true;
+		d.Lines = new[] { new EZGUIPopups.DialogItem { name = "Hali", text = "Here we go." } };
+		Engine.Run(1);
+		Assert.True(EZGUIPopups.GetTalking());
+	}
+
+	[Fact]
 	public void Boss19HoldsItsDoorFallsToThePlayersFireAtItsOpenedWeakPointsAndItsDataCorePaysTheReward()
 	{
 		PlayerPrefs.SetInt("PLevel", 9);

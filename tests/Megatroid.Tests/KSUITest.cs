@@ -71,4 +71,47 @@ public class KSUITest : GameTest
 		Mouse(true, 400f, 300f);
 		Assert.True(GlobalAccess.JSLeft);
 	}
+
+	[Fact]
+	public void CappedTextBreaksEveryTenLettersKeepingThemAll()
+	{
+		Boot();
+		KSText text = (KSText)KSGUI.GetButton(KSGUI.CreateText(new Rect(20, 60, 200, 30), 40));
+		text.SetText("SHIELDS RECHARGING", true);
+		Assert.Equal("SHIELDS RE\nCHARGING", text.mMesh.text);
+	}
+
+	[Fact]
+	public void AHigherStateEndsTheRunningOneAndItsTimeLineBeginsWithItsFirstAction()
+	{
+		Boot();
+		GameObject walker = new GameObject("Walker");
+		walker.active = false;
+		walker.transform.position = new Vector3(500f, 500f, 0f);
+		walker.AddComponent<Rigidbody>().useGravity = false;
+		WeaponTurret gun = walker.AddComponent<WeaponTurret>();
+		ActionTurn turn = walker.AddComponent<ActionTurn>();
+		turn.mTurretToDisable = gun;
+		turn.mTurnTime = 5f;
+		ActionTimeLine jump = walker.AddComponent<ActionTimeLine>();
+		jump.mActions = new[] { new ATLEvent { mAction = walker.AddComponent<ActionJump>(), mWaitUntilDone = true } };
+		SensorSphere ahead = walker.AddComponent<SensorSphere>();
+		ahead.mLayers = new LayerMask { value = -1 };
+		NeoStateMachine machine = walker.AddComponent<NeoStateMachine>();
+		machine.mSensors = new Sensor[] { ahead };
+		machine.mActions = new NeoAction[] { turn, jump };
+		machine.mStates = new[] {
+			new NeoState { mName = "Turn", mPriority = 1, mCondition = SensorGroupCondition.AlwaysTrue, mActionIndices = new[] { 0 } },
+			new NeoState { mName = "Jump", mPriority = 0, mSensorIndices = new[] { 0 }, mActionIndices = new[] { 1 } } };
+		walker.active = true;
+		Engine.Run(2);
+		Assert.Equal("Turn", machine.mCurrentStateName);
+		Assert.False(gun.IsShooting); // the turn holds the gun's fire
+
+		GameObject.CreatePrimitive(PrimitiveType.Cube).transform.position = new Vector3(499f, 499f, 0f); // something in the sensor's sphere
+		Engine.Run(1);
+		Assert.Equal("Jump", machine.mCurrentStateName);
+		Assert.True(gun.IsShooting); // the turn's end gives it back
+		Assert.Equal(7f, walker.rigidbody.velocity.y, 3); // the timeline's first action, the jump, began
+	}
 }

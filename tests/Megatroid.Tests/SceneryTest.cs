@@ -13,8 +13,13 @@ public class SceneryTest : GameTest
 		Vector3 orbitPoint = GameObject.Find("SpakkOrbitPoint").transform.position;
 		Assert.True(Vector3.Dot(spakk.rigidbody.velocity.normalized, (orbitPoint - spakk.transform.position).normalized) > 0.9f);
 
-		MainScene.Tap("Spakk"); // first tap: it comes to greet at its first point of interest
-		Engine.Run(30);
+		Vector3 facing = spakk.transform.forward;
+		MainScene.Tap("Spakk"); // first tap: it comes to greet at its first point of interest, turning a little each frame
+		for (int i = 0; i < 30; i++, facing = spakk.transform.forward)
+		{
+			Engine.Run(1);
+			Assert.True(Vector3.Dot(spakk.transform.forward, facing) > 0.97f);
+		}
 		Vector3 toInterest = (GameObject.Find("SpakkInterestPlay").transform.position - spakk.transform.position).normalized;
 		Assert.True(Vector3.Dot(spakk.rigidbody.velocity.normalized, toInterest) > 0.99f);
 		Assert.Equal("SpakkNormal", spakk.transform.Find("SpakkFace").renderer.sharedMaterial.name);

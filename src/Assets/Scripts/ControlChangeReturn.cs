@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ControlChange : MonoBehaviour {
+public class ControlChangeReturn : MonoBehaviour {
 
 	private int mLeft;
 	private int mRight;

@@ -17,6 +17,7 @@ public class ActionTimeLine : NeoAction {
 		base.BeginAction();
 		mCurrentIndex = 0;
 		mTimer = 0;
+		mActions[mCurrentIndex].mAction.BeginAction();
 	}
 	
 	private bool result;

@@ -39,6 +39,9 @@ public class NeoStateMachine : MonoBehaviour {
 		for(int i = 0; i < mStates.Length; i++) {
 			if(mCurrentState == null || (mStates[i].mPriority < mCurrentState.mPriority)) {
 				if(mStates[i].Check()) {
+					if(mCurrentState != null) {
+						mCurrentState.EndState();
+					}
 					mCurrentState = mStates[i];
 					mCurrentStateName = mCurrentState.mName;
 					mHasNewState = true;

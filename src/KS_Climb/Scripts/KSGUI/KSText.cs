@@ -21,7 +21,7 @@ public class KSText : KSButton {
 		}
 		if(cap && mMaxWidth > 0) {
 			for(int i = mMaxWidth; i < mText.Length; i+= mMaxWidth) {
-				mText = mText.Substring(0, i) + "\n" + mText.Substring(i + (i + 1 < mText.Length && mText[i + 1].ToString() == " " ? 2 : 1));
+				mText = mText.Substring(0, i) + "\n" + mText.Substring(i + (mText[i].ToString() == " " ? 1 : 0));
 			}
 		}
 		mMesh.text = mText;

@@ -42,6 +42,9 @@ public class DialogTrigger : MonoBehaviour
             ds.callWhenFinish = new EZGUIPopups.DialogFunction(UnPauseGame);
         else
             ds.callWhenFinish = new EZGUIPopups.DialogFunction(DontDoAnything);
+
+        if (AutoTrigger)
+            Trigger();
     }
 
     public void UnPauseGame()
