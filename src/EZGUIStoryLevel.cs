@@ -42,10 +42,12 @@ public class EZGUIStoryLevel : MonoBehaviour
         ProgressSlider.Value = Progression.ExpRatioBetweenLevels(StartProgressLevel, EndProgressLevel, EndProgressExp);
 
         clearedReqCleared = true;
+        for (int x = 0; x < clearedReq.Length; x++)
+            clearedReqCleared = clearedReqCleared && clearedReq[x].cleared;
 
-        if (GUIAccess.PlayerLevel > levelReq - 1 ||
+        if (clearedReqCleared && (GUIAccess.PlayerLevel > levelReq - 1 ||
             (GUIAccess.PlayerLevel == levelReq - 1 &&
-            Progression.ReadyForBoss))
+            Progression.ReadyForBoss)))
         {
             available = true;
         }

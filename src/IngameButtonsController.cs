@@ -89,7 +89,8 @@ public class IngameButtonsController : MonoBehaviour
         {
             for (int x = 0; x < controlledButtons.Length; x++)
             {
-                controlledButtons[x].Button.SetActiveRecursively(false);
+                if (controlledButtons[x].Button == (GameObject)ani.GetSubject())
+                    controlledButtons[x].Button.SetActiveRecursively(false);
             }
         }
     }

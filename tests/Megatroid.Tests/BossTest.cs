@@ -169,6 +169,7 @@ public class BossTest : GameTest
 	{
 		PlayerPrefs.SetInt("PLevel", 9);
 		PlayerPrefs.SetInt("ReadyForBoss", 1);
+		PlayerPrefs.SetInt("StoryLevelClearedboss1main", 1); // boss1, the story map's prerequisite for boss2, is behind him
 		Boot();
 		int credits = GUIAccess.SpaceDollars, troids = GUIAccess.PremiumCash;
 		ToStoryMap();
@@ -256,9 +257,9 @@ public class BossTest : GameTest
 		Assert.Equal("READY", boss1.LockStar.StateName);
 		Assert.Equal(1, boss2.Refresh());
 		PlayerPrefs.SetInt("PLevel", 9);
-		Assert.Equal(0, boss2.Refresh());
 		PlayerPrefs.SetInt("StoryLevelClearedboss1main", 1);
 		Assert.Equal(2, boss1.Refresh());
+		Assert.Equal(0, boss2.Refresh());
 		Assert.Equal("Cleared", boss1.frame.StateName);
 		Assert.False(boss1.ProgressSlider.gameObject.active);
 	}

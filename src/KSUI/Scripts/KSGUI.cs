@@ -283,6 +283,9 @@ public class KSGUI : MonoBehaviour {
 					break;
 				}
 			}
+			if(Input.GetMouseButton(0) && mButtons[id].mRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y))) {
+				SetPressed(id);
+			}
 		}
 	
 		return result;

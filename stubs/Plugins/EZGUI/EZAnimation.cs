@@ -26,6 +26,7 @@ public abstract class EZAnimation
 	bool mStarted;
 
 	protected abstract GameObject Subject { get; }
+	public object GetSubject() { return Subject; }
 	protected abstract void Apply(float f);
 
 	protected void Begin(Interpolator interp, float dur, float delayTime, CompletionDelegate startDel, CompletionDelegate del)

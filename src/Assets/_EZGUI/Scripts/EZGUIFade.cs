@@ -48,7 +48,7 @@ public class EZGUIFade : MonoBehaviour
     
     public static bool Fading()
     {
-        return Local.ani.running;
+        return Local != null && Local.ani.running;
     }
     
     private void RemovePanel(EZAnimation ani)

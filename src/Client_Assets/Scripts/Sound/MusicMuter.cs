@@ -46,7 +46,7 @@ public class MusicMuter : MonoBehaviour {
         {
             mTimer = mMuteSeconds;
             
-            MusicManager.ChangeVolume("MusicMuter", mVolume, false);
+            MusicManager.ChangeVolume("MusicMuter", 1.0f, false);
             mFirstDisable = false;
         }
         if(mStartMusicOnDisable)

@@ -1149,7 +1149,7 @@ public class EZGUIController : MonoBehaviour
 		}
 		else
 		{
-			stackHP = Mathf.Clamp(stackHP - unstackSpeed, 0, 1);
+			stackHP = Mathf.Clamp(stackHP - unstackSpeed * Time.deltaTime, 0, 1);
 			HP_Red.Value = HP + stackHP;
 		}
 		
