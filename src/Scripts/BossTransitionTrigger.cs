@@ -3,8 +3,8 @@ using UnityEngine;
 public class BossTransitionTrigger : MonoBehaviour {
 	public string mBossLevelName;
 	void OnTriggerEnter(Collider other) {
-		FunnelFlagAnalytics.ReportCompletePremade(GlobalAccess.BossName);
 		if(other.CompareTag("Player")) {
+			FunnelFlagAnalytics.ReportCompletePremade(GlobalAccess.BossName);
 			Player.Transitioned = true;
 			LootList.ReportTransition();
 			GUIAccess.CreateBossLevel(mBossLevelName);

@@ -102,6 +102,29 @@ public class LevelTest : GameTest
 		Assert.Contains("Gap", hard);
 		Assert.Contains("Tower", hard);
 		Assert.Contains("Cave Turret", hard);
+
+		MainScene.Controller.GoToMainMenu();
+		MainScene.Game.GetComponentsInChildren<GenerationTable>(true)[0].mPieceCollection.mMinPieces = 2;
+		Play("Zeta");
+		Assert.Equal(3, PieceCollection.CollectionLength); // 40 percent of the nine pieces, more than the least
+	}
+
+	[Fact]
+	public void APremadeLevelReplacesTheLevelBeforeItAndAMarkerNoSubPieceFitsStaysEmpty()
+	{
+		Boot();
+		Transform flat = ((GameObject)Resources.Load("Flat A")).transform;
+		GameObject marker = MainScene.Go("SubMarker", flat);
+		Engine.MakeAsset(marker);
+		marker.AddComponent<SubMarker>(); // the environment holds no sub pieces of its size
+		Play("Zeta");
+		Assert.True(GenerationTable.StageCreationComplete);
+		Transform root = GenerationTable.Root;
+		GlobalAccess.BossName = "tutorial";
+		GenerationTable.Activate(true);
+		Engine.Run(1);
+		Assert.True(root == null);
+		Assert.Equal("tutorial(Clone)", GenerationTable.Root.name);
 	}
 
 	[Fact]

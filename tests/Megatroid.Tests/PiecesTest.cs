@@ -59,6 +59,7 @@ public class PiecesTest : GameTest
 		Assert.NotEqual(Vector2.zero, sky.mainTextureOffset);
 
 		float exit = GlobalAccess.WinX;
+		AudioSource hum = In<XDistVolume>("End").audio;
 		WalkTo(In<BaconAnimation>("Cave B").collider.bounds.min.x - 2f);
 		Input.SetKeyForHost(KeyCode.Space, true); // a jump at the first step, over the goo's pit
 		WalkTo(exit - 6f);
@@ -71,8 +72,36 @@ public class PiecesTest : GameTest
 		Assert.True(gun.enabled); // the portal's flash
 		Assert.Equal(Color.cyan, gun.color);
 		Assert.InRange(gun.intensity, 0.1f, 6f);
-		Engine.Run(30);
+		Engine.Run(1);
+		Assert.False(hum.isPlaying); // the portal stopped the exit's hum
+		Engine.Run(1);
+		Assert.False(hum.isPlaying);
+		Engine.Run(28);
 		Assert.False(gun.enabled);
+	}
+
+	[Fact]
+	public void ActivatedPiecesGrowAndShrinkBackAndMoveWithTheirSize()
+	{
+		Boot();
+		MainScene.Tap("OKButton"); // the welcome popup holds the game's time
+		ActivatedGrowth grow = MainScene.Add<ActivatedGrowth>("Growth");
+		grow.mChainTriggered = new ActivatedPiece[0];
+		grow.mTargetScale = Vector3.one * 2f;
+		grow.mResetTime = 10f;
+		ActivatedSize size = MainScene.Add<ActivatedSize>("Size");
+		size.mChainTriggered = new ActivatedPiece[0];
+		size.mTargetScale = Vector3.one * 2f;
+		size.mPositionOffset = Vector3.up;
+		Engine.Run(1);
+		grow.Activate();
+		size.Activate();
+		Engine.Run(35);
+		Assert.Equal(Vector3.one * 2f, grow.transform.localScale);
+		Assert.Equal(Vector3.up, size.transform.localPosition);
+		grow.Deactivate(); // shrinks back at once
+		Engine.Run(35);
+		Assert.Equal(Vector3.one, grow.transform.localScale);
 	}
 
 	[Fact]

@@ -61,7 +61,7 @@ public class DynamicInterestObject : MonoBehaviour {
 			mParent = mTrans.parent.gameObject;
 		}
 		
-		if(mParent != null && mParent != GenerationTable.Root){
+		if(mParent != null && mParent.transform != GenerationTable.Root){
 			
 			bool parentState = mParent.active;
 			for(int i = 0; i < mKids.Length; i++){

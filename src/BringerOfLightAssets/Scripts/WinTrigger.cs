@@ -17,7 +17,7 @@ public class WinTrigger : MonoBehaviour
 		{
 			mTimer += Time.deltaTime;
 			
-			if (mTimer >= 2.0f - 0.4f)
+			if (mTimer >= mDelay - 0.4f && mTimer - Time.deltaTime < mDelay - 0.4f)
 				EZGUIFade.FadeTo(Color.black, 5.0f);
 			
 			if (mTimer >= mDelay)

@@ -14,7 +14,8 @@ public class PortalEventHorizon : MonoBehaviour {
 	void Awake()
 	{
 		mMaterial = renderer.material;
-		mCMaterial = mConnected.material;
+		if(mConnected != null)
+			mCMaterial = mConnected.material;
 	}
 	void Update()
 	{

@@ -73,7 +73,7 @@ public class XDistVolume : MonoBehaviour {
 		if(mAS.isPlaying && mStopSound)
 		{
 			mAS.Stop();
-		} else if(!mAS.isPlaying && !GUIAccess.MuteSFX)
+		} else if(!mAS.isPlaying && !GUIAccess.MuteSFX && !mStopSound)
 		{
 			mAS.Play();
 		}

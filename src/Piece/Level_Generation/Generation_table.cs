@@ -197,6 +197,11 @@ public class GenerationTable : MonoBehaviour
 
 		FunnelFlagAnalytics.ReportStartPremade(premade.mString);
 
+		if(Root != null)
+		{
+			DestroyImmediate(Root.gameObject);
+		}
+
 		Root = ((GameObject)Instantiate(premade.gameObject, Vector3.zero, Quaternion.identity)).transform;
 		premade = Root.GetComponent<PremadeLevel>();
 
@@ -325,7 +330,6 @@ public class GenerationTable : MonoBehaviour
 
 				length += nextPiece.PositionChange.x;
 
-				Local.Invoke("CreateSeeded", 0.001f);
 				yield return null;
 			}
 

@@ -46,6 +46,8 @@ public class SubPieceHandler : MonoBehaviour {
 			num[i] = mSubPieces[i].Count;
 		
 		for (int i = mSubMarkers.Count - 1; i >= 0; i--) {
+			if(num[mSubMarkers[i].Type] == 0)
+				continue;
 			int idx = GenerationTable.GetSeedInt() % num[mSubMarkers[i].Type];
 			
 			Vector3 pos = mSubMarkers[i].transform.position;

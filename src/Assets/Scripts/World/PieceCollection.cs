@@ -39,10 +39,10 @@ public class PieceCollection : MonoBehaviour
 				totalPieceCount += mPacks[i].mHardPieceNames.Length;
 		}
 		int noiseSum = (mUseNoise)?(mNoisePack.mMediumPieceNames.Length + mNoisePack.mHardPieceNames.Length)	:0;
-		if(totalPieceCount <= mMinPieces || totalPieceCount / mMaxPercentOfPieces <= mMinPieces)
+		if(totalPieceCount <= mMinPieces || totalPieceCount * mMaxPercentOfPieces / 100 <= mMinPieces)
 			mCollection = new PieceHolder[totalPieceCount+noiseSum];
 		else
-			mCollection = new PieceHolder[totalPieceCount/mMaxPercentOfPieces+noiseSum];
+			mCollection = new PieceHolder[totalPieceCount*mMaxPercentOfPieces/100+noiseSum];
 			
 		List<PieceHolder> mediumPieces = new List<PieceHolder>();
 		List<PieceHolder> hardPieces = new List<PieceHolder>();
@@ -73,7 +73,7 @@ public class PieceCollection : MonoBehaviour
 			}
 		}
 		
-		int mediumLimit = Mathf.CeilToInt((mCollection.Length - noiseSum) / 2);
+		int mediumLimit = Mathf.CeilToInt((mCollection.Length - noiseSum) / 2f);
 		
 		for(int i = 0; i < mCollection.Length - noiseSum; i++)
 		{

@@ -59,7 +59,9 @@ public class ActivatedGrowth : ActivatedPiece {
 	}
 	
 	public override void Deactivate () {
+		bool active = mActivated;
 		base.Deactivate ();
+		mActivated = active; // the shrink back runs while active and ends it
 		mGrowthState = -1;
 		mTimer = 0;
 		

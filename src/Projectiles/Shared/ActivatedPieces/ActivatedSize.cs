@@ -16,7 +16,7 @@ public class ActivatedSize : ActivatedPiece {
 		mTransform = transform;
 		mStart = transform.localScale;
 		mTarget = mTargetScale;
-		mTotChange = mStart.magnitude - mTarget.magnitude;
+		mTotChange = (mTarget - mStart).magnitude;
 		mPosChange = mPositionOffset != Vector3.zero;
 		if(mPosChange) {
 			mStartPos = mTransform.localPosition;

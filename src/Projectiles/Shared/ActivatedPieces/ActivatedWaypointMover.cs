@@ -56,9 +56,6 @@ public class ActivatedWaypointMover : ActivatedPiece {
 		HandleCollision();
 		UpdatePosition();
 		
-		if(mEndDelayTimer > 0)
-			mEndDelayTimer -= Time.fixedDeltaTime;
-		
 		if(mPlayerOn)
 			Player.mLocalTransform.position += mTrans.position - mPrevPos;
 		

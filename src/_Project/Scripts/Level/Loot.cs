@@ -41,11 +41,11 @@ public class Loot : Deactivatable
 			mChildren[i] = tr[i].gameObject;
 		}
 		mGFXs = GetComponentsInChildren<LootGFXDisabler>();
+		mGO = base.gameObject;
 		if (mGotPreState)
 		{
 			SetState(mPreState);
 		}
-		mGO = base.gameObject;
     }
 
 	public void SetID(int id)
