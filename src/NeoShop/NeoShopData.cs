@@ -375,9 +375,9 @@ public class NeoShopData : MonoBehaviour
         else if (equip.mModule == true)
         {
             Type = NeoType.MODULE;
-            StatsHealth = (equip.mHP * 100).ToString().Substring(0, Mathf.Clamp(4, 0, equip.mHP.ToString().Length - 1));
-            StatsSpeed = (equip.mSpeed * 100).ToString().Substring(0, Mathf.Clamp(4, 0, equip.mSpeed.ToString().Length - 1));
-            StatsJump = (equip.mIncreaseJumpStrength * 100).ToString().Substring(0, Mathf.Clamp(4, 0, equip.mIncreaseJumpStrength.ToString().Length - 1));
+            StatsHealth = (equip.mHP * 100).ToString().Substring(0, Mathf.Clamp(4, 0, (equip.mHP * 100).ToString().Length));
+            StatsSpeed = (equip.mSpeed * 100).ToString().Substring(0, Mathf.Clamp(4, 0, (equip.mSpeed * 100).ToString().Length));
+            StatsJump = (equip.mIncreaseJumpStrength * 100).ToString().Substring(0, Mathf.Clamp(4, 0, (equip.mIncreaseJumpStrength * 100).ToString().Length));
             mItemDisplay = Instantiate(NeoShopController.ArmorDisplay) as GameObject;
             mItemDisplay.renderer.material = equip.mArmorMaterial;
             mItemDisplay.transform.localRotation = Quaternion.Euler(new Vector3(-10, 270, 270));
@@ -447,11 +447,11 @@ public class NeoShopData : MonoBehaviour
                 break;
         }
 
+        Type = NeoType.CONSUMABLE;
         StatArrowPower = SetDescriptionStatArrow(Type, StatArrowStatType.POWER);
         StatArrowHealth = SetDescriptionStatArrow(Type, StatArrowStatType.HEALTH);
         StatArrowSpeed = SetDescriptionStatArrow(Type, StatArrowStatType.SPEED);
         StatArrowJump = SetDescriptionStatArrow(Type, StatArrowStatType.JUMP);
-        Type = NeoType.CONSUMABLE;
         helper.NAME.Text = ShopName;
         helper.POWER.Text = string.Empty;
 

@@ -71,4 +71,23 @@ public class KSUITest : GameTest
 		Mouse(true, 400f, 300f);
 		Assert.True(GlobalAccess.JSLeft);
 	}
+
+	[Fact]
+	public void AShopListScrolledAFullRoundShowsItsFirstButtonsAgain()
+	{
+		Boot();
+		KSShopList list = new KSShopList();
+		KSButton[] buttons = new KSButton[3];
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			buttons[i] = new GameObject("ShopButton" + i).AddComponent<KSButton>();
+			buttons[i].Create(i);
+			list.AddButton(buttons[i]);
+		}
+		list.Initiate(new Vector3[] { new Vector3(0, 0, 1), new Vector3(100, 0, 1), new Vector3(200, 0, 1) }, null);
+		list.Move(300f); // three buttons a hundred apart
+		list.ListUpdate();
+		Assert.True(buttons[0].mGameObject.active && buttons[2].mGameObject.active);
+		Assert.False(buttons[1].mGameObject.active);
+	}
 }

@@ -144,6 +144,46 @@ public class ShopTest : GameTest
 	}
 
 	[Fact]
+	public void ASavedSuitWithAPieceNoLongerInTheGameStillLoadsAndSells()
+	{
+		OpenShopWith(1000000, 0);
+		Equipment a = GUIAccess.GetCurrentRandomArmors()[0];
+		PlayerPrefs.SetString("RCArm0", PlayerPrefs.GetString("RCArm0").Replace("|" + a.mBoes[0].name + "|", "|Old Pad|"));
+		Restart();
+		OpenShop();
+		Touch("BlackMarketTab");
+		Touch("RandArmorTab");
+		Pick(Tab("RandArmor"), a.name);
+		Touch("RandArmor Buy");
+		Touch("BuyConfirm");
+		Equipment b = EquipPlayer.GetArmor();
+		Assert.Equal((a.name, a.mShopName, a.mCost, a.mShopHealth), (b.name, b.mShopName, b.mCost, b.mShopHealth));
+		Assert.Null(b.mBoes[0]);
+	}
+
+	[Fact]
+	public void AModuleOfAFewPercentShowsItsStats()
+	{
+		Boot();
+		((Equipment)NeoShopController.Wardrobe().mStoreList[2].mEquipments[0]).mHP = 0.05f;
+		OpenShop();
+		Touch("PremiumTab");
+		Touch("PremModuleTab");
+		Assert.Equal("5", MainScene.Controller.ShopController.mDefaultItemStatsHealth.Text);
+	}
+
+	[Fact]
+	public void ManufacturersLeftAtTheSameMaxValueStillNameAWeapon()
+	{
+		Boot();
+		AdjectiveLists lists = GameObject.Find("AdjectiveList").GetComponent<AdjectiveLists>();
+		lists.mManufacturers = new Manufacturer[] { new Manufacturer("Orbus", Color.white), new Manufacturer("Galagic", Color.white) }; // both at the default, 1
+		Object.Instantiate(lists.gameObject); // such a list awakes
+		Engine.Run(1);
+		Assert.Matches("^(Orbus|Galagic) ", WeaponFactory.CreateRandom().mShopName);
+	}
+
+	[Fact]
 	public void StatArrowsCompareWithWhatIsEquipped()
 	{
 		OpenShopWith(0, 0);

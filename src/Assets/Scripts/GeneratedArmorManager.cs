@@ -48,7 +48,7 @@ public class GeneratedArmorManager : MonoBehaviour
 
 		Data(armor.mBoes.Length.ToString());
 		for (int i = 0; i < armor.mBoes.Length; i++)
-			Data(armor.mBoes[i].name);
+			Data(armor.mBoes[i] != null ? armor.mBoes[i].name : string.Empty);	// a piece lost on loading stays empty
 
 		Data(armor.mCost.ToString());
 		Data(armor.mPremiumCost.ToString());

@@ -110,7 +110,7 @@ public class KSShopList {
 			}
 		}
 		mMoved = false;
-		while(mPos > mTotalLength) {
+		while(mPos >= mTotalLength) {
 			mPos -= mTotalLength;
 		}
 		while(mPos < 0) {

@@ -686,6 +686,6 @@ public class NeoShopFiller : MonoBehaviour {
 	}
 	
 	void OnApplicationQuit() {
-		PlayerPrefs.SetString("lastTimeStamp", mLastTimeStamp.ToLongTimeString());
+		PlayerPrefs.SetString("lastTimeStamp", mLastTimeStamp.ToString("o"));
 	}
 }

@@ -36,7 +36,7 @@ public class AdjectiveLists : MonoBehaviour {
         for (int i = mManus.Length - 1; i >= 0; i--) {
             j = -1;
             for (int e = 0; e < mManufacturers.Length; e++) {
-                if (i + 1 < mManus.Length && mManufacturers[e].mMaxValue >= mManus[i + 1].mMaxValue)
+                if (Array.IndexOf(mManus, mManufacturers[e], i + 1) >= 0)
                     continue;
 
                 if (j == -1)

@@ -310,6 +310,7 @@ public class ArmorFactory : MonoBehaviour
 				if (miss) break;
 			}
 			if (miss) continue;
+			index++;	// a piece no group has any more: its slot stays empty
 		}
 
 		Armor.mCost							= int.Parse(data[index++]);
