@@ -83,7 +83,7 @@ public class RefillController : MonoBehaviour
 	//Account for satan
 	void OnApplicationFocus(bool focus) 
 	{
-	    if(!focus) 
+	    if(focus) 
 		{   
 		    
 			if(Application.platform == RuntimePlatform.Android) 
@@ -114,6 +114,7 @@ public class RefillController : MonoBehaviour
 		{
             Buying = true;
             YesBuyed(MegatroidIAPHandler.PurchaseResult.SUCCEEDED);
+            return;
         }
         
 		if(!Buying){

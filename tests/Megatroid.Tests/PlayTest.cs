@@ -156,4 +156,20 @@ public class PlayTest : GameTest
 		Assert.Equal(5, LivesController.LivesLeft());
 		Assert.False(Player.Dead);
 	}
+
+	[Fact]
+	public void ARefillPurchaseStaysOpenWhileTheStoreHasTheFocusAndIsCancelledOnComingBack()
+	{
+		StartLevel();
+		for (int i = 0; i < 6; i++) DieAndTryToRespawn();
+		Prime31.IABAndroidManager.billingSupportedEvent(true);
+		MainScene.Controller.eZPOP.GOPanel.GetComponentInChildren<RefillController>().BuyMore(); // as the popup's YES does
+		Assert.True(MegatroidIAPHandler.CurrentlyBuying);
+		MainScene.Command("pause"); // the store's dialog takes the focus
+		Engine.Run(2);
+		Assert.True(MegatroidIAPHandler.CurrentlyBuying);
+		MainScene.Command("resume"); // back with nothing bought
+		Assert.False(MegatroidIAPHandler.CurrentlyBuying);
+		Assert.Equal(0, GUIAccess.PremiumCash);
+	}
 }
