@@ -114,4 +114,23 @@ public class KSUITest : GameTest
 		Assert.True(gun.IsShooting); // the turn's end gives it back
 		Assert.Equal(7f, walker.rigidbody.velocity.y, 3); // the timeline's first action, the jump, began
 	}
+
+	[Fact]
+	public void AShopListScrolledAFullRoundShowsItsFirstButtonsAgain()
+	{
+		Boot();
+		KSShopList list = new KSShopList();
+		KSButton[] buttons = new KSButton[3];
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			buttons[i] = new GameObject("ShopButton" + i).AddComponent<KSButton>();
+			buttons[i].Create(i);
+			list.AddButton(buttons[i]);
+		}
+		list.Initiate(new Vector3[] { new Vector3(0, 0, 1), new Vector3(100, 0, 1), new Vector3(200, 0, 1) }, null);
+		list.Move(300f); // three buttons a hundred apart
+		list.ListUpdate();
+		Assert.True(buttons[0].mGameObject.active && buttons[2].mGameObject.active);
+		Assert.False(buttons[1].mGameObject.active);
+	}
 }
