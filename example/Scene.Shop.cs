@@ -438,8 +438,8 @@ public static partial class MainScene
 		s.mDefaultItemDescription = Text("ItemDescription", s.mDefaultItemDescriptionScroll.transform);
 		s.mCT = Currency("ItemCurrency", preview);
 
-		Transform buy = (s.mBuyPanel = Panel("BuyPanel", t)).transform;
-		s.mBuyCockBlock = Panel("BuyBlock", t);
+		Transform buy = (s.mBuyPanel = Panel("BuyPanel", GUI.transform)).transform; // beside the shop menu, which the shop's opening shows whole
+		s.mBuyCockBlock = Panel("BuyBlock", GUI.transform);
 		s.mBuyConfirm = Control<UIButton>("BuyConfirm", buy);
 		s.mBuyCancel = Control<UIButton>("BuyCancel", buy);
 		s.mBuyPreviewPos = Go("BuyPreview", buy).transform;

@@ -40,6 +40,7 @@ public class ShopTest : GameTest
 		GUIAccess.SpaceDollars = 1000000;
 		OpenShop();
 		Assert.True(GameObject.Find("StoreFront").active);
+		Assert.False(MainScene.Tap("BuyConfirm")); // no buy popup until an item's Buy
 
 		Touch("BlackMarketTab");
 		NeoShopBase weapons = Tab("RandWeapon");
