@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -22,6 +23,7 @@ public class NewsTest : GameTest
 		readonly string mOldHosts = Environment.GetEnvironmentVariable("MEGATROID_HOSTS");
 		readonly Dictionary<string, byte[]> mPages = new Dictionary<string, byte[]>();
 		public readonly ConcurrentQueue<string> Asked = new ConcurrentQueue<string>();
+		public int Delay;	// ms before each answer
 
 		public NewsServer(bool up, string index = null)
 		{
@@ -47,6 +49,7 @@ public class NewsTest : GameTest
 				HttpListenerContext ctx;
 				try { ctx = await mListener.GetContextAsync(); } catch { return; }
 				Asked.Enqueue(ctx.Request.Url.AbsolutePath);
+				if (Delay > 0) await Task.Delay(Delay);
 				byte[] body;
 				if (mPages.TryGetValue(ctx.Request.Url.AbsolutePath, out body)) ctx.Response.OutputStream.Write(body, 0, body.Length);
 				else ctx.Response.StatusCode = 404;
@@ -176,6 +179,57 @@ public class NewsTest : GameTest
 			Engine.Run(2);
 			Assert.True(n.NewsListPanel.activeInHierarchy);
 			Assert.Equal(0, n.NewsList.Count);
+		}
+	}
+
+	// Waits, with no frame run, until the reader's request in that field has its answer: the coroutine reads it next frame.
+	static void Answered(string field)
+	{
+		NewsReader reader = (NewsReader)UnityEngine.Object.FindObjectOfType(typeof(NewsReader));
+		FieldInfo f = typeof(NewsReader).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+		for (int i = 0; i < 1000 && !((WWW)f.GetValue(reader)).isDone; i++) Thread.Sleep(2);
+		Assert.True(((WWW)f.GetValue(reader)).isDone);
+	}
+
+	[Fact]
+	public void AFetchAskedAgainBeforeTheLastAnswerIsReadStillLoads()
+	{
+		using (NewsServer s = new NewsServer(true, Entry("D1", "T1", "1.txt") + Entry("D2", "T2", "2.txt")))
+		{
+			s.Page("1.txt", "Title:T1\n");
+			s.Page("2.txt", "Title:T2\n");
+			s.Delay = 300;	// a request asked again is still out when the frame after reads the last one
+			MainScene.Build();
+			Engine.Step(1f / 30f);
+			Answered("mIndexRequest");
+			Engine.Broadcast("OnApplicationPause", false);	// the app comes back: the index is asked for again
+			NewsMenuController n = Menu();
+			RunUntil(() => n.NewsList.Count == 2);
+
+			OpenNewsMenu(n);
+			Answered("mNewsRequest");
+			n.GoToNewsList();	// the list, and the second news tapped, while the first page's answer waits
+			POINTER_INFO tap = new POINTER_INFO();
+			tap.evt = POINTER_INFO.INPUT_EVENT.TAP;
+			n.NewsList.GetItem(1).GetComponentInChildren<UIButton>().OnInput(ref tap);
+			RunUntil(() => n.Title.Text == "T2");
+		}
+	}
+
+	[Fact]
+	public void AnIndexAndPagesWithWindowsLineEndingsAreRead()
+	{
+		using (NewsServer s = new NewsServer(true, (Entry("D1", "T1", "1.txt") + "\n" + Entry("D2", "T2", "2.txt")).Replace("\n", "\r\n")))
+		{
+			s.Page("1.txt", "Title:T1\r\nBody:B1\r\n");
+			Boot();
+			NewsMenuController n = Menu();
+			RunUntil(() => n.NewsList.Count == 2);
+			Assert.Equal("D2", n.NewsList.GetItem(1).Text);
+			OpenNewsMenu(n);
+			RunUntil(() => n.Body.Text != "");
+			Assert.Equal("T1", n.Title.Text);
+			Assert.Equal("B1", n.Body.Text);
 		}
 	}
 }

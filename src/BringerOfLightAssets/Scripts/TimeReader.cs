@@ -28,7 +28,7 @@ public class TimeReader : MonoBehaviour
 			}
 		}
 
-		StartCoroutine(TimeCheck());
+		StartCoroutine("TimeCheck");
 	}
 
 	private IEnumerator TimeCheck()

@@ -62,7 +62,7 @@ public class NewsReader : MonoBehaviour
 		
 		mFetchingIndex	= true;
 			
-		StartCoroutine(GetIndex());
+		StartCoroutine("GetIndex");
 	}
 	
 	// ASYNC: Always store the result of a request locally before using it!
@@ -98,7 +98,7 @@ public class NewsReader : MonoBehaviour
 	
 	void ParseData( string data )
 	{	
-		string[] split		= data.Split("\n".ToCharArray());
+		string[] split		= data.Split("\r\n".ToCharArray());
 		List<NewsIndex> nis	= new List<NewsIndex>();
 		
 		// Make sure that split.Length is a multiple of three as it should.
@@ -164,7 +164,7 @@ public class NewsReader : MonoBehaviour
 		mCurrentNewsURL	= newsURL;
 		mFetchingNews	= true;
 			
-		StartCoroutine(GetNews());
+		StartCoroutine("GetNews");
 	}
 	
 	// ASYNC: Always store the result of a request locally before using it!
@@ -198,7 +198,7 @@ public class NewsReader : MonoBehaviour
 	
 	void ParseNewsData( string data )
 	{
-		string[] split		= data.Split("\n".ToCharArray());
+		string[] split		= data.Split("\r\n".ToCharArray());
 		
 		for( int i = 0; i < split.Length; i++ )
 		{
@@ -250,7 +250,7 @@ public class NewsReader : MonoBehaviour
 		mImageURL		= url;
 		mFetchingImage	= true;
 			
-		StartCoroutine(ImageFetch());
+		StartCoroutine("ImageFetch");
 	}
 	
 	// ASYNC: Always store the result of a request locally before using it!

@@ -215,7 +215,7 @@ public class NewsMenuController : MonoBehaviour
 		
 		for( int i = 0; i < TheNewsItems.Length; i++ )
 		{
-			GameObject go	= Instantiate(new GameObject(),Vector3.zero,Quaternion.identity) as GameObject;
+			GameObject go	= new GameObject();
 			go.AddComponent<UIListItemContainer>();
 			
 			GameObject lb	= Instantiate(ListItemTemplate,Vector3.zero,Quaternion.identity) as GameObject;
@@ -282,7 +282,7 @@ public class NewsMenuController : MonoBehaviour
 	{
 		if( TheNewsItems != null )
 		{
-			for( int i = 0; i < TheNewsItems.Length; i++ )
+			for( int i = 0; i < TheNewsItems.Length && i < TheNews.Length; i++ )
 			{
 				Transform t	= TheNewsItems[i].transform.FindChild("note");
 				if( t != null )
