@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 // Used with CROSS PLATFORM CLIENT
 public class AnalyticsManipulator : ExternalManipulator {
@@ -63,7 +64,7 @@ public class CreditManipulator : ExternalManipulator {
 		float[] lootStats = new float[maxLevel];
 		for (int i = 0; i < lootStats.Length; i++) {
 			lootStats[i] = mDictionary.ContainsKey((i+1).ToString()) ? 
-					float.Parse(mDictionary[(i+1).ToString()])
+					float.Parse(mDictionary[(i+1).ToString()], CultureInfo.InvariantCulture)
 					: i == 0 ? 0 : lootStats[i-1];
 		}
 		
@@ -76,7 +77,7 @@ public class CreditManipulator : ExternalManipulator {
 		float[] lootStats = new float[maxLevel];
 		for (int i = 0; i < lootStats.Length; i++) {
 			lootStats[i] = mDictionary.ContainsKey((i+1).ToString()) ? 
-					float.Parse(mDictionary[(i+1).ToString()])
+					float.Parse(mDictionary[(i+1).ToString()], CultureInfo.InvariantCulture)
 					: i == 0 ? 0 : lootStats[i-1];
 		}
 		
@@ -169,7 +170,7 @@ public class EnemyManagerManipulator : ExternalManipulator {
 				ParseEnemyName(mDictionary["enemy" + i.ToString()])
 				: 0;
 			group.mEnemyRatios[i] = mDictionary.ContainsKey("ratio" + i.ToString()) ? 
-				float.Parse(mDictionary["ratio" + i.ToString()])
+				float.Parse(mDictionary["ratio" + i.ToString()], CultureInfo.InvariantCulture)
 				: 1.0f;
 		}
 		
@@ -220,10 +221,10 @@ public class EnemyManipulator : ExternalManipulator {
 		Parse(enemy.name, data);
 		
 		if (mDictionary.ContainsKey("HP")) {
-			enemy.mHP = float.Parse(mDictionary["HP"]);
+			enemy.mHP = float.Parse(mDictionary["HP"], CultureInfo.InvariantCulture);
 		}
 		if (mDictionary.ContainsKey("Speed")) {
-			enemy.mSpeed = float.Parse(mDictionary["Speed"]);
+			enemy.mSpeed = float.Parse(mDictionary["Speed"], CultureInfo.InvariantCulture);
 		}
 	}
 }
@@ -278,7 +279,7 @@ public class ProgressionManipulator : ExternalManipulator {
 		float[] stagesToLevel = new float[split.Length-(split[split.Length-1] == string.Empty ? 1 : 0)];
 		
 		for (int i = 0; i < stagesToLevel.Length; i++) {
-			stagesToLevel[i] = float.Parse(split[i]);
+			stagesToLevel[i] = float.Parse(split[i], CultureInfo.InvariantCulture);
 		}
 		
 		mProgression.mStagesToLevel = stagesToLevel;
@@ -308,13 +309,13 @@ public class WeaponManipulator : ExternalManipulator {
 			weapon.mRevealLevel = int.Parse(mDictionary["RevealLevel"]);
 		}
 		if (mDictionary.ContainsKey("Cooldown")) {
-			weapon.mCooldown = float.Parse(mDictionary["Cooldown"]);
+			weapon.mCooldown = float.Parse(mDictionary["Cooldown"], CultureInfo.InvariantCulture);
 		}
 		if (mDictionary.ContainsKey("LifeLength")) {
-			weapon.mLifeTime = float.Parse(mDictionary["LifeLength"]);
+			weapon.mLifeTime = float.Parse(mDictionary["LifeLength"], CultureInfo.InvariantCulture);
 		}
 		if (mDictionary.ContainsKey("Damage")) {
-			weapon.mDamage = float.Parse(mDictionary["Damage"]);
+			weapon.mDamage = float.Parse(mDictionary["Damage"], CultureInfo.InvariantCulture);
 		}
 	}
 }
@@ -339,16 +340,16 @@ public class WeaponTemplateManipulator : ExternalManipulator {
 		Parse(template.name, data);
 		
 		if (mDictionary.ContainsKey("MinDPS")) {
-			template.mMinDPS = float.Parse(mDictionary["MinDPS"]);
+			template.mMinDPS = float.Parse(mDictionary["MinDPS"], CultureInfo.InvariantCulture);
 		}
 		if (mDictionary.ContainsKey("MaxDPS")) {
-			template.mMaxDPS = float.Parse(mDictionary["MaxDPS"]);
+			template.mMaxDPS = float.Parse(mDictionary["MaxDPS"], CultureInfo.InvariantCulture);
 		}
 		if (mDictionary.ContainsKey("MinFireRate")) {
-			template.mMinFireRate = float.Parse(mDictionary["MinFireRate"]);
+			template.mMinFireRate = float.Parse(mDictionary["MinFireRate"], CultureInfo.InvariantCulture);
 		}
 		if (mDictionary.ContainsKey("MaxFireRate")) {
-			template.mMaxFireRate = float.Parse(mDictionary["MaxFireRate"]);
+			template.mMaxFireRate = float.Parse(mDictionary["MaxFireRate"], CultureInfo.InvariantCulture);
 		}
 		if (mDictionary.ContainsKey("MinLevel")) {
 			template.mMinLevel = int.Parse(mDictionary["MinLevel"]);

@@ -118,22 +118,22 @@ public class StoreAnalytics : MonoBehaviour
 	{
 		if(data.ContainsKey("TierOnePurchase"))
 		{
-			TierOnePurchase = double.Parse(data["TierOnePurchase"]);
+			TierOnePurchase = double.Parse(data["TierOnePurchase"], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		
 		if(data.ContainsKey("TierTwoPurchase"))
 		{
-			TierTwoPurchase = double.Parse(data["TierTwoPurchase"]);
+			TierTwoPurchase = double.Parse(data["TierTwoPurchase"], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		
 		if(data.ContainsKey("TierThreePurchase"))
 		{
-			TierThreePurchase = double.Parse(data["TierThreePurchase"]);
+			TierThreePurchase = double.Parse(data["TierThreePurchase"], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		
 		if(data.ContainsKey("TierFourPurchase"))
 		{
-			TierFourPurchase = double.Parse(data["TierFourPurchase"]);
+			TierFourPurchase = double.Parse(data["TierFourPurchase"], System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 	

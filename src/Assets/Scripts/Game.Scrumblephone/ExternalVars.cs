@@ -94,7 +94,14 @@ public class ExternalVars : MonoBehaviour
 	{
 		for (var i = 0; i < mManipulators.Length; i++)
 		{
-			mManipulators[i].Handle();
+			try
+			{
+				mManipulators[i].Handle();
+			}
+			catch (System.Exception e)	// a malformed GameVar: the other manipulators still apply theirs
+			{
+				Debug.Log(Time.frameCount + ": GameVars for " + mManipulators[i].GetType().Name + " failed: " + e.Message);
+			}
 		}
 		
 		StateManager.RequestGarbageCollection();
