@@ -56,7 +56,7 @@ public class FlowEvent {
 	
 	public static int Sorting(FlowEvent x, FlowEvent y) {
 		// By Priority!
-		return (x.mPriority > y.mPriority) ? -1 : 1;
+		return y.mPriority.CompareTo(x.mPriority);
 	}
 }
 
@@ -162,6 +162,9 @@ public class FlowManager : MonoBehaviour {
 			mNoAction = e.mNoAction;
 			mQueue.RemoveAt(0);
 			mWaiting = false;
+			// No popup answers a note, an Open Graph post or an achievement: go on to the next event now.
+			if (e.mType != FlowEventType.Ok && e.mType != FlowEventType.YesNo)
+				NextEvent();
 		}
 		else {
 			mWaiting = true;

@@ -148,6 +148,19 @@ public class MenuTest : GameTest
 	}
 
 	[Fact]
+	public void ANoteAheadInTheQueueLetsTheNextEventShow()
+	{
+		Boot();
+		MainScene.Tap("OKButton");
+		((FlowManager)Object.FindObjectOfType(typeof(FlowManager))).mFlowEvents[1].mPriority = 2;	// the level-up note before level 3's question
+		PlayerPrefs.SetInt("PLevel", 2);
+		GUIAccess.AddExp(2);
+		GUIAccess.CommitExp();
+		Assert.True(C.eZPOP.YesNoPanel.gameObject.active);
+		Assert.Equal("Go hardcore?", Text("YesNoMessage"));
+	}
+
+	[Fact]
 	public void PrefAndLevelStatesShowOrHideTheirObjects()
 	{
 		Boot();
