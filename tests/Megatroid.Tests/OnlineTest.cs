@@ -15,7 +15,7 @@ public class OnlineTest : GameTest
 	static int Count(string eventStart) { return SwrveComponent.EventsForHost.Count(e => e.StartsWith(eventStart)); }
 
 	[Fact]
-	public void FacebookShareGrantsItsCreditsOnce()
+	public void AFacebookPostThatFailsGrantsNoCredits()
 	{
 		Boot();
 		MainScene.Tap("OKButton");
@@ -34,11 +34,13 @@ public class OnlineTest : GameTest
 			Engine.Run(2);
 		}
 
-		Assert.Equal(credits + sharing.creditsGetForFacebook, GUIAccess.SpaceDollars);
-		Assert.Equal(sharing.creditsGetForFacebook, PlayerPrefs.GetInt("CreditsEarnedSinceLastSync"));
-		Assert.False(sharing.mFacebookButton.active);
-		Assert.Equal(1, Count("event Social.Share.Facebool"));
+		// Each post is answered with the stand-in's error (no session behind it): no credits, the failure noted.
 		Assert.Equal(2, PluginCalls.Calls.Count(c => c.StartsWith("Facebook.postMessage Just cleared")));
+		Assert.Equal(credits, GUIAccess.SpaceDollars);
+		Assert.Equal(0, PlayerPrefs.GetInt("CreditsEarnedSinceLastSync"));
+		Assert.True(sharing.mFacebookButton.active);
+		Assert.Equal(0, Count("event Social.Share.Facebool"));
+		Assert.Equal("Facebook post failed. Please try again.", MainScene.Controller.eZPOP.NoteText.Text);
 	}
 
 	// Serves TimeReader's page on loopback with the Date the test sets; MEGATROID_HOSTS maps news.example to it.

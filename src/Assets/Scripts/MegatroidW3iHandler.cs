@@ -293,7 +293,7 @@ public class MegatroidW3iHandler : MonoBehaviour
 		}
 		
 		bool gotSession = false;
-		GamesPlatform.instance.createSession(Local.GP_PublisherID, Local.GP_AndroidAppID, delegate(bool didGetSession)
+		GamesPlatform.instance.createSession(Local.GP_PublisherID, Application.platform == RuntimePlatform.IPhonePlayer ? Local.GP_iOSAppID : Local.GP_AndroidAppID, delegate(bool didGetSession)
 		{
 			Debug.Log("Session created: " + didGetSession);
 			

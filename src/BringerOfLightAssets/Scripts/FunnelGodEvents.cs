@@ -145,7 +145,12 @@ public class GPADeath : GPABase
 	}
 	
 	public string PieceName { get; private set; }
-	public bool ClearedStage { get; set; }
+	private bool mClearedStage;
+	public bool ClearedStage
+	{
+		get { return mClearedStage; }
+		set { mClearedStage = value; Data.Length = 0; Data.Append("{\n"); CreateData(true); }	// the data is built again with it
+	}
 	public string KillingBlow { get; private set; }
 	public string Position { get; private set; }
 

@@ -160,21 +160,25 @@ public class SharingController : MonoBehaviour {
 				+ " in MEGATROID. Haven't got it yet? Get it for FREE: http://bit.ly/MlpDW1",
 				delegate( string strenk, object obuk){
 					Debug.Log(strenk + " + " + obuk);
+					// The first argument is the post's error: only a post that went through is shared and earns credits.
+					if( strenk != null )
+					{
+						EZGUIPopups.QueueNote(EZGUIPopups.NoteImportance.DEFCON_3, "Facebook post failed. Please try again.");
+						return;
+					}
 					EZGUIPopups.QueueNote(EZGUIPopups.NoteImportance.DEFCON_3, "Posted to Facebook!");
+					if(!sharedToFacebook)
+					{
+						FunnelFlagAnalytics.FacebookShare();
+						EZGUIPopups.QueueNote(EZGUIPopups.NoteImportance.DEFCON_3, "Facebook post earned you some credits!");
+						MoneySyncer.AddEarnedCredits(creditsGetForFacebook);
+						GUIAccess.SpaceDollars += creditsGetForFacebook;
+						creditsEmitter.Emit();
+						sharedToFacebook = true;
+						mFacebookButton.SetActiveRecursively(false);
+					}
 				}
 			);
-			
-			EZGUIPopups.QueueNote(EZGUIPopups.NoteImportance.DEFCON_3, "Posted to Facebook!");
-			if(!sharedToFacebook)
-			{
-				FunnelFlagAnalytics.FacebookShare();
-				EZGUIPopups.QueueNote(EZGUIPopups.NoteImportance.DEFCON_3, "Facebook post earned you some credits!");
-				MoneySyncer.AddEarnedCredits(creditsGetForFacebook);
-				GUIAccess.SpaceDollars += creditsGetForFacebook;
-				creditsEmitter.Emit();
-				sharedToFacebook = true;
-				mFacebookButton.SetActiveRecursively(false);
-			}
 			
 		}
 		else

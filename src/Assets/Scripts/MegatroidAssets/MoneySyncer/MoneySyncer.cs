@@ -240,12 +240,16 @@ public class MoneySyncer : MonoBehaviour {
 					if(!spacebucksExisted) {
 						Debug.Log("somehow spacebucks did not exist, uploading");
 						MegatroidW3iHandler.GP_PutAppUserBalance((decimal)GUIAccess.PremiumCash, System.DateTime.Now, MegatroidW3iHandler.latestUserID, (decimal)GUIAccess.PremiumCash, MegatroidW3iHandler.latestUserID, Local.SpacebucksID, "Notfound Sync");
+						Local.SpacebucksEarnedSinceLastSync = 0;
+						PlayerPrefs.SetInt("SpacebucksEarnedSinceLastSync", 0);
 						doneSomething = true;
 					}
 					
 					if(!creditsExisted) {
 						Debug.Log("somehow creits did not exist, uploading");
 						MegatroidW3iHandler.GP_PutAppUserBalance((decimal)GUIAccess.SpaceDollars, System.DateTime.Now, MegatroidW3iHandler.latestUserID, (decimal)GUIAccess.SpaceDollars, MegatroidW3iHandler.latestUserID, Local.CreditsID, "Notfound sync");
+						Local.CreditsEarnedSinceLastSync = 0;
+						PlayerPrefs.SetInt("CreditsEarnedSinceLastSync", 0);
 						doneSomething = true;
 					}
                 }
@@ -255,6 +259,10 @@ public class MoneySyncer : MonoBehaviour {
 						MegatroidW3iHandler.GP_PutAppUserBalance((decimal)GUIAccess.PremiumCash, System.DateTime.Now, MegatroidW3iHandler.latestUserID, (decimal)GUIAccess.PremiumCash, MegatroidW3iHandler.latestUserID, Local.SpacebucksID, "First Sync");
 
 						MegatroidW3iHandler.GP_PutAppUserBalance((decimal)GUIAccess.SpaceDollars, System.DateTime.Now, MegatroidW3iHandler.latestUserID, (decimal)GUIAccess.SpaceDollars, MegatroidW3iHandler.latestUserID, Local.CreditsID, "First Sync");
+						Local.SpacebucksEarnedSinceLastSync = 0;
+						PlayerPrefs.SetInt("SpacebucksEarnedSinceLastSync", 0);
+						Local.CreditsEarnedSinceLastSync = 0;
+						PlayerPrefs.SetInt("CreditsEarnedSinceLastSync", 0);
 
 					doneSomething = true;
 					Debug.Log("If you can read this message, nothing bad happened");
