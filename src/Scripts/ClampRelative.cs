@@ -81,7 +81,7 @@ public class ClampRelative : MonoBehaviour {
 					if (!clamps[c].optionPlane.GetSide(newPos))
 					{
 						float diff = clamps[c].optionPlane.GetDistanceToPoint(newPos);
-						newPos += clamps[c].optionPlane.normal * diff;
+						newPos -= clamps[c].optionPlane.normal * diff;
 					}
 					break;
 				}

@@ -55,7 +55,7 @@ public class Explosion : MonoBehaviour {
 		
 		mTimer += Time.deltaTime;
 		for(int i = 0; i < mEmitters.Length; ++i) {
-			if (!mEmitters[i].mEmitter.emit)
+			if (mEmitters[i].mEmitter == null || !mEmitters[i].mEmitter.emit)
 				continue;
 			
 			if (mTimer >= mEmitters[i].mLifeTime) {
@@ -85,7 +85,8 @@ public class Explosion : MonoBehaviour {
 	
 	void SetEmitState(bool state) {
 		for(int i = 0; i < mEmitters.Length; ++i) {
-			mEmitters[i].mEmitter.emit = state;
+			if (mEmitters[i].mEmitter != null)
+				mEmitters[i].mEmitter.emit = state;
 		}
 	}
 }

@@ -263,6 +263,10 @@ public class CombatTest : GameTest
 		Engine.Run(2);
 		Input.SetKeyForHost(KeyCode.D, false);
 		Assert.False(Player.ForceFieldUp);
+		spakk.mFaces[(int)DroneMood.Normal].mFaces = new Material[] { spakk.mFace.sharedMaterial, new Material() };
+		HashSet<Material> faces = new HashSet<Material>();
+		for (int i = 0; i < 20; i++) { Engine.Step(1f / 30f); faces.Add(spakk.mFace.sharedMaterial); }
+		Assert.Single(faces); // a calm face is kept, not drawn anew each frame
 		Enemy target = Drones()[0];
 		BProjectile shot = null;
 		for (int i = 0; i < 30 && shot == null; i++)
@@ -273,6 +277,7 @@ public class CombatTest : GameTest
 		}
 		Assert.NotNull(shot);
 		Assert.True(Vector3.Dot(shot.transform.forward, (target.transform.position - shot.transform.position).normalized) > 0.9f);
+		Assert.Same(spakk.mFaces[(int)DroneMood.Angry].mFaces[0], spakk.mFace.sharedMaterial);
 		for (int i = 0; i < 30 && target.mCurHP == target.mHP; i++) Engine.Step(1f / 30f); // flies into it
 		Assert.True(target.mCurHP < target.mHP);
 	}
@@ -292,5 +297,36 @@ public class CombatTest : GameTest
 			Engine.Run(60);
 			Assert.Empty(Flights());
 		}
+	}
+
+	[Fact]
+	public void TintedFlashlessAndSpinningWeaponsBuildAndFireTheirOwnShots()
+	{
+		Boot();
+		LevelTest.Play("Zeta");
+		Arm(ProjectileHitType.Damage, ProjectileDispersal.Single, 1, w => w.mUseColor = true);
+		Arm(ProjectileHitType.Damage, ProjectileDispersal.Single, 1, w => { w.mUseColor = true; w.mType = ProjectileType.Beam; }); // no Flicker to tint
+		Assert.Empty(Flights()); // the tinted templates stay hidden
+		Weapon bare = Arm(ProjectileHitType.Damage, ProjectileDispersal.Single, 1, w => w.mShootEffect = null); // a flash point, no flash
+		Assert.True(bare.Shoot());
+		Assert.Single(Flights());
+		Arm(ProjectileHitType.Damage, ProjectileDispersal.Single, 1, w => w.mType = ProjectileType.Spinner).Shoot();
+		ProjectileSpinner spinner = (ProjectileSpinner)Object.FindObjectOfType(typeof(ProjectileSpinner));
+		Assert.Same(MainScene.GamePlayer.collider, spinner.mShooter);
+	}
+
+	[Fact]
+	public void AMarkerStoppedByAWallFliesAgainWhenFiredAgain()
+	{
+		Boot();
+		MainScene.Tap("OKButton"); // the welcome popup holds the game's time
+		ProjectileMarker marker = MainScene.Add<HitDamage>("Marker").gameObject.AddComponent<ProjectileMarker>();
+		marker.mHitEffect = marker.GetComponent<HitDamage>();
+		marker.mHitEffect.mHitEffects = new GameObject[0];
+		marker.Activate(Vector3.zero, Quaternion.identity);
+		marker.SendMessage("OnTriggerEnter", MainScene.Go("Wall").AddComponent<BoxCollider>());
+		marker.Activate(Vector3.zero, Quaternion.identity);
+		Engine.Run(2);
+		Assert.True(marker.transform.position.z > 0f);
 	}
 }

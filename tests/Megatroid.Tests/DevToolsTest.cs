@@ -69,6 +69,18 @@ public class DevToolsTest : GameTest
 	}
 
 	[Fact]
+	public void ParticleQualityApplierStripsTheDisablersButTheBoostersWhenTheInspectorAsks()
+	{
+		Boot();
+		GameObject stars = MainScene.Add<QualityDisabler>("Stars").gameObject, glow = MainScene.Add<QualityDisabler>("BoostGlow").gameObject;
+		ParticleQualityApplier applier = MainScene.Add<ParticleQualityApplier>("ParticleQualityApplier");
+		applier.mRun = true;
+		applier.SendMessage("OnDrawGizmos"); // the editor draws gizmos with no frame running on
+		Assert.Null(stars.GetComponent<QualityDisabler>());
+		Assert.NotNull(glow.GetComponent<QualityDisabler>());
+	}
+
+	[Fact]
 	public void DebugOverlaysShowLogAndGoAway()
 	{
 		Boot();

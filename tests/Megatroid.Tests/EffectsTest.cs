@@ -18,7 +18,14 @@ public class EffectsTest : GameTest
 		MeshRenderer box = MainScene.Add<MeshRenderer>("Crate", piece);
 		Material crate = box.material;
 		crate.SetColor("_Flash", Color.black);
+		MeshRenderer label = MainScene.Add<MeshRenderer>("Label", box.transform);
+		label.material.SetColor("_Color", Color.green); // a colour but no flash property
 		Blinking blink = box.gameObject.AddComponent<Blinking>();
+		Transform shelf = MainScene.Go("Shelf", piece).transform, up = MainScene.Go("ShelfUp", piece).transform;
+		shelf.position = Vector3.up * 2;
+		up.position = Vector3.up * 3;
+		ClampRelative parcel = MainScene.Add<ClampRelative>("Parcel", piece); // below the shelf's plane: set back onto it
+		parcel.clamps = new[] { new Clamp { mode = ClampRelative.ClampMode.PLANE, optionPlanePosition = shelf, optionPlaneToNormal = up } };
 		Sway sway = MainScene.Add<Sway>("Vine", piece);
 		sway.mSwayCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
 		Scaler fan = MainScene.Add<Scaler>("Fan", piece);
@@ -31,8 +38,10 @@ public class EffectsTest : GameTest
 		blink.Blink(Color.red);
 		Engine.Run(1);
 		Assert.Equal(Color.red, crate.GetColor("_Flash"));
+		Assert.Equal(2f, parcel.transform.position.y, 3);
 		Engine.Run(14); // 0.5 s
 		Assert.Equal(Color.black, crate.GetColor("_Flash"));
+		Assert.Equal(Color.green, label.material.GetColor("_Color"));
 		Assert.InRange(pulse.light.intensity, 0.75f, 0.85f); // a quarter of the way from 0.6 to 1.4
 		Assert.InRange(fan.transform.localScale.x, 1.4f, 1.6f);
 		Color c = lamp.material.GetColor("_Color");

@@ -47,6 +47,9 @@ public class Blinking : MonoBehaviour {
 			if(mBlinks[i].HasProperty("_Flash"))
 			{
 				mStartColors[i] = mBlinks[i].GetColor("_Flash");
+			} else if(mBlinks[i].HasProperty("_Color"))
+			{
+				mStartColors[i] = mBlinks[i].GetColor("_Color");
 			}
 		}
 		return true;
@@ -67,6 +70,9 @@ public class Blinking : MonoBehaviour {
 			if(mBlinks[i].HasProperty("_Flash"))
 			{
 				mStartColors[i] = mBlinks[i].GetColor("_Flash");
+			} else if(mBlinks[i].HasProperty("_Color"))
+			{
+				mStartColors[i] = mBlinks[i].GetColor("_Color");
 			}
 		}
 		return true;

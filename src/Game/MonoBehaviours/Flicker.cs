@@ -33,7 +33,7 @@ public class Flicker : MonoBehaviour {
 		{
 			mMaterial.SetColor("_Color", Color.Lerp(mColors[mColIndex], mColors[mColIndex+1], mCalcTimer/mRatio));
 		}
-		if(mTimer > mMaxTime)
+		if(mTimer > mMaxTimer)
 		{
 			FReset();
 		}

@@ -14,6 +14,8 @@ public class PlayerEffect : MonoBehaviour {
 	{
 		if(mOneShot)
 		{
+			if(mEmitter == null)
+				return;
 			mEmitter.ClearParticles();
 			mEmitter.Emit();
 		}

@@ -183,7 +183,7 @@ public class ProjectileBeam : BProjectile {
 
 		mFired = true;
 		
-		float maxLength = mMaxLength;
+		float maxLength = mMaxLength + 1f;
 		
 		if( mFireSoundIndex != -1 ) {
 			if( mPlayerOwned ) {

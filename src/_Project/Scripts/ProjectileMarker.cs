@@ -23,4 +23,10 @@ public class ProjectileMarker : BProjectile {
 		
 		mStop = true;
 	}
+	
+	public override void Activate( Vector3 pos, Quaternion rot ) {
+		base.Activate( pos, rot );
+		
+		mStop = false;
+	}
 }

@@ -85,6 +85,8 @@ public class Ghost : MonoBehaviour
 			mAnims[k] = new GhostAnimation(points[0],float.Parse(points[1]));
 			i++;
 		}
+		if(mAnims.Length > 0)
+			Animate(mAnims[0].mAnimation);
 		
 		mPos.x = mGhostCurveX.Evaluate(0);
 		mPos.y = mGhostCurveY.Evaluate(0);

@@ -30,6 +30,7 @@ public class Drone : MonoBehaviour
     Vector3 mDist;
 	Vector3 mPlayerDist;
     Vector3 mTempVel, mTempDist;
+    int mMood = -1; // the mood the face shows, none at first
 
     #endregion
 
@@ -221,6 +222,10 @@ public class Drone : MonoBehaviour
 
     void ChangeMood(DroneMood mood)
     {
+        if ((int)mood == mMood)
+            return;
+        mMood = (int)mood;
+
         switch (mood)
         {
             case DroneMood.Normal:

@@ -21,7 +21,7 @@ public class ParticleQualityApplier : MonoBehaviour
                 continue;
             }
 
-            Destroy(qds[i]);
+            DestroyImmediate(qds[i]);
         }
         Debug.Log("Particle Quality Applier is done.");
     }

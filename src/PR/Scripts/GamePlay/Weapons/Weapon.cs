@@ -123,7 +123,7 @@ public class Weapon : Item
             }
             else
             {
-                for (Transform trans = transform; trans.parent != null; trans = trans.parent)
+                for (Transform trans = transform; trans != null; trans = trans.parent)
                 {
                     if (trans.GetComponent<Enemy>() != null)
                     {
@@ -483,7 +483,7 @@ public class Weapon : Item
                 Flicker flick = mProjectile.GetComponent<Flicker>();
                 mProjectile.active = false;
 
-                for (int i = 1; i < flick.mColors.Length; ++i)
+                for (int i = 1; flick != null && i < flick.mColors.Length; ++i)
                 {
                     flick.mColors[i] *= mColor;
                 }
@@ -504,11 +504,11 @@ public class Weapon : Item
 
             mProjectile.active = true;
             MyParticles particles = mProjectile.GetComponent<MyParticles>();
+            mProjectile.active = false;
 
             if (particles != null)
             {
                 ParticleAnimator[] animators = particles.mParticles;
-                mProjectile.active = false;
 
                 for (int i = 0; i < animators.Length; ++i)
                 {
@@ -533,7 +533,7 @@ public class Weapon : Item
 
         if (mShooter != null)
         {
-            mProjectile.GetComponent<BProjectile>().mShooter = mShooter;
+            proj.mShooter = mShooter;
         }
 
         mTimer = ( mPlayerOwned ) ? 0 : mCooldown;
@@ -607,11 +607,11 @@ public class Weapon : Item
 
 		if( turret != null && mType != ProjectileType.Continous )
 		{
-			at_end = mProjectile.GetComponent<BProjectile>().Initiate( turret );
+			at_end = proj.Initiate( turret );
 		}
 		else
 		{
-			at_end = mProjectile.GetComponent<BProjectile>().Initiate( mMuzzlePos );
+			at_end = proj.Initiate( mMuzzlePos );
 		}
 
 		mPool = gameObject.AddComponent<WeaponProjectilePool>();
@@ -625,7 +625,7 @@ public class Weapon : Item
 		mPool.Create( proj, shots, at_end );
 		trans.parent = parent;
 
-		if( found_spawn )
+		if( found_spawn && mMuzzleFlash != null )
 		{
 			mMuzzleFlash.transform.parent = mMuzzle.transform;
 			mMuzzleFlash.transform.localPosition = Vector3.zero;

@@ -53,7 +53,7 @@ public class ProjectileHit : MonoBehaviour {
 				if(mHitOpponentSound != -1)
 					SoundManager.PlayHit(mHitOpponentSound);
 			}
-			if(mHitOtherSound != -1)
+			else if(mHitOtherSound != -1)
 				SoundManager.PlayHit(mHitOtherSound);
 		}
 		mSoundOnExpire = false;

@@ -89,6 +89,7 @@ public class AnimationHandler : MonoBehaviour
 	}
 	
 	private float mStillTimer = 0f;
+	private float mIdleWait = 7f;	// the still spell's wait before a random idle, drawn as the spell begins
 	
 	void Update()
 	{
@@ -192,7 +193,11 @@ public class AnimationHandler : MonoBehaviour
 		{
 			mStillTimer = 0f;
 		}
-		else if(mStillTimer >= Random.Range(7f,30f))
+		else if(pStillTimer == 0f)
+		{
+			mIdleWait = Random.Range(7f,30f);
+		}
+		else if(mStillTimer >= mIdleWait)
 		{
 			mStillTimer = 0f;
 			DoRandomIdle();

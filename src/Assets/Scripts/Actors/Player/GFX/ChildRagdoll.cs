@@ -31,7 +31,7 @@ public class ChildRagdoll : MonoBehaviour
 	
 	void FixedUpdate()
 	{
-		if (mBody.isKinematic && !mPrevKinematic)
+		if (!mBody.isKinematic && mPrevKinematic)
 		{
 			mFlail = 0.5f;															// Get flailing ability for body that has become dead
 		}
