@@ -8,7 +8,7 @@ public class TextureEditorLoader : MonoBehaviour
 
 	#endregion
 
-	new void OnDrawGizmos()
+	void OnDrawGizmos()
 	{
 		if (!mLoadAllTextures)
 		{
