@@ -77,25 +77,25 @@ public class BossRandomAreaMove : BossResource
 			UnityEngine.Debug.Log(Time.frameCount + ": No targets.");
 			return this.mObject.position;
 		}
-		int num = UnityEngine.Random.Range(0, this.mTargets.Length);
-		Vector3 vector = this.mTargets[num].position + Vector3.Scale(this.mTargets[num].lossyScale, new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)));
+		int index = UnityEngine.Random.Range(0, this.mTargets.Length);
+		Vector3 position = this.mTargets[index].position + Vector3.Scale(this.mTargets[index].lossyScale, new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)));
 		if (this.mCheckCollision)
 		{
-			int num2 = 2048;
-			int num3 = 0;
-			while (Physics.CheckSphere(vector, this.mCollisionCheckSize, num2) && num3 < 20)
+			int layerMask = 2048;
+			int tries = 0;
+			while (Physics.CheckSphere(position, this.mCollisionCheckSize, layerMask) && tries < 20)
 			{
-				num = UnityEngine.Random.Range(0, this.mTargets.Length);
-				vector = this.mTargets[num].position + Vector3.Scale(this.mTargets[num].lossyScale, new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)));
-				num3++;
+				index = UnityEngine.Random.Range(0, this.mTargets.Length);
+				position = this.mTargets[index].position + Vector3.Scale(this.mTargets[index].lossyScale, new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)));
+				tries++;
 			}
-			if (num3 >= 20)
+			if (tries >= 20)
 			{
 				UnityEngine.Debug.Log(Time.frameCount + ": Could not find a free target.");
 				return this.mObject.position;
 			}
 		}
-		return vector;
+		return position;
 	}
 
 	public override void ActivateF(float number)
