@@ -22,9 +22,9 @@ public class MoverImproved : MonoBehaviour {
 		mPath[mCurPathTarget].position,
 		mSpeed * Time.fixedDeltaTime);
 		
-		var direction = (mTrans.position - mPath[mCurPathTarget].position).magnitude;
+		var distance = (mTrans.position - mPath[mCurPathTarget].position).magnitude;
 		
-		if (direction >= mPrevDist)
+		if (distance >= mPrevDist)
 		{
 			mTrans.position = mPath[mCurPathTarget].position;
 			mCurPathTarget++;
@@ -33,7 +33,7 @@ public class MoverImproved : MonoBehaviour {
 		}
 		else
 		{
-			mPrevDist = direction;
+			mPrevDist = distance;
 		}
 	}
 }

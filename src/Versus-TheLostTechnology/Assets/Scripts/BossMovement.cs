@@ -35,8 +35,8 @@ public class BossMovement : BossResource
 			return;
 		}
 		this.mTrans.position = Vector3.MoveTowards(this.mTrans.position, this.mLists[this.mCurrentList].mPoints[this.mCurPathTarget].position, this.mSpeed * Time.deltaTime);
-		float magnitude = (this.mTrans.position - this.mLists[this.mCurrentList].mPoints[this.mCurPathTarget].position).magnitude;
-		if (magnitude >= this.mPrevDist)
+		float distance = (this.mTrans.position - this.mLists[this.mCurrentList].mPoints[this.mCurPathTarget].position).magnitude;
+		if (distance >= this.mPrevDist)
 		{
 			this.mTrans.position = this.mLists[this.mCurrentList].mPoints[this.mCurPathTarget].position;
 			this.mCurPathTarget++;
@@ -45,7 +45,7 @@ public class BossMovement : BossResource
 		}
 		else
 		{
-			this.mPrevDist = magnitude;
+			this.mPrevDist = distance;
 		}
 	}
 
