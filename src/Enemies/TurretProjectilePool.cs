@@ -64,11 +64,11 @@ public class TurretProjectilePool : MonoBehaviour {
 		mPool[mNext].transform.position = pos;
 		mPool[mNext].transform.rotation = rot;
 		
-		var vec = mPool[mNext].transform.forward;
+		var forward = mPool[mNext].transform.forward;
 		mNext++;
 		mNext %= mSize;
 		
-		mMFTrans.position = pos + vec;
+		mMFTrans.position = pos + forward;
 		mMFTrans.rotation = rot;
 		mMuzzleFlash.Emit();
 	}
