@@ -54,13 +54,13 @@ public class ZBitHandler : MonoBehaviour
 		mPositions.Add(pos);
 	}
 	
-	static void CreateLayer (AnimationCurve curve, float right, float z, int layer, int layerMask, float room, float variation, float scale)
+	static void CreateLayer (AnimationCurve curve, float right, float z, int layer, int objectLayer, float room, float variation, float scale)
 	{
 		Vector3 posi = new Vector3(Local.mLeftOffset, 0, z);
 			
 		while (posi.x < right)
 		{
-			var obj = (Instantiate((layer == 1 ? Local.mLayer1Towers[GenerationTable.GetSeedInt() % Local.mLayer1Towers.Length] : 
+			var tower = (Instantiate((layer == 1 ? Local.mLayer1Towers[GenerationTable.GetSeedInt() % Local.mLayer1Towers.Length] : 
 				layer == 2 ? Local.mLayer2Towers[GenerationTable.GetSeedInt() % Local.mLayer2Towers.Length] : Local.mLayer3Towers[GenerationTable.GetSeedInt() % Local.mLayer3Towers.Length]), 
 				posi + Vector3.right * ((GenerationTable.GetSeedInt() % 100) / 100f) * variation, 
 				layer != 2 ? 
@@ -68,9 +68,9 @@ public class ZBitHandler : MonoBehaviour
 				: Quaternion.identity) as GameObject).transform;
 				
 				
-			obj.localScale *= scale;
-			obj.parent = GenerationTable.Root;
-			obj.gameObject.layer = layerMask;
+			tower.localScale *= scale;
+			tower.parent = GenerationTable.Root;
+			tower.gameObject.layer = objectLayer;
 			
 			posi.x += room;
 			
@@ -80,7 +80,7 @@ public class ZBitHandler : MonoBehaviour
 				layer == 2 ? Local.mLayer2RandomY * rand : Local.mLayer3RandomY * rand);
 			
 			
-			ZBitInterestSystem.Register(obj);
+			ZBitInterestSystem.Register(tower);
 		}
 	}
 	
@@ -88,32 +88,32 @@ public class ZBitHandler : MonoBehaviour
 	{
 		mHCurve = new AnimationCurve();
 		
-		float f = 0;
+		float right = 0;
 		
 		for (int i = 0; i < mPositions.Count; i++)
 		{
 			mHCurve.AddKey(mPositions[i].position.x, mPositions[i].position.y);
 			
-			if (mPositions[i].position.x > f)
-				f = mPositions[i].position.x;
+			if (mPositions[i].position.x > right)
+				right = mPositions[i].position.x;
 		}
 		
 		ZBitInterestSystem.PrepareForNew();
 		
 		if (Local == null) return;
 		
-		f += Local.mRightOffset;
+		right += Local.mRightOffset;
 		if (Local.mUseLayer1)
 		{
-			CreateLayer (mHCurve, f, Local.mLayer1, 1, LayerMask.NameToLayer("Z-Tower 1"), Local.mTowerSpace1, Local.mTowerSpace1 * Local.mSpaceVariation, Local.mLayer1Scale);
+			CreateLayer (mHCurve, right, Local.mLayer1, 1, LayerMask.NameToLayer("Z-Tower 1"), Local.mTowerSpace1, Local.mTowerSpace1 * Local.mSpaceVariation, Local.mLayer1Scale);
 		}
 		if (Local.mUseLayer2)
 		{
-			CreateLayer (mHCurve, f, Local.mLayer2, 2, LayerMask.NameToLayer("Z-Tower 1"), Local.mTowerSpace2, Local.mTowerSpace2 * Local.mSpaceVariation, Local.mLayer2Scale);
+			CreateLayer (mHCurve, right, Local.mLayer2, 2, LayerMask.NameToLayer("Z-Tower 1"), Local.mTowerSpace2, Local.mTowerSpace2 * Local.mSpaceVariation, Local.mLayer2Scale);
 		}
 		if (Local.mUseLayer3)
 		{
-			CreateLayer (mHCurve, f, Local.mLayer3, 3, LayerMask.NameToLayer("Z-Tower 1"), Local.mTowerSpace3, Local.mTowerSpace3 * Local.mSpaceVariation, Local.mLayer3Scale);
+			CreateLayer (mHCurve, right, Local.mLayer3, 3, LayerMask.NameToLayer("Z-Tower 1"), Local.mTowerSpace3, Local.mTowerSpace3 * Local.mSpaceVariation, Local.mLayer3Scale);
 		}
 	}
 }
