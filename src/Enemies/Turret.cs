@@ -53,17 +53,17 @@ public class Turret : Enemy
 		mHP = EnemyManager.TurretHP;
 		mCurHP = mHP;
 		
-		EnemyDeathEffect[] loc = new EnemyDeathEffect[mDeathEffects.Length];
+		EnemyDeathEffect[] deathEffects = new EnemyDeathEffect[mDeathEffects.Length];
 		
 		for (int i = 0; i < mDeathEffects.Length; i++)
 		{
-			loc[i] = (Instantiate(mDeathEffects[i].gameObject, 
+			deathEffects[i] = (Instantiate(mDeathEffects[i].gameObject, 
 			                    mTrans.position, Quaternion.identity) as GameObject)
 								.GetComponent<EnemyDeathEffect>();
-			loc[i].transform.parent = mTrans;
+			deathEffects[i].transform.parent = mTrans;
 			
 		}
-		mDeathEffects = loc;
+		mDeathEffects = deathEffects;
 		mRagdoll.Deactivate();
 		
 		mGunGFXGO = mGunGFX.gameObject;
