@@ -15,8 +15,7 @@ public class AsyncGameLoad : MonoBehaviour
 
 	private IEnumerator Start()
 	{
-		AsyncOperation async = Application.LoadLevelAdditiveAsync("LTTGame");
-		yield return async;
+		yield return Application.LoadLevelAdditiveAsync("LTTGame");
 		StateManager.GameLoadComplete(GameObject.FindWithTag("GameMain"));
 		StateManager.UnloadAndClean();
 		AsyncGameLoad.mIsDone = true;
