@@ -10,7 +10,7 @@ public class GlobalAccess : MonoBehaviour
 
     // level control
     private static string mLevelName = string.Empty;
-    static float mFixedTime;
+    static float mTimeScale;
     private static bool mNewLevel = true;
     public static bool Pause;
     static LevelDifficulties mLevelDifficulty;
@@ -23,7 +23,7 @@ public class GlobalAccess : MonoBehaviour
     static float mRightKey = -1f;
 
     static int mJSHorizontal = -1;
-    static int mJSDerp = -1;
+    static int mJSLeft = -1;
 
     // layer stuff
     static bool mLowQuality;
@@ -41,14 +41,14 @@ public class GlobalAccess : MonoBehaviour
         if (!Pause && pause)
         {
             FixedDeltaTime = Time.deltaTime;
-            mFixedTime = Time.timeScale;
+            mTimeScale = Time.timeScale;
             Time.timeScale = 0f;
             Pause = true;
         }
 
         if (Pause && !pause)
         {
-            Time.timeScale = mFixedTime;
+            Time.timeScale = mTimeScale;
             Pause = false;
         }
     }
@@ -151,16 +151,16 @@ public class GlobalAccess : MonoBehaviour
     {
         get
         {
-            if (mJSDerp == -1)
+            if (mJSLeft == -1)
             {
-                mJSDerp = PlayerPrefs.GetInt("mJSDerp", 1);
+                mJSLeft = PlayerPrefs.GetInt("mJSDerp", 1);
             }
-            return mJSDerp == 1;
+            return mJSLeft == 1;
         }
         set
         {
-            mJSDerp = (value ? 1 : 0);
-            PlayerPrefs.SetInt("mJSDerp", mJSDerp);
+            mJSLeft = (value ? 1 : 0);
+            PlayerPrefs.SetInt("mJSDerp", mJSLeft);
         }
     }
 
