@@ -100,10 +100,10 @@ public class FlowManager : MonoBehaviour {
 	}
 	
 	static void AddEvents(FlowPosition pos) {
-		int a = Progression.Level;
-		float f = Progression.ExpToLevelRatio;
+		int level = Progression.Level;
+		float expRatio = Progression.ExpToLevelRatio;
 		for(int i = 0; i < mEvents.Length; ++i) {
-			if (mEvents[i].CheckConditions(pos, a, f, i)) {
+			if (mEvents[i].CheckConditions(pos, level, expRatio, i)) {
 				mQueue.Add(mEvents[i]);
 			}
 		}
