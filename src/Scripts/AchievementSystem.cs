@@ -22,7 +22,7 @@ public class AchievementSystem : MonoBehaviour {
 		
 		Register(Achievements.FirstSteps);
 		//no deaths
-		if((int)GlobalAccess.LevelDifficulty == 0) {
+		if(GlobalAccess.LevelDifficulty == LevelDifficulties.Easy) {
 			if(deaths == 0) {
 				Register(Achievements.Survivor);
 				Register(Achievements.CloseEnough);
@@ -62,7 +62,7 @@ public class AchievementSystem : MonoBehaviour {
 		if(Get("AchievedCredits") >= 1000000)
 			Register(Achievements.Greedy);
 		//playing easy
-		if((int)GlobalAccess.LevelDifficulty == 0)
+		if(GlobalAccess.LevelDifficulty == LevelDifficulties.Easy)
 			Register(Achievements.JustCheckingItOut);
 		//playing hard
 		if(GlobalAccess.LevelDifficulty == LevelDifficulties.Hard)
