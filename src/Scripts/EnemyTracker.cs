@@ -135,9 +135,9 @@ public class EnemyTracker : MonoBehaviour {
 			
 			// Is it in the Vector zone?
 			float newx = mEnemies[i].transform.position.x - point.x;
-			bool left = Mathf.Sign(newx) == Mathf.Sign(xDirAndMag);
+			bool inDirection = Mathf.Sign(newx) == Mathf.Sign(xDirAndMag);
 			bool near = Mathf.Abs(newx) <= Mathf.Abs(xDirAndMag);
-			if (left && near) {
+			if (inDirection && near) {
 				list = AddTransToArray(mEnemies[i].transform, list);
 			}
 		}
@@ -150,9 +150,9 @@ public class EnemyTracker : MonoBehaviour {
 			
 			// Is it in the Vector zone?
 			float newx = mWeakpoints[i].transform.position.x - point.x;
-			bool left = Mathf.Sign(newx) == Mathf.Sign(xDirAndMag);
+			bool inDirection = Mathf.Sign(newx) == Mathf.Sign(xDirAndMag);
 			bool near = Mathf.Abs(newx) <= Mathf.Abs(xDirAndMag);
-			if (left && near) {
+			if (inDirection && near) {
 				list = AddTransToArray(mWeakpoints[i].transform, list);
 			}
 		}		
@@ -160,14 +160,14 @@ public class EnemyTracker : MonoBehaviour {
 		return list;
 	}
 	
-	static Transform[] AddTransToArray(Transform neo, Transform[] oldo) {
-		Transform[] newObj = new Transform[oldo.Length + 1];
-		for(int i = 0; i < oldo.Length; ++i) {
-			newObj[i] = oldo[i];	
+	static Transform[] AddTransToArray(Transform trans, Transform[] array) {
+		Transform[] newObj = new Transform[array.Length + 1];
+		for(int i = 0; i < array.Length; ++i) {
+			newObj[i] = array[i];	
 		}
-		newObj[newObj.Length - 1] = neo;
-		oldo = newObj;
-		return oldo;
+		newObj[newObj.Length - 1] = trans;
+		array = newObj;
+		return array;
 	}
 	
 	public static bool KilledAll() {
