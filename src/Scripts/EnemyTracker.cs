@@ -24,12 +24,10 @@ public class EnemyTracker : MonoBehaviour {
 		mWeakpointList.Clear();
 	}
 	public static Transform GetEnemy(Vector3 point, float range, bool includeTurrets) {
-		Enemy[] enemies = new Enemy[]{};
-		return GetEnemy(point, range, includeTurrets, enemies);
+		return GetEnemy(point, range, includeTurrets, new Enemy[]{});
 	}
 	public static Transform GetEnemy(Vector3 point, float range, bool includeTurrets, Enemy ignore) {
-		Enemy[] enemies = new Enemy[1]{ignore};
-		return GetEnemy(point, range, includeTurrets, enemies);
+		return GetEnemy(point, range, includeTurrets, new Enemy[1]{ignore});
 	}
 	public static Transform GetEnemy(Vector3 point, float range, bool includeTurrets, Enemy[] ignore) {
 		// Null. Maybe it hasn't Register?

@@ -22,8 +22,7 @@ public class Spring : MonoBehaviour
 		Vector2 deltav = (Vector2)delta;
 		float deltaMagnitude = deltav.magnitude;
 		deltav.Normalize ();
-		float dot = deltaMagnitude;
-		deltav = deltav * dot * mSpringConstant;
+		deltav = deltav * deltaMagnitude * mSpringConstant;
 		mBody.AddForce(-deltav);
 		
 		if(!mAnchor.isKinematic)

@@ -15,8 +15,7 @@ public class KSTextInput : KSButton {
 		mMesh = (Object.Instantiate(textMesh) as GameObject).GetComponent<TextMesh>();
 		mMesh.transform.parent = base.transform;
 		mMesh.transform.localPosition += Vector3.back * 0.01F;
-		Transform meshTrans = mMesh.transform;
-		meshTrans.position = new Vector3(KSGUI.StartPoint.x + mRect.x / Screen.width * KSGUI.TotalScreen.x, KSGUI.StartPoint.y + mRect.y / Screen.height * KSGUI.TotalScreen.y, 0);
+		mMesh.transform.position = new Vector3(KSGUI.StartPoint.x + mRect.x / Screen.width * KSGUI.TotalScreen.x, KSGUI.StartPoint.y + mRect.y / Screen.height * KSGUI.TotalScreen.y, 0);
 		SetText(mText);
 	}
 	
