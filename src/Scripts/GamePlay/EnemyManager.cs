@@ -223,10 +223,10 @@ public class EnemyManager : MonoBehaviour
 
 	void CreateEnemy(Transform slotTrans, Transform slotParent, Transform[] slotPath, Enemy slotOverride, float seedOffset, bool ground = false)
 	{
-		float flyNum = ((GenerationTable.GetSeedInt() * 0.73f) * (seedOffset)) % ((ground ? mChosenEnemies.TotalGroundRatio: mChosenEnemies.TotalFlyRatio));
+		float ratioPick = ((GenerationTable.GetSeedInt() * 0.73f) * (seedOffset)) % ((ground ? mChosenEnemies.TotalGroundRatio: mChosenEnemies.TotalFlyRatio));
 		int currentIndex = -1;
 		float currentWalk = 0;
-		while((currentWalk < flyNum && currentIndex < (ground ? mChosenEnemies.mGroundRatios: mChosenEnemies.mFlyRatios).Length))
+		while((currentWalk < ratioPick && currentIndex < (ground ? mChosenEnemies.mGroundRatios: mChosenEnemies.mFlyRatios).Length))
 		{
 			currentIndex++;
 			currentWalk += (ground ? mChosenEnemies.mGroundRatios : mChosenEnemies.mFlyRatios)[currentIndex];

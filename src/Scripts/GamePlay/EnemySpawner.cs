@@ -93,17 +93,17 @@ public class EnemySpawner : MonoBehaviour
 			return;
 		}
 
-		int spaceLeft = 0;
+		int aliveCount = 0;
 		for(int i = 0; i < mEnemyPrefabs.Length; i++)
 		{
 			for(int j = 0; j < mMaxNumber; j++)
 			{
 				if(mSwarm[i,j].mCurHP > 0)
-					spaceLeft++;
+					aliveCount++;
 			}
 		}
 
-		int toSpawnAmount = Mathf.Min(mMaxNumber - spaceLeft, Random.Range(mMinSpawnAmount, mMaxSpawnAmount + 1));
+		int toSpawnAmount = Mathf.Min(mMaxNumber - aliveCount, Random.Range(mMinSpawnAmount, mMaxSpawnAmount + 1));
 
 		int toSpawnEnemy = 0;
 		for(int curToSpawn = 0; curToSpawn < toSpawnAmount; curToSpawn++)
@@ -124,7 +124,7 @@ public class EnemySpawner : MonoBehaviour
 				toSpawnEnemy = 0;
 			}
 				
-			CreateType( toSpawnEnemy, spawn + Vector3.up * spaceLeft + Vector3.right * Random.Range(-1f, 1f));
+			CreateType( toSpawnEnemy, spawn + Vector3.up * aliveCount + Vector3.right * Random.Range(-1f, 1f));
 		}
 		mSpawnTimer = mSpawnSpeed;
 	}

@@ -51,7 +51,7 @@ public class SpawnerVaryingIntensity : EnemySpawner
 		mSpawnCurve = new AnimationCurve();
 		
 		float stretch = mIntensities[chose].mStretchLength * GlobalAccess.WinX;
-		float tmp;
+		float peakX;
 		int peakCount = GenerationTable.GetSeedInt() % (mIntensities[chose].mMaxPeaks - mIntensities[chose].mMinPeaks + 1);
 		peakCount += mIntensities[chose].mMinPeaks;
 
@@ -62,26 +62,26 @@ public class SpawnerVaryingIntensity : EnemySpawner
 
 		for(int i = 0; i < peakCount;  i++)
 		{
-			tmp = (GenerationTable.GetSeedInt() * 37) % Mathf.CeilToInt(GlobalAccess.WinX);
+			peakX = (GenerationTable.GetSeedInt() * 37) % Mathf.CeilToInt(GlobalAccess.WinX);
 
-			if(mSpawnCurve.Evaluate(tmp - stretch) > 0)
+			if(mSpawnCurve.Evaluate(peakX - stretch) > 0)
 			{
-				mSpawnCurve.AddKey(tmp - stretch, Mathf.Min(mSpawnCurve.Evaluate(tmp - stretch), mIntensity.Evaluate( 5 )));
+				mSpawnCurve.AddKey(peakX - stretch, Mathf.Min(mSpawnCurve.Evaluate(peakX - stretch), mIntensity.Evaluate( 5 )));
 			}
 			else
 			{
-				mSpawnCurve.AddKey(tmp - stretch, 0);
+				mSpawnCurve.AddKey(peakX - stretch, 0);
 			}
 			
-			if(mSpawnCurve.Evaluate(tmp + stretch) > 0)
+			if(mSpawnCurve.Evaluate(peakX + stretch) > 0)
 			{
-				mSpawnCurve.AddKey(tmp + stretch, Mathf.Min(mSpawnCurve.Evaluate(tmp + stretch), mIntensity.Evaluate( 5 )));
+				mSpawnCurve.AddKey(peakX + stretch, Mathf.Min(mSpawnCurve.Evaluate(peakX + stretch), mIntensity.Evaluate( 5 )));
 			}
 			else
 			{
-				mSpawnCurve.AddKey(tmp + stretch, 0);
+				mSpawnCurve.AddKey(peakX + stretch, 0);
 			}
-			mSpawnCurve.AddKey(tmp, Mathf.Min(mSpawnCurve.Evaluate( tmp ) + mIntensity.Evaluate( mIntensities[chose].mPeakIntensity ), mIntensity.Evaluate( 5 )));
+			mSpawnCurve.AddKey(peakX, Mathf.Min(mSpawnCurve.Evaluate( peakX ) + mIntensity.Evaluate( mIntensities[chose].mPeakIntensity ), mIntensity.Evaluate( 5 )));
 		}
 
 		Keyframe key;

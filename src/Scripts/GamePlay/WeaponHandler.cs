@@ -41,7 +41,7 @@ public class WeaponHandler : MonoBehaviour
 
 	private void PrepareWeapons()
 	{
-		WeaponDifficulty dis = (GlobalAccess.LevelDifficulty == LevelDifficulties.Easy ? WeaponDifficulty.Easy : WeaponDifficulty.Hard);
+		WeaponDifficulty difficulty = (GlobalAccess.LevelDifficulty == LevelDifficulties.Easy ? WeaponDifficulty.Easy : WeaponDifficulty.Hard);
 
 
 
@@ -55,7 +55,7 @@ public class WeaponHandler : MonoBehaviour
 			{
 				if(mWeaponLists[i].mWeapons[j].mRevealLevel <= mLevel)
 				{
-					if(mWeaponLists[i].mWeapons[j].mDifficulty == dis || mWeaponLists[i].mWeapons[j].mDifficulty == WeaponDifficulty.All)
+					if(mWeaponLists[i].mWeapons[j].mDifficulty == difficulty || mWeaponLists[i].mWeapons[j].mDifficulty == WeaponDifficulty.All)
 					{
 						weaps.Add(mWeaponLists[i].mWeapons[j]);
 					}
