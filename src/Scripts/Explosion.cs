@@ -35,9 +35,9 @@ public class Explosion : MonoBehaviour {
 			mEmitters[i].mEmitter.emit = false;
 			
 			// Make sure the particle animator does not destroy the emitter
-			ParticleAnimator tmp = mEmitters[i].mEmitter.GetComponent<ParticleAnimator>();
-			if (tmp != null) {
-				tmp.autodestruct = false;
+			ParticleAnimator animator = mEmitters[i].mEmitter.GetComponent<ParticleAnimator>();
+			if (animator != null) {
+				animator.autodestruct = false;
 			}
 			
 			// Find lifetime

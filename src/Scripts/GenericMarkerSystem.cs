@@ -18,11 +18,11 @@ public class GenericMarker : MonoBehaviour {
 				return;
 			}
 			else {
-				Transform i = transform.parent;
-				while(i.parent != null) {
-					i = i.parent;
+				Transform root = transform.parent;
+				while(root.parent != null) {
+					root = root.parent;
 				}
-				mPiece = i.GetComponentInChildren<Piece>();
+				mPiece = root.GetComponentInChildren<Piece>();
 			}
 		}
 	}

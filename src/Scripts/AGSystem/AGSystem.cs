@@ -56,8 +56,8 @@ public class AGSystem : MonoBehaviour
 		
 		Vector3 delta = mJoints[mJoints.Length-1].position - mJoints[0].position;
 		float magnitude = delta.magnitude;
-		float tail = magnitude / (mJoints.Length - 1);
-		float a = mBoneLength * (1.0f - (magnitude / mMaxLength));
+		float spacing = magnitude / (mJoints.Length - 1);
+		float offset = mBoneLength * (1.0f - (magnitude / mMaxLength));
 		
 		
 		delta.Normalize();
@@ -65,8 +65,8 @@ public class AGSystem : MonoBehaviour
 		Vector3 up = Vector3.Cross(delta, Vector3.back);
 		for( int i = 1; i< mJoints.Length - 1; i++)
 		{
-			mJoints[i].position = mJoints[0].position + tail * i * delta;
-			mJoints[i].position += up * a * ((i % 2)==1 ? 1 : -1);
+			mJoints[i].position = mJoints[0].position + spacing * i * delta;
+			mJoints[i].position += up * offset * ((i % 2)==1 ? 1 : -1);
 		}
 	}
 	
