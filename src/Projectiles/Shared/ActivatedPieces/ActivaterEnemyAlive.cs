@@ -30,22 +30,22 @@ public class ActivaterEnemyAlive : ActivaterDual {
 	}
 	
 	private void LockUpdate() {
-		bool allDead = false;
+		bool anyAlive = false;
 		for(int i = 0; i < mEnemies.Count; ++i) {
 			if(mEnemies[i].active) {
-				allDead = true;
+				anyAlive = true;
 				break;
 			}
 		}
 		if(mPiece != null && mPiece[0] != null 
-		&& mPiece[0].IsActive && !allDead) {
+		&& mPiece[0].IsActive && !anyAlive) {
 			Deactivate();
 			if(mDisableOnDeactivate)
 				DisableCollider();
 		}
 		
 		else if(mPiece != null && mPiece[0] != null 
-		&& !mPiece[0].IsActive && allDead) {
+		&& !mPiece[0].IsActive && anyAlive) {
 			Activate();
 			if(mDisableOnActivate)
 				DisableCollider();
