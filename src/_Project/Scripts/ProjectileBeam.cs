@@ -196,13 +196,13 @@ public class ProjectileBeam : BProjectile {
 		
 		GameObject hitGo = null;
 		
-		int[] layersToIgnore = new int[ mEnemyProjectile ? 4 : 5 ];
-		layersToIgnore[ 0 ] = GlobalAccess.DefaultLayer;
-		layersToIgnore[ 1 ] = mEnemyProjectile ? GlobalAccess.PlayerLayer : GlobalAccess.EnemyLayer;
-		layersToIgnore[ 2 ] = GlobalAccess.LethalLayer;
-		layersToIgnore[ 3 ] = GlobalAccess.LethalLayer;
+		int[] blockingLayers = new int[ mEnemyProjectile ? 4 : 5 ];
+		blockingLayers[ 0 ] = GlobalAccess.DefaultLayer;
+		blockingLayers[ 1 ] = mEnemyProjectile ? GlobalAccess.PlayerLayer : GlobalAccess.EnemyLayer;
+		blockingLayers[ 2 ] = GlobalAccess.LethalLayer;
+		blockingLayers[ 3 ] = GlobalAccess.LethalLayer;
 		if( !mEnemyProjectile ) {
-			layersToIgnore[ 4 ] = GlobalAccess.EnemyFollowLayer;
+			blockingLayers[ 4 ] = GlobalAccess.EnemyFollowLayer;
 		}
 		
 		if( hitGo == null ) {
@@ -212,8 +212,8 @@ public class ProjectileBeam : BProjectile {
 				maxLength = mMaxLength + 1f;
 				for( int iHit = 0; iHit < hits.Length; iHit++ ) {
 					shouldIgnore = true;
-					for( int i = 0; i < layersToIgnore.Length; i++ ) {
-						if( hits[ iHit ].collider.gameObject.layer == layersToIgnore[ i ] &&
+					for( int i = 0; i < blockingLayers.Length; i++ ) {
+						if( hits[ iHit ].collider.gameObject.layer == blockingLayers[ i ] &&
 							!hits[ iHit ].collider.isTrigger ) {
 							shouldIgnore = false;
 							break;
