@@ -138,7 +138,7 @@ public class Weapon : Item
             }
         }
 
-		if( !mPlayerOwned && (int) GlobalAccess.LevelDifficulty == (int)LevelDifficulties.Moderate && !StateManager.IsBoss ) mCooldown *= 2;
+		if( !mPlayerOwned && GlobalAccess.LevelDifficulty == LevelDifficulties.Moderate && !StateManager.IsBoss ) mCooldown *= 2;
 
 
 		mLayer = ( mPlayerOwned ) ? GlobalAccess.PlayerProjectileLayer : GlobalAccess.EnemyProjectileLayer;
