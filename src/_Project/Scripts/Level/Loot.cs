@@ -320,11 +320,11 @@ public class LootTableGroup
 
 	public int GetLoot(float modifier)
 	{
-		int var = Random.Range(1, mTotalRatio + 1);
-		var = Mathf.Clamp(var + Mathf.CeilToInt(modifier * mBalancer), 0, mTotalRatio);
+		int roll = Random.Range(1, mTotalRatio + 1);
+		roll = Mathf.Clamp(roll + Mathf.CeilToInt(modifier * mBalancer), 0, mTotalRatio);
 		int index = -1;
 		int sum = 0;
-		while (sum < var && index < mLoot.Length)
+		while (sum < roll && index < mLoot.Length)
 		{
 			index++;
 			sum += mRatios[index];
