@@ -36,7 +36,6 @@ public class Descriptions : MonoBehaviour {
 				}
 				break;
 		}
-		string ret = "Help! I'm trapped in a weapon factory! Send rescue! The message on this <model> is my only hope!";
-		return ret.Replace( "<model>", objName );
+		return "Help! I'm trapped in a weapon factory! Send rescue! The message on this <model> is my only hope!".Replace( "<model>", objName );
 	}
 }
