@@ -61,7 +61,7 @@ public class BoostManager : MonoBehaviour
 			if (mBoosts[i] > 0)
 			{
 				//Exp boosters do not get used on boss stages
-				if (i == 1 && (Progression.ReadyForBoss || Progression.Level == 20 || GUIAccess.WasBoss)) continue;
+				if (i == 1 && (Progression.ReadyForBoss || Progression.Level == Progression.LevelCap || GUIAccess.WasBoss)) continue;
 
 				mBoosts[i]--;
 				if (mBoosts[i] < 0) mBoosts[i] = 0;
