@@ -4,7 +4,7 @@ public class DynamicInterestObject : MonoBehaviour {
 	
 	Transform mTrans;
 	public GameObject mParent;
-	Transform mTemp;
+	Transform mPiece;
 	private GameObject[] mKids;
     private Enemy mEnemy;
 	
@@ -54,10 +54,10 @@ public class DynamicInterestObject : MonoBehaviour {
             }
             return;
         }
-		mTemp = InterestSystem.GetPiece(mTrans.position.x);
+		mPiece = InterestSystem.GetPiece(mTrans.position.x);
 		
-		if(mTemp != mTrans.parent && mTemp != null){
-			mTrans.parent = mTemp;
+		if(mPiece != mTrans.parent && mPiece != null){
+			mTrans.parent = mPiece;
 			mParent = mTrans.parent.gameObject;
 		}
 		
