@@ -748,8 +748,7 @@ public class EZGUIController : MonoBehaviour
 	//I found that this can be invoked by statics. which is nice. /I DID IT WRONG I am AN IDIOT
 	bool OnlyWhitespace(string subject)
 	{
-		string a = subject.Trim(); //proper implementation because I need to
-		if(a==string.Empty)
+		if(subject.Trim()==string.Empty) //proper implementation because I need to
 		{
 			return true;
 		}
