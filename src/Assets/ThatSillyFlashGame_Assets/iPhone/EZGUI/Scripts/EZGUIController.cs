@@ -562,8 +562,8 @@ public class EZGUIController : MonoBehaviour
 				lastCharOne=add;
 				continue;
 				}else{
-				string add = getFollowUpChars(lastCharOne);
-				char addone = add[UnityEngine.Random.Range(0,add.Length)];
+				string followUps = getFollowUpChars(lastCharOne);
+				char addone = followUps[UnityEngine.Random.Range(0,followUps.Length)];
 				newChars[i]=addone;
 				lastCharTwo=lastCharOne;
 				lastCharOne=addone;
