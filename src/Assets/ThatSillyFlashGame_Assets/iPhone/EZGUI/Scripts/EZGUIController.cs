@@ -562,8 +562,8 @@ public class EZGUIController : MonoBehaviour
 				lastCharOne=add;
 				continue;
 				}else{
-				string add = getFollowUpChars(lastCharOne);
-				char addone = add[UnityEngine.Random.Range(0,add.Length)];
+				string followUps = getFollowUpChars(lastCharOne);
+				char addone = followUps[UnityEngine.Random.Range(0,followUps.Length)];
 				newChars[i]=addone;
 				lastCharTwo=lastCharOne;
 				lastCharOne=addone;
@@ -748,8 +748,7 @@ public class EZGUIController : MonoBehaviour
 	//I found that this can be invoked by statics. which is nice. /I DID IT WRONG I am AN IDIOT
 	bool OnlyWhitespace(string subject)
 	{
-		string a = subject.Trim(); //proper implementation because I need to
-		if(a==string.Empty)
+		if(subject.Trim()==string.Empty) //proper implementation because I need to
 		{
 			return true;
 		}
