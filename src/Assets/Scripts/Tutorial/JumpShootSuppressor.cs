@@ -38,11 +38,10 @@ public class JumpShootSuppressor : MonoBehaviour {
 				buh = buh.FindChild("mesh_jump_button");
 				if(buh != null)
 				{
-					GameObject hihi = buh.gameObject;
 					Vector3 scaleScale = Vector3.up;
 					scaleScale.z = 1;
 					scaleScale = scaleScale*5;
-					PunchScale.Do(hihi, scaleScale, 3, 0.1f, null, null);
+					PunchScale.Do(buh.gameObject, scaleScale, 3, 0.1f, null, null);
 				}
 			}
 		}
@@ -62,11 +61,10 @@ public class JumpShootSuppressor : MonoBehaviour {
 				buh = buh.FindChild("mesh_shoot_button");
 				if(buh != null)
 				{
-					GameObject hihi = buh.gameObject;
 					Vector3 scaleScale = Vector3.up;
 					scaleScale.z = 1;
 					scaleScale = scaleScale*5;
-					PunchScale.Do(hihi, scaleScale, 3, 0.1f, null, null);
+					PunchScale.Do(buh.gameObject, scaleScale, 3, 0.1f, null, null);
 				}
 			}
 		}

@@ -610,8 +610,7 @@ public class NeoShopController : MonoBehaviour
 		{
 			GameObject.Destroy(Local.mBuyPreview);
 		}
-		GameObject n = selected.GetItemDisplay();
-		Local.mBuyPreview = GameObject.Instantiate(n, Local.mBuyPreviewPos.position, selected.GetStartRot()) as GameObject;
+		Local.mBuyPreview = GameObject.Instantiate(selected.GetItemDisplay(), Local.mBuyPreviewPos.position, selected.GetStartRot()) as GameObject;
 		Local.mBuyPreview.transform.parent = Local.mBuyPreviewPos;
 		Local.mBuyPreview.transform.localScale = Local.mBuyPreview.transform.localScale * 2.0f;
 	}
@@ -1327,15 +1326,15 @@ public class NeoShopController : MonoBehaviour
 
     public static IComparer sortWeapons()
     {
-        return (IComparer)new sortWeaponsHelper();
+        return new sortWeaponsHelper();
     }
     public static IComparer sortArmors()
     {
-        return (IComparer)new sortArmorsHelper();
+        return new sortArmorsHelper();
     }
     public static IComparer sortItems()
     {
-        return (IComparer)new sortItemsHelper();
+        return new sortItemsHelper();
     }
 
     public static void SetLayerRecursively(GameObject go, int layer)

@@ -55,8 +55,7 @@ public class ControlsConfigController : MonoBehaviour
             //this is for migration from old-style controls
             //if it is 2 or less, use the small controls, otherwise use the large ones
             //this will be fixed up in game if you're not actually playing on an ipad
-            int SOMETHING_ELSE = 7;
-            currentConfig.large = PlayerPrefs.GetInt("PhoneControls", SOMETHING_ELSE) > 2;
+            currentConfig.large = PlayerPrefs.GetInt("PhoneControls", 7) > 2;
 
             if (currentConfig.large)
                 currentConfig.Copy(phoneConfig);
