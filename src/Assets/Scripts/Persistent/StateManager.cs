@@ -93,19 +93,19 @@ public class StateManager : MonoBehaviour {
 		
 		// Extract list from Game
 		if (Game != null) {
-			Transform[] temp = Game.GetComponentsInChildren<Transform>();
-			mGame = new GameObject[temp.Length];
+			Transform[] gameTransforms = Game.GetComponentsInChildren<Transform>();
+			mGame = new GameObject[gameTransforms.Length];
 			for (int i = 0; i < mGame.Length; i++) {
-				mGame[i] = temp[i].gameObject;
+				mGame[i] = gameTransforms[i].gameObject;
 			}
 		}
 		
 		// Extract list from Menu
 		
-		Transform[] temp2 = Menu.GetComponentsInChildren<Transform>();
-		mMenu = new GameObject[temp2.Length];
+		Transform[] menuTransforms = Menu.GetComponentsInChildren<Transform>();
+		mMenu = new GameObject[menuTransforms.Length];
 		for (int i = 0; i < mMenu.Length; i++) {
-			mMenu[i] = temp2[i].gameObject;
+			mMenu[i] = menuTransforms[i].gameObject;
 		}
 		mInitiated = false;
 		// Start in Menu State
@@ -139,10 +139,10 @@ public class StateManager : MonoBehaviour {
 		game.SetActiveRecursively(true);
 		
 		// Extract list from Game
-		Transform[] temp = game.GetComponentsInChildren<Transform>();
-		mGame = new GameObject[temp.Length];
+		Transform[] gameTransforms = game.GetComponentsInChildren<Transform>();
+		mGame = new GameObject[gameTransforms.Length];
 		for (int i = 0; i < mGame.Length; i++) {
-			mGame[i] = temp[i].gameObject;
+			mGame[i] = gameTransforms[i].gameObject;
 		}
 		
 		SetState(1, false);

@@ -32,16 +32,16 @@ public class JumpShootSuppressor : MonoBehaviour {
 		if(Local != null && !JumpButtonEnabled){
 			Local.JumpButton.SetActiveRecursively(true);
 			
-			Transform buh = Local.JumpButton.transform.FindChild("JumpButtonCollider");
-			if(buh != null)
+			Transform child = Local.JumpButton.transform.FindChild("JumpButtonCollider");
+			if(child != null)
 			{
-				buh = buh.FindChild("mesh_jump_button");
-				if(buh != null)
+				child = child.FindChild("mesh_jump_button");
+				if(child != null)
 				{
-					Vector3 scaleScale = Vector3.up;
-					scaleScale.z = 1;
-					scaleScale = scaleScale*5;
-					PunchScale.Do(buh.gameObject, scaleScale, 3, 0.1f, null, null);
+					Vector3 punchMagnitude = Vector3.up;
+					punchMagnitude.z = 1;
+					punchMagnitude = punchMagnitude*5;
+					PunchScale.Do(child.gameObject, punchMagnitude, 3, 0.1f, null, null);
 				}
 			}
 		}
@@ -55,16 +55,16 @@ public class JumpShootSuppressor : MonoBehaviour {
 		if(Local != null && !ShootButtonEnabled){
 			Local.ShootButton.SetActiveRecursively(true);
 			
-			Transform buh = Local.ShootButton.transform.FindChild("ShootButtonCollider");
-			if(buh != null)
+			Transform child = Local.ShootButton.transform.FindChild("ShootButtonCollider");
+			if(child != null)
 			{
-				buh = buh.FindChild("mesh_shoot_button");
-				if(buh != null)
+				child = child.FindChild("mesh_shoot_button");
+				if(child != null)
 				{
-					Vector3 scaleScale = Vector3.up;
-					scaleScale.z = 1;
-					scaleScale = scaleScale*5;
-					PunchScale.Do(buh.gameObject, scaleScale, 3, 0.1f, null, null);
+					Vector3 punchMagnitude = Vector3.up;
+					punchMagnitude.z = 1;
+					punchMagnitude = punchMagnitude*5;
+					PunchScale.Do(child.gameObject, punchMagnitude, 3, 0.1f, null, null);
 				}
 			}
 		}

@@ -160,17 +160,17 @@ public class MoneySyncer : MonoBehaviour {
 						if(currencies != null) {
 							Debug.Log("Length of currencies: " + currencies.Count.ToString());
 							
-							foreach(GamesPlatform.CurrencyDCv1 snel in currencies) {
-								Debug.Log("snel == null: " + (snel == null).ToString());
+							foreach(GamesPlatform.CurrencyDCv1 currency in currencies) {
+								Debug.Log("snel == null: " + (currency == null).ToString());
 								Debug.Log("is it spacebucks?");
-								if(snel.displayName == "Spacebucks") {
+								if(currency.displayName == "Spacebucks") {
 									Debug.Log("yes it was spacebucks");
-									Local.SpacebucksID = snel.id;
+									Local.SpacebucksID = currency.id;
 								}
 								Debug.Log("is it credits");
-								if(snel.displayName == "Credits") {
+								if(currency.displayName == "Credits") {
 									Debug.Log("yes it was credits");
-									Local.CreditsID = snel.id;
+									Local.CreditsID = currency.id;
 								}
 							}
 							if(currencies.Count > 0) {
