@@ -309,8 +309,8 @@ public class ControlsConfigController : MonoBehaviour
                 if (i != j)
                 {
                     //get distance between them
-                    Vector3 temp = ButtonColliders[j].transform.position - ButtonColliders[i].transform.position;
-                    float mag = temp.magnitude;
+                    Vector3 offset = ButtonColliders[j].transform.position - ButtonColliders[i].transform.position;
+                    float mag = offset.magnitude;
 
                     //manipulate
                     if (mag < (range * 2f))
@@ -319,11 +319,11 @@ public class ControlsConfigController : MonoBehaviour
                         Vector3 v3;
 
                         v3 = ButtonColliders[j].transform.position;
-                        v3 += temp.normalized * over;
+                        v3 += offset.normalized * over;
                         ButtonColliders[j].transform.position = v3;
 
                         v3 = ButtonColliders[i].transform.position;
-                        v3 -= temp.normalized * over;
+                        v3 -= offset.normalized * over;
                         ButtonColliders[i].transform.position = v3;
                     }
                 }

@@ -17,7 +17,7 @@ public class EZGUICharacterFieldController : MonoBehaviour
     public UIStateToggleBtn BigUpDown;
 	
 	float prevExpRatio;
-	int prevSpejs;
+	int prevSpaceDollars;
 	int prevPrem;
 	int prevLev;
 	
@@ -48,17 +48,17 @@ public class EZGUICharacterFieldController : MonoBehaviour
 		prevExpRatio = GUIAccess.ExpToLevelRatio;
 		
 		FulPengar.Text = GUIAccess.SpaceDollars.ToString();
-		prevSpejs = GUIAccess.SpaceDollars;
+		prevSpaceDollars = GUIAccess.SpaceDollars;
 		
 		FinPengar.Text = GUIAccess.PremiumCash.ToString();
 		prevPrem = GUIAccess.PremiumCash;
 		
 		prevLev = GUIAccess.PlayerLevel;
-		System.Text.StringBuilder bal = new System.Text.StringBuilder(7);
-		bal.Append("LVL:");
-		bal.Append(prevLev.ToString());
+		System.Text.StringBuilder levelText = new System.Text.StringBuilder(7);
+		levelText.Append("LVL:");
+		levelText.Append(prevLev.ToString());
 		
-		Level.Text = bal.ToString();
+		Level.Text = levelText.ToString();
 	}
 
     public static bool GetPanelOut()
@@ -87,10 +87,10 @@ public class EZGUICharacterFieldController : MonoBehaviour
 
     void Update()
 	{
-		if(GUIAccess.SpaceDollars != prevSpejs)
+		if(GUIAccess.SpaceDollars != prevSpaceDollars)
 		{
 			FulPengar.Text = GUIAccess.SpaceDollars.ToString();
-			prevSpejs = GUIAccess.SpaceDollars;
+			prevSpaceDollars = GUIAccess.SpaceDollars;
 		}
 		
 		if(GUIAccess.PremiumCash != prevPrem)
@@ -108,11 +108,11 @@ public class EZGUICharacterFieldController : MonoBehaviour
 		if(GUIAccess.PlayerLevel != prevLev)
 		{
 			prevLev = GUIAccess.PlayerLevel;
-			System.Text.StringBuilder bal = new System.Text.StringBuilder(7);
-			bal.Append("LVL:");
-			bal.Append(prevLev.ToString());
+			System.Text.StringBuilder levelText = new System.Text.StringBuilder(7);
+			levelText.Append("LVL:");
+			levelText.Append(prevLev.ToString());
 			
-			Level.Text = bal.ToString();
+			Level.Text = levelText.ToString();
 		}
 		
 		if(firstUpdate == true)
