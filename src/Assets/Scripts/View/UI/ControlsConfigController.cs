@@ -55,8 +55,7 @@ public class ControlsConfigController : MonoBehaviour
             //this is for migration from old-style controls
             //if it is 2 or less, use the small controls, otherwise use the large ones
             //this will be fixed up in game if you're not actually playing on an ipad
-            int SOMETHING_ELSE = 7;
-            currentConfig.large = PlayerPrefs.GetInt("PhoneControls", SOMETHING_ELSE) > 2;
+            currentConfig.large = PlayerPrefs.GetInt("PhoneControls", 7) > 2;
 
             if (currentConfig.large)
                 currentConfig.Copy(phoneConfig);
@@ -310,8 +309,8 @@ public class ControlsConfigController : MonoBehaviour
                 if (i != j)
                 {
                     //get distance between them
-                    Vector3 temp = ButtonColliders[j].transform.position - ButtonColliders[i].transform.position;
-                    float mag = temp.magnitude;
+                    Vector3 offset = ButtonColliders[j].transform.position - ButtonColliders[i].transform.position;
+                    float mag = offset.magnitude;
 
                     //manipulate
                     if (mag < (range * 2f))
@@ -320,11 +319,11 @@ public class ControlsConfigController : MonoBehaviour
                         Vector3 v3;
 
                         v3 = ButtonColliders[j].transform.position;
-                        v3 += temp.normalized * over;
+                        v3 += offset.normalized * over;
                         ButtonColliders[j].transform.position = v3;
 
                         v3 = ButtonColliders[i].transform.position;
-                        v3 -= temp.normalized * over;
+                        v3 -= offset.normalized * over;
                         ButtonColliders[i].transform.position = v3;
                     }
                 }
