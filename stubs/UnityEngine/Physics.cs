@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics types: Physics, LayerMask, Ray, RaycastHit, Bounds, Plane, Rigidbody, the colliders, Collision and ContactPoint (Unity is not rebuilt here; the plain physics step is in Engine.level.cs).
+// Stand-in for Unity's physics types: Physics, LayerMask, Ray, RaycastHit, Bounds, Plane, Rigidbody, the colliders, Collision and ContactPoint (Unity is not rebuilt here; the plain physics step is in Engine.physics.cs).
 using System;
 
 namespace UnityEngine
@@ -165,7 +165,7 @@ namespace UnityEngine
 		public Vector3 normal { get; set; }
 	}
 
-	// Delivered by the physics step (Engine.level.cs).
+	// Delivered by the physics step (Engine.physics.cs).
 	public partial class Collision
 	{
 		public Collider collider { get; set; }
