@@ -89,7 +89,6 @@ namespace UnityEngine
 				Engine.Refresh(mGameObject, true);
 			}
 		}
-		public Transform root { get { Transform t = this; while (t.mParent != null) t = t.mParent; return t; } }
 		public int GetChildCount() { return mChildren.Count; }
 		public Transform GetChild(int index) { return mChildren[index]; }
 		public Transform Find(string name)
