@@ -17,7 +17,6 @@ namespace UnityEngine
 		static readonly List<Invocation> sInvokes = new List<Invocation>();
 		static readonly List<Coroutine> sCoroutines = new List<Coroutine>();
 		static readonly List<Object> sDestroyQueue = new List<Object>();
-		static readonly List<KeyValuePair<Object, float>> sDelayed = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<(System.Type, string, int), MethodInfo> sMethods = new Dictionary<(System.Type, string, int), MethodInfo>();
 		static readonly Dictionary<System.Type, FieldInfo[]> sFields = new Dictionary<System.Type, FieldInfo[]>();
 		static readonly MethodInfo sMemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -30,7 +29,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			sObjects.Clear(); sBehaviours.Clear(); sPending.Clear(); sInvokes.Clear(); sCoroutines.Clear();
-			sDestroyQueue.Clear(); sDelayed.Clear(); sTouching.Clear();
+			sDestroyQueue.Clear(); sTouching.Clear();
 			Physics.ResetForHost();
 			sLoading = false;
 			Frame = 0;
@@ -147,17 +146,14 @@ namespace UnityEngine
 
 		// ---- destruction ----
 
-		internal static void Destroy(Object obj, float t)
+		internal static void Destroy(Object obj)
 		{
 			if ((object)obj == null) return;
-			if (t > 0f) sDelayed.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
-			else if (!sDestroyQueue.Contains(obj)) sDestroyQueue.Add(obj);
+			if (!sDestroyQueue.Contains(obj)) sDestroyQueue.Add(obj);
 		}
 
 		static void FlushDestroys()
 		{
-			for (int i = sDelayed.Count - 1; i >= 0; i--)
-				if (Time.time + Eps >= sDelayed[i].Value) { sDestroyQueue.Add(sDelayed[i].Key); sDelayed.RemoveAt(i); }
 			while (sDestroyQueue.Count > 0)
 			{
 				Object[] batch = sDestroyQueue.ToArray();

@@ -23,8 +23,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return Engine.Clone(original, null, default(Quaternion)); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
-		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
+		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
 		public static Object FindObjectOfType(System.Type type)
