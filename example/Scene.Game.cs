@@ -162,7 +162,7 @@ public static partial class MainScene
 		pc.mNoisePack = Add<PiecePack>("Noise", pc.transform);
 		pc.mNoisePack.mMediumPieceNames = pc.mNoisePack.mHardPieceNames = new string[0];
 
-		Nevitorem env = Add<Nevitorem>("Environment");
+		LevelEnvironment env = Add<LevelEnvironment>("Environment");
 		BackgroundCollection bg = Add<BackgroundCollection>("Backgrounds");
 		Engine.MakeAsset(bg.gameObject);
 		env.mBackgrounds = new BackgroundCollection[] { bg };
@@ -170,7 +170,7 @@ public static partial class MainScene
 		env.mSubPieces = new SubPiece[0];
 		env.mMusic = new string[] { "music_level" };
 		Engine.MakeAsset(env.gameObject);
-		pc.mEnvironments = new Nevitorem[] { env };
+		pc.mEnvironments = new LevelEnvironment[] { env };
 		return pc;
 	}
 

@@ -216,7 +216,7 @@ public static partial class MainScene
 	}
 
 	/// <summary>The backgrounds (a sky tinted by height and scrolled with the camera, a flipped haze), the far towers and the drifting bits.</summary>
-	static void BuildEnvironment(Nevitorem env)
+	static void BuildEnvironment(LevelEnvironment env)
 	{
 		BackgroundCollection bg = env.mBackgrounds[0];
 		Background sky = Add<Background>("Sky", bg.transform);

@@ -5,7 +5,7 @@ public class PremadeLevel : MonoBehaviour
 	public bool mMovePiecesToNames;
 
 	public string mString;
-	public Nevitorem mEnvironment;
+	public LevelEnvironment mEnvironment;
 	public Piece[] mPieces;
 	public string[] mPieceNames;
 	public bool mUseStartPiece = true;

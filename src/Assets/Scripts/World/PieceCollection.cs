@@ -9,7 +9,7 @@ public class PieceCollection : MonoBehaviour
 	public PiecePack mNoisePack;
 	public bool mUseNoise = true;
 	public bool[] mActivePacks;
-	public Nevitorem[] mEnvironments;
+	public LevelEnvironment[] mEnvironments;
 	private static PieceHolder[] mCollection;
 	public int mMinPieces = 25;
 	public int mMaxPercentOfPieces = 40;
@@ -19,7 +19,7 @@ public class PieceCollection : MonoBehaviour
 	public static Piece Start{get{return Local.mStart;}}
 	public static Piece End{get{return Local.mEnd;}}
 	public static Piece CheckPoint{get{return Local.mCheckPoint;}}
-	public static Nevitorem[] Environments{get;private set;}
+	public static LevelEnvironment[] Environments{get;private set;}
 	
 	void Awake()
 	{
@@ -108,7 +108,7 @@ public class PieceCollection : MonoBehaviour
 		{
 			actualEnvCount += (mEnvironments[i].IsAvailble())?1:0;
 		}
-		Environments = new Nevitorem[actualEnvCount];
+		Environments = new LevelEnvironment[actualEnvCount];
 		arrIndex = 0;
 		for(int i = 0; i < mEnvironments.Length; i++)
 		{

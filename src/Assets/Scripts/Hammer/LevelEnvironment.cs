@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Nevitorem : MonoBehaviour 
+public class LevelEnvironment : MonoBehaviour 
 {
     public int mLevelUnlock;
 	public BackgroundCollection[] mBackgrounds; // GameObjects with background scripts
