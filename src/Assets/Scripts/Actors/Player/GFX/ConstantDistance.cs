@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/*	Constantdistance is used to keep the ragdoll's bones at the same distance from eachother.
+/*	ConstantDistance is used to keep the ragdoll's bones at the same distance from eachother.
  * 	Otherwise the physics engine might "stretch" the bones which looks bad.
  */
 
