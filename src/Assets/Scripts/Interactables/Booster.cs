@@ -18,7 +18,7 @@ public class Booster : MonoBehaviour
 	
 	void OnTriggerEnter(Collider other)
 	{
-		if(other.gameObject.layer == 11)
+		if(other.gameObject.layer == GlobalAccess.PlayerLayer)
 		{
 			other.gameObject.GetComponent<Player>().Boost(mForce,true,false);
 		}
@@ -44,7 +44,7 @@ public class Booster : MonoBehaviour
 	
 	void OnTriggerExit(Collider other)
 	{
-		if(other.gameObject.layer == 11)
+		if(other.gameObject.layer == GlobalAccess.PlayerLayer)
 		{
 			other.gameObject.GetComponent<Player>().Boost(mForce,true,false);
 		}

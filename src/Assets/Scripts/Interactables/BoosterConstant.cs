@@ -6,7 +6,7 @@ public class BoosterConstant : MonoBehaviour {
 	
 	void OnTriggerStay(Collider other)
 	{
-		if(other.gameObject.layer == 11)
+		if(other.gameObject.layer == GlobalAccess.PlayerLayer)
 		{
 			other.gameObject.GetComponent<Rigidbody>().AddForce(mForce);
 		}
