@@ -116,7 +116,7 @@ public class WeaponTurret : MonoBehaviour {
 		
 		if (!mActiveAttack) {
 			mActiveAttack = true;
-			mActTimer = (int)GlobalAccess.LevelDifficulty == 0 ? mEasyActivationTime : mHardActivationTime;
+			mActTimer = GlobalAccess.LevelDifficulty == LevelDifficulties.Easy ? mEasyActivationTime : mHardActivationTime;
 			
 			if (mAlarmSoundIndex != -1 && Random.Range(0f, 1f) < mAlarmChance)
 				SoundManager.Play(mAlarmSoundIndex);
