@@ -761,7 +761,7 @@ public class Player : MonoBehaviour
                 continue;
             }
             layer = mColHits[i].collider.gameObject.layer;
-            if (layer == (int)GlobalAccess.DefaultLayer)
+            if (layer == GlobalAccess.DefaultLayer)
             {
                 canMove = false;
                 if (!OnGround)
@@ -786,7 +786,7 @@ public class Player : MonoBehaviour
                 }
                 break;
             }
-            else if (layer == (int)GlobalAccess.EnemyLayer || layer == (int)GlobalAccess.BulletPhaseLayer)
+            else if (layer == GlobalAccess.EnemyLayer || layer == GlobalAccess.BulletPhaseLayer)
             {
                 canMove = false;
                 break;
