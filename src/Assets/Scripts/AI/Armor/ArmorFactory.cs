@@ -56,9 +56,9 @@ public class ArmorFactory : MonoBehaviour
 
 		Local					 = this;
 		
-		Equipment				Karm	= Create();
-		Karm.transform.parent			= transform;
-		Debug.Log("Created: " + Karm.mShopName);
+		Equipment				Armor	= Create();
+		Armor.transform.parent			= transform;
+		Debug.Log("Created: " + Armor.mShopName);
 	}
 
 	Equipment Create()
