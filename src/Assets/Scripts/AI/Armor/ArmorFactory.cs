@@ -251,23 +251,23 @@ public class ArmorFactory : MonoBehaviour
 		}
 
 		Armor.mBoes							= new ArmorBoes[int.Parse(data[index++])];
-		bool						miss	= false;
+		bool						found	= false;
 		for (int i = 0; i < Armor.mBoes.Length; i++)
 		{
-			miss							= false;
+			found							= false;
 			for (int j = 0; j < mGalagicArmorGFX.Length; j++)
 			{
 				for (int k = 0; k < mGalagicArmorGFX[j].mArmorPieces.Length; k++)
 					if (mGalagicArmorGFX[j].mArmorPieces[k].name == data[index])
 					{
 						Armor.mBoes[i]		= mGalagicArmorGFX[j].mArmorPieces[k];
-						miss				= true;
+						found				= true;
 						index++;
 						break;
 					}
-				if (miss) break;
+				if (found) break;
 			}
-			if (miss) continue;
+			if (found) continue;
 			
 			for (int j = 0; j < mRengricArmorGFX.Length; j++)
 			{
@@ -275,13 +275,13 @@ public class ArmorFactory : MonoBehaviour
 					if (mRengricArmorGFX[j].mArmorPieces[k].name == data[index])
 					{
 						Armor.mBoes[i]		= mRengricArmorGFX[j].mArmorPieces[k];
-						miss				= true;
+						found				= true;
 						index++;
 						break;
 					}
-				if (miss) break;
+				if (found) break;
 			}
-			if (miss) continue;
+			if (found) continue;
 			
 			for (int j = 0; j < mDraugerArmorGFX.Length; j++)
 			{
@@ -289,13 +289,13 @@ public class ArmorFactory : MonoBehaviour
 					if (mDraugerArmorGFX[j].mArmorPieces[k].name == data[index])
 					{
 						Armor.mBoes[i]		= mDraugerArmorGFX[j].mArmorPieces[k];
-						miss				= true;
+						found				= true;
 						index++;
 						break;
 					}
-				if (miss) break;
+				if (found) break;
 			}
-			if (miss) continue;
+			if (found) continue;
 			
 			for (int j = 0; j < mMaqwuianArmorGFX.Length; j++)
 			{
@@ -303,13 +303,13 @@ public class ArmorFactory : MonoBehaviour
 					if (mMaqwuianArmorGFX[j].mArmorPieces[k].name == data[index])
 					{
 						Armor.mBoes[i]		= mMaqwuianArmorGFX[j].mArmorPieces[k];
-						miss				= true;
+						found				= true;
 						index++;
 						break;
 					}
-				if (miss) break;
+				if (found) break;
 			}
-			if (miss) continue;
+			if (found) continue;
 			index++;	// a piece no group has any more: its slot stays empty
 		}
 
