@@ -158,10 +158,10 @@ public class SharingController : MonoBehaviour {
 				+ "/"
 				+ EZGUIEndScreenController.lastTime
 				+ " in MEGATROID. Haven't got it yet? Get it for FREE: http://bit.ly/MlpDW1",
-				delegate( string strenk, object obuk){
-					Debug.Log(strenk + " + " + obuk);
+				delegate( string error, object result){
+					Debug.Log(error + " + " + result);
 					// The first argument is the post's error: only a post that went through is shared and earns credits.
-					if( strenk != null )
+					if( error != null )
 					{
 						EZGUIPopups.QueueNote(EZGUIPopups.NoteImportance.DEFCON_3, "Facebook post failed. Please try again.");
 						return;
