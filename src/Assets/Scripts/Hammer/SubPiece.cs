@@ -41,14 +41,14 @@ public class SubPieceHandler : MonoBehaviour {
 	
 	public static void Place() {
         float yOffset = 0.5f;
-		int[] num = new int[3];
+		int[] counts = new int[3];
 		for(int i = 0; i < mSubPieces.Length; i++)
-			num[i] = mSubPieces[i].Count;
+			counts[i] = mSubPieces[i].Count;
 		
 		for (int i = mSubMarkers.Count - 1; i >= 0; i--) {
-			if(num[mSubMarkers[i].Type] == 0)
+			if(counts[mSubMarkers[i].Type] == 0)
 				continue;
-			int idx = GenerationTable.GetSeedInt() % num[mSubMarkers[i].Type];
+			int idx = GenerationTable.GetSeedInt() % counts[mSubMarkers[i].Type];
 			
 			Vector3 pos = mSubMarkers[i].transform.position;
 			Quaternion rot = mSubMarkers[i].transform.rotation;
