@@ -627,26 +627,26 @@ public class Player : MonoBehaviour
             mFXs = new PlayerEffect[0];
             return;
         }
-        PlayerEffect[] temp = AnimationHandler.Trans.GetComponentsInChildren<PlayerEffect>();
-        bool[] deleted = new bool[temp.Length];
-        int l = 0;
-        for (int k = 0; k < temp.Length; k++)
+        PlayerEffect[] effects = AnimationHandler.Trans.GetComponentsInChildren<PlayerEffect>();
+        bool[] deleted = new bool[effects.Length];
+        int count = 0;
+        for (int k = 0; k < effects.Length; k++)
         {
-            deleted[k] = temp[k].name.Contains("deleted");
+            deleted[k] = effects[k].name.Contains("deleted");
             if (!deleted[k])
             {
-                l++;
+                count++;
             }
         }
-        mFXs = new PlayerEffect[l];
+        mFXs = new PlayerEffect[count];
         int j = 0;
-        for (int i = 0; i < temp.Length; i++)
+        for (int i = 0; i < effects.Length; i++)
         {
             if (deleted[i])
             {
                 continue;
             }
-            mFXs[j] = temp[i];
+            mFXs[j] = effects[i];
             j++;
         }
     }
