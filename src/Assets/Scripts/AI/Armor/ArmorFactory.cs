@@ -133,16 +133,16 @@ public class ArmorFactory : MonoBehaviour
 		                                                           mLootList.mLootPerStage[Mathf.Clamp(Mathf.CeilToInt(Level), 0, mLootList.mLootPerStage.Length - 1)],
 		                                                           Level - Mathf.Floor(Level)));
 
-		Manufacturers			desc = Manufacturers.Maqwuian;
+		Manufacturers			manufacturer = Manufacturers.Maqwuian;
 		switch (Armor.mBalance)
 		{
-		case ArmorBalance.Balanced	:	desc = Manufacturers.Maqwuian;	break;
-		case ArmorBalance.HP		:	desc = Manufacturers.Drauger;	break;
-		case ArmorBalance.Jump		:	desc = Manufacturers.Rengric;	break;
-		case ArmorBalance.Speed		:	desc = Manufacturers.Galagic;	break;
+		case ArmorBalance.Balanced	:	manufacturer = Manufacturers.Maqwuian;	break;
+		case ArmorBalance.HP		:	manufacturer = Manufacturers.Drauger;	break;
+		case ArmorBalance.Jump		:	manufacturer = Manufacturers.Rengric;	break;
+		case ArmorBalance.Speed		:	manufacturer = Manufacturers.Galagic;	break;
 		}
 		
-		Armor.mDescription				= mDescriptions.Get(desc, Armor.mShopName);
+		Armor.mDescription				= mDescriptions.Get(manufacturer, Armor.mShopName);
 		Armor.transform.parent			= transform;
 
 		StateManager.RequestGarbageCollection();
