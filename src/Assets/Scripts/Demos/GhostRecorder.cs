@@ -61,9 +61,9 @@ public class GhostRecorder : MonoBehaviour
 			Debug.Log(Time.frameCount+": Ghost can't be saved before recording is over.");
 			return;
 		}
-		int local = mPoints.Count;
+		int count = mPoints.Count;
 		string data = GlobalAccess.LevelName+"|"+(int)GlobalAccess.LevelDifficulty+"|"+(int)GlobalAccess.LevelLength+"|";
-		data += mFullTime+"|"+local+"|";
+		data += mFullTime+"|"+count+"|";
 		string points = string.Empty;
 		for(int i = 0; i < mPoints.Count; i++)
 		{
@@ -71,13 +71,13 @@ public class GhostRecorder : MonoBehaviour
 		}
 		data += points;
 		
-		local = AnimationHandler.Local.mAnimSpeeds.Length;
-		for(int i = 0; i < local; i++)
+		count = AnimationHandler.Local.mAnimSpeeds.Length;
+		for(int i = 0; i < count; i++)
 			data += AnimationHandler.Local.mAnimSpeeds[i] + "|";
 		
-		local = mAnims.Count;
-		data += local + "|";
-		for(int i = 0; i < local; i++)
+		count = mAnims.Count;
+		data += count + "|";
+		for(int i = 0; i < count; i++)
 		{
 			data += mAnims[i].mAnimation+",";
 			data += mAnims[i].mPlayTime + "|";
