@@ -8,14 +8,14 @@ public class BackgroundFlipper : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Vector3 v3 = transform.localScale;
+		Vector3 scale = transform.localScale;
 		
 		if(canFlipHor)
-			v3.x *= (GenerationTable.GetSeedInt()%2 == 0 ? 1 : -1);
+			scale.x *= (GenerationTable.GetSeedInt()%2 == 0 ? 1 : -1);
 		
 		if(canFlipVer)
-			v3.z *= (GenerationTable.GetSeedInt()%2 == 0 ? 1 : -1);
+			scale.z *= (GenerationTable.GetSeedInt()%2 == 0 ? 1 : -1);
 
-		transform.localScale = v3;
+		transform.localScale = scale;
 	}
 }
