@@ -627,26 +627,26 @@ public class Player : MonoBehaviour
             mFXs = new PlayerEffect[0];
             return;
         }
-        PlayerEffect[] temp = AnimationHandler.Trans.GetComponentsInChildren<PlayerEffect>();
-        bool[] deleted = new bool[temp.Length];
-        int l = 0;
-        for (int k = 0; k < temp.Length; k++)
+        PlayerEffect[] effects = AnimationHandler.Trans.GetComponentsInChildren<PlayerEffect>();
+        bool[] deleted = new bool[effects.Length];
+        int count = 0;
+        for (int k = 0; k < effects.Length; k++)
         {
-            deleted[k] = temp[k].name.Contains("deleted");
+            deleted[k] = effects[k].name.Contains("deleted");
             if (!deleted[k])
             {
-                l++;
+                count++;
             }
         }
-        mFXs = new PlayerEffect[l];
+        mFXs = new PlayerEffect[count];
         int j = 0;
-        for (int i = 0; i < temp.Length; i++)
+        for (int i = 0; i < effects.Length; i++)
         {
             if (deleted[i])
             {
                 continue;
             }
-            mFXs[j] = temp[i];
+            mFXs[j] = effects[i];
             j++;
         }
     }
@@ -761,7 +761,7 @@ public class Player : MonoBehaviour
                 continue;
             }
             layer = mColHits[i].collider.gameObject.layer;
-            if (layer == (int)GlobalAccess.DefaultLayer)
+            if (layer == GlobalAccess.DefaultLayer)
             {
                 canMove = false;
                 if (!OnGround)
@@ -786,7 +786,7 @@ public class Player : MonoBehaviour
                 }
                 break;
             }
-            else if (layer == (int)GlobalAccess.EnemyLayer || layer == (int)GlobalAccess.BulletPhaseLayer)
+            else if (layer == GlobalAccess.EnemyLayer || layer == GlobalAccess.BulletPhaseLayer)
             {
                 canMove = false;
                 break;
