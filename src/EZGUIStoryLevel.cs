@@ -26,7 +26,7 @@ public class EZGUIStoryLevel : MonoBehaviour
 
     private void Start()
     {
-        playButton.SetInputDelegate(PRECE_BUTT);
+        playButton.SetInputDelegate(PressPlayButton);
         Refresh();
     }
 
@@ -99,7 +99,7 @@ public class EZGUIStoryLevel : MonoBehaviour
     }
 
     
-    public void PRECE_BUTT(ref POINTER_INFO ptr)
+    public void PressPlayButton(ref POINTER_INFO ptr)
     {
         if (ptr.targetObj == playButton && ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
         {
