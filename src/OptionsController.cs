@@ -16,10 +16,10 @@ public class OptionsController : MonoBehaviour {
     private static OptionsController Local;
 	void Start () {
         Local = this;
-        bool mo = PlayerPrefs.GetInt("OptionsMusicToggle", 7) > 2 ? true : false;
+        bool music = PlayerPrefs.GetInt("OptionsMusicToggle", 7) > 2 ? true : false;
         bool sfx = PlayerPrefs.GetInt("OptionsSFXToggle", 7) > 2 ? true : false;
 
-        if (mo)
+        if (music)
         {
             MusicOn.Value = true;
             AltMusicOn.Value = true;
@@ -45,8 +45,8 @@ public class OptionsController : MonoBehaviour {
             AltSFXOff.Value = true;
             GUIAccess.MuteSFX = true;
         }
-        bool diff =  PlayerPrefs.GetInt("LevelDiffEasy", 7)  > 2 ? true : false;
-        if (diff)
+        bool easy =  PlayerPrefs.GetInt("LevelDiffEasy", 7)  > 2 ? true : false;
+        if (easy)
         {
             Casual.Value = true;
             GlobalAccess.SetLevelDifficulty(LevelDifficulties.Moderate);
@@ -58,8 +58,7 @@ public class OptionsController : MonoBehaviour {
             GlobalAccess.SetLevelDifficulty(LevelDifficulties.Hard);
             GlobalAccess.SetNewLevel(true);
         }
-        int cool = 7;
-        bool gfx = PlayerPrefs.GetInt("GFXQuality", cool) > 2 ? true : false;
+        bool gfx = PlayerPrefs.GetInt("GFXQuality", 7) > 2 ? true : false;
 
         if (gfx)
         {
