@@ -17,11 +17,11 @@ public class MoveControlsUp_iPad : MonoBehaviour {
             if (waitTimer >= waitTime)
             {
 
-                EZScreenPlacement x = this.GetComponent<EZScreenPlacement>();
+                EZScreenPlacement placement = this.GetComponent<EZScreenPlacement>();
                 
-                if( x != null)
+                if( placement != null)
                 {
-                    Destroy(x);
+                    Destroy(placement);
                     removed = true;
                 }
             }
