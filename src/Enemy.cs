@@ -248,26 +248,26 @@ public class Enemy : MonoBehaviour {
 			{
 				mTrans.position = mRealPos;
 				
-				float temp = mCurSpeed;
+				float speed = mCurSpeed;
 				
 				if (mSlowCloseToPlayer)
 				{
 					mTempMag = Vector3.SqrMagnitude(mRealPos-Player.Position);
 					if (mTempMag < mStopDistance)
 					{
-						temp = 0 ;
+						speed = 0 ;
 					}
 					else if (mTempMag < mSlowdownDistance)
 					{
-						temp*= mTempMag/mSlowdownDistance;
+						speed*= mTempMag/mSlowdownDistance;
 					}
-					mSpeedRatio = temp/mSpeed;
+					mSpeedRatio = speed/mSpeed;
 				}
 				
 				if (mPath.Length != 0)
 				{
 					mPrevPos = mTrans.position;
-					mRealPos = Vector3.MoveTowards(mTrans.position, mTrans.position+mMoveDir, temp*mDTime);
+					mRealPos = Vector3.MoveTowards(mTrans.position, mTrans.position+mMoveDir, speed*mDTime);
 					mDir = mPath[mCurPathTarget].position-mRealPos;
 				}
 				
