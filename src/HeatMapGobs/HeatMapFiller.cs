@@ -13,8 +13,7 @@ public class HeatMapFiller : MonoBehaviour
 
 	public static void Fill(string url, ParticleEmitter pEmitter, GameObject requester)
 	{
-		HeatMapFiller hmf = new GameObject("HeatMapFiller").AddComponent<HeatMapFiller>();
-		hmf.Begin(url, pEmitter, requester);
+		new GameObject("HeatMapFiller").AddComponent<HeatMapFiller>().Begin(url, pEmitter, requester);
 	}
 
 	private void Begin(string url, ParticleEmitter pEmitter, GameObject requester)
