@@ -175,15 +175,15 @@ public class Progression : MonoBehaviour
 
         if (isLocked)
         {
-            float exPexp = PlayerPrefs.GetFloat("PExp");
+            float savedExp = PlayerPrefs.GetFloat("PExp");
 
             float needed = Local.mStagesToLevel[Mathf.Clamp(level - 1, 0, Local.mStagesToLevel.Length - 1)];
             float achievable = needed - 0.15f;
 
-            if (exPexp + mStoredExp >= achievable)
+            if (savedExp + mStoredExp >= achievable)
             {
                 Debug.Log("Exp Cap: " + (needed - 0.15f).ToString());
-                mStoredExp = needed - 0.15f - exPexp;
+                mStoredExp = needed - 0.15f - savedExp;
                 if (!ReadyForBoss)
                 {
                     StateManager.ReadyForBoss();
