@@ -493,10 +493,10 @@ public class NeoShopData : MonoBehaviour
         Initiate(parent);
     }
 
-    public void NeoShopDataInit(UpgradeSomething eyupgrade, Transform parent, ListItemTemplateHelp helper, NeoShopBase shop, bool owned)
+    public void NeoShopDataInit(UpgradeSomething upgrade, Transform parent, ListItemTemplateHelp helper, NeoShopBase shop, bool owned)
     {
         Type = NeoType.UPGRADE;
-        mUpgrade = eyupgrade;
+        mUpgrade = upgrade;
         mItem = null;
         mButton = helper.StateToggle;
         mRadio = helper.RadioButton;
