@@ -654,8 +654,8 @@ public class NeoShopData : MonoBehaviour
 		
     private void ValuedCustomerChievments(string sname)
     {
-        String orbBuys = sname.ToLower();
-        if (orbBuys.Contains("drauger"))
+        String lowerName = sname.ToLower();
+        if (lowerName.Contains("drauger"))
         {
             int achievementDrauger = 0;
             achievementDrauger = PlayerPrefs.GetInt("AmountOfDraugerPurchased", 0);
@@ -666,7 +666,7 @@ public class NeoShopData : MonoBehaviour
             }
             PlayerPrefs.SetInt("AmountOfDraugerPurchased", achievementDrauger);
         }
-        else if (orbBuys.Contains("rengric"))
+        else if (lowerName.Contains("rengric"))
         {
             int achievementRengric = 0;
             achievementRengric = PlayerPrefs.GetInt("AmountOfRengricPurchased", 0);
@@ -677,7 +677,7 @@ public class NeoShopData : MonoBehaviour
             }
             PlayerPrefs.SetInt("AmountOfRengricPurchased", achievementRengric);
         }
-        else if (orbBuys.Contains("maqwuian"))
+        else if (lowerName.Contains("maqwuian"))
         {
             int achievementMaq = 0;
             achievementMaq = PlayerPrefs.GetInt("AmountOfMaqwuianPurchased", 0);
@@ -688,7 +688,7 @@ public class NeoShopData : MonoBehaviour
             }
             PlayerPrefs.SetInt("AmountOfMaqwuianPurchased", achievementMaq);
         }
-        else if (orbBuys.Contains("orbus"))
+        else if (lowerName.Contains("orbus"))
         {
 
             int achievementOrb = 0;
@@ -700,7 +700,7 @@ public class NeoShopData : MonoBehaviour
             }
             PlayerPrefs.SetInt("AmountOfOrbusPurchased", achievementOrb);
         }
-        else if (orbBuys.Contains("galagic"))
+        else if (lowerName.Contains("galagic"))
         {
             int achievementGalagic = 0;
             achievementGalagic = PlayerPrefs.GetInt("AmountOfGalagicPurchased", 0);
