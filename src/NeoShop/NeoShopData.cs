@@ -493,10 +493,10 @@ public class NeoShopData : MonoBehaviour
         Initiate(parent);
     }
 
-    public void NeoShopDataInit(UpgradeSomething eyupgrade, Transform parent, ListItemTemplateHelp helper, NeoShopBase shop, bool owned)
+    public void NeoShopDataInit(UpgradeSomething upgrade, Transform parent, ListItemTemplateHelp helper, NeoShopBase shop, bool owned)
     {
         Type = NeoType.UPGRADE;
-        mUpgrade = eyupgrade;
+        mUpgrade = upgrade;
         mItem = null;
         mButton = helper.StateToggle;
         mRadio = helper.RadioButton;
@@ -654,8 +654,8 @@ public class NeoShopData : MonoBehaviour
 		
     private void ValuedCustomerChievments(string sname)
     {
-        String orbBuys = sname.ToLower();
-        if (orbBuys.Contains("drauger"))
+        String lowerName = sname.ToLower();
+        if (lowerName.Contains("drauger"))
         {
             int achievementDrauger = 0;
             achievementDrauger = PlayerPrefs.GetInt("AmountOfDraugerPurchased", 0);
@@ -666,7 +666,7 @@ public class NeoShopData : MonoBehaviour
             }
             PlayerPrefs.SetInt("AmountOfDraugerPurchased", achievementDrauger);
         }
-        else if (orbBuys.Contains("rengric"))
+        else if (lowerName.Contains("rengric"))
         {
             int achievementRengric = 0;
             achievementRengric = PlayerPrefs.GetInt("AmountOfRengricPurchased", 0);
@@ -677,7 +677,7 @@ public class NeoShopData : MonoBehaviour
             }
             PlayerPrefs.SetInt("AmountOfRengricPurchased", achievementRengric);
         }
-        else if (orbBuys.Contains("maqwuian"))
+        else if (lowerName.Contains("maqwuian"))
         {
             int achievementMaq = 0;
             achievementMaq = PlayerPrefs.GetInt("AmountOfMaqwuianPurchased", 0);
@@ -688,7 +688,7 @@ public class NeoShopData : MonoBehaviour
             }
             PlayerPrefs.SetInt("AmountOfMaqwuianPurchased", achievementMaq);
         }
-        else if (orbBuys.Contains("orbus"))
+        else if (lowerName.Contains("orbus"))
         {
 
             int achievementOrb = 0;
@@ -700,7 +700,7 @@ public class NeoShopData : MonoBehaviour
             }
             PlayerPrefs.SetInt("AmountOfOrbusPurchased", achievementOrb);
         }
-        else if (orbBuys.Contains("galagic"))
+        else if (lowerName.Contains("galagic"))
         {
             int achievementGalagic = 0;
             achievementGalagic = PlayerPrefs.GetInt("AmountOfGalagicPurchased", 0);
