@@ -22,6 +22,7 @@ public abstract class GameTest : IDisposable
 	protected static void ResetGame()
 	{
 		PlayerPrefs.ReloadForHost();
+		UnityEngine.Random.seed = 0;
 		ResetStatics(typeof(StateManager).Assembly);
 		ResetStatics(typeof(SwrveComponent).Assembly);
 	}
